@@ -1,0 +1,17 @@
+using System;
+using ralnoDex.Core.Configuration;
+
+namespace ralnoDex.Core.Common
+{
+    /// <summary>
+    /// Adds no members of its own and keeps the enumeration variable behaviour unchanged.
+    /// </summary>
+    [Serializable]
+    public class PVVariableDefinition : EnumVariableDefinition
+    {
+        public PVVariableDefinition()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Xml.Serialization;
+
+namespace ralnoDex.DataTypes.DirectAccess.FF
+{
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.0.30319.1")]
+    [System.SerializableAttribute]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [XmlType(Namespace = "http://fieldbus.org/2012/fdi/profile/foundation")]
+    public class ResponseCode
+    {
+        [XmlAttribute()]
+        public ushort ErrorClass { get; set; }
+        [XmlAttribute()]
+        public short AdditionalCode { get; set; }
+        [XmlIgnoreAttribute()]
+        public bool AdditionalCodeSpecified { get; set; }
+        [XmlAttribute()]
+        public string AdditionalDescription { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace ZenveTor_HART_ImportExportUIP
+{
+    /// <summary>
+    /// Progress value given to the device read, as a whole percentage.
+    /// </summary>
+    public class ProgressReportModel
+    {
+        /// <summary>
+        /// Percentage of progress is completed
+        /// </summary>
+        public int PercentageComplete { get; set; } = 0;
+        
+    }
+}
