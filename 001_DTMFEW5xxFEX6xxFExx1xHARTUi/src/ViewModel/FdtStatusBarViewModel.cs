@@ -202,9 +202,9 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel
             }
             set
             {
-                // The value is kept only while the stored status text equals the Connected
-                // constant. Otherwise the assignment is dropped and no change is raised.
-                if (this._CommunicationStatus == CommunicationStatusConst.Connected)
+                // The value is kept only while the stored status text is the Res_Connected
+                // text. Otherwise the assignment is dropped and no change is raised.
+                if (this._CommunicationStatus == _Resources.GetString("Res_Connected"))
                 {
                     _CommunicationInProgress = value;
                     this.OnPropertyChanged("CommunicationInProgress");
@@ -268,7 +268,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel
             }
             // Connected shows the device as data source. Connecting and Disconnecting leave the
             // data source display as it was. Every other state shows the dataset.
-            switch (_DtmInfo.StateMachine)
+            switch (_DtmInfo?.StateMachine)
             {
                 case DTMState.DTM_StateZombie:
                 case DTMState.DTM_StateConfigured:
@@ -304,7 +304,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel
                     break;
             }
 
-            this.UpdateDtmDatasetState(_DtmInfo.DtmDataState);
+            this.UpdateDtmDatasetState(_DtmInfo?.DtmDataState);
             // -1 lies outside the codes 0 to 5, so health starts as Res_NotSupported with the
             // passive-diagnosis icon.
             UpdateDeviceStatus(-1);
