@@ -1,6 +1,7 @@
 using System;
 using ralnoDex.Core.Log;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 
 namespace ralnoDex.Core
 {

@@ -956,7 +956,7 @@ namespace ralnoDex.Core
                     // Only the time of day is on the wire, so today's date is used.
                     var dateTime = DateTime.Now;
 
-                    Int32 i4v4 = (Int32)dataBuffer[0];
+                    Int64 i4v4 = (Int64)dataBuffer[0];
 
                     for (int i = 1; i < dataBuffer.Length; i++)
                     {
@@ -966,7 +966,7 @@ namespace ralnoDex.Core
                     // Inverts Pack, since the count is in 1/32000 second. Example: 06 DD D0 00 is
                     // 115200000, which is 3600 s, so 01:00:00. Fractions of a second are
                     // discarded.
-                    Int32 sec = i4v4 / 32000;
+                    Int32 sec = (Int32)(i4v4 / 32000);
 
                     Int32 totalSec = sec;
 

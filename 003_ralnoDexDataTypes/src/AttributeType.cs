@@ -53,6 +53,34 @@ namespace ralnoDex.DataTypes
         CurrentLabel = 121,
         [EnumMemberAttribute()]
         OptionNames = 122,
+        [EnumMemberAttribute()]
+        NodeId = 1,
+        [EnumMemberAttribute()]
+        BrowsePath = 13,
+        [EnumMemberAttribute()]
+        MinimumSamplingInterval = 108,
+        [EnumMemberAttribute()]
+        Min = 113,
+        [EnumMemberAttribute()]
+        Max = 114,
+        /// <summary>
+        /// Subscription attributes.
+        /// </summary>
+        [EnumMemberAttribute()]
+        RequestedSamplingInterval = 130,
+        [EnumMemberAttribute()]
+        Timestamp = 131,
+        [EnumMemberAttribute()]
+        ClientHandle = 132,
+        [EnumMemberAttribute()]
+        DiscardOldest = 133,
+        [EnumMemberAttribute()]
+        QueueSize = 134,
+
+        // Other spellings the callers use for the same attributes.
+        ItemName = Name,
+        AccessLevel = AccessRights,
+        UserAccessLevel = UserAccessRights,
 
     }
 }

@@ -68,6 +68,16 @@ namespace ralnoDex.DataTypes
         /// Communication was successfull
         /// </summary>
         [EnumMemberAttribute()]
-        noError = 11
+        noError = 11,
+        /// <summary>
+        /// The driver reports a warning; the transfer itself delivered a reply.
+        /// </summary>
+        [EnumMemberAttribute()]
+        CommDriverWarning = 12,
+        /// <summary>
+        /// The device answered the transfer with an error.
+        /// </summary>
+        [EnumMemberAttribute()]
+        TransferFailed = 13
     };
 }

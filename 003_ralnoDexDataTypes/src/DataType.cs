@@ -112,6 +112,24 @@ namespace ralnoDex.DataTypes
         [EnumMemberAttribute()]
         TimeDifference = 23,
         [EnumMemberAttribute()]
-        Time = 24
+        Time = 24,
+        /// <summary>
+        /// A device data type with no DataValue kind (DPIUtility.GetDataType).
+        /// </summary>
+        [EnumMemberAttribute()]
+        UNSUPPORTED = 25,
+
+        // Other spellings the callers use for the same kinds.
+        BOOL = Boolean,
+        BYTE = Byte,
+        INT32 = Int,
+        UINT32 = UInt,
+        FLOAT = Float,
+        DOUBLE = Double,
+        STRING = String,
+        DATETIME = DateTime,
+        AccessRight = AccessRights,
+        EUInfo = EngineeringUnit,
+        Enum = Enumerator
     }
 }

@@ -32,96 +32,116 @@ namespace ralnoDex.DataTypes
         [EnumMemberAttribute()]
         GoodPostActionFailed = Good | 0x00DD0000,
         [EnumMemberAttribute()]
-        Good_DependentValueChanged = Good | 0x00E00000,
+        GoodDependentValueChanged = Good | 0x00E00000,
 
         /// <summary>
         /// The literal already has the Bad bit set, so the OR leaves it unchanged: 0x80000000 |
         /// 0x80290000 = 0x80290000.
         /// </summary>
         [EnumMemberAttribute()]
-        Bad_AlreadyLocked = Bad | 0x80290000,
+        BadAlreadyLocked = Bad | 0x80290000,
         [EnumMemberAttribute()]
-        Bad_AttributeInvalid = Bad | 0x80350000,
+        BadAttributeIdInvalid = Bad | 0x80350000,
         [EnumMemberAttribute()]
-        Bad_ConfigurationError = Bad | 0x80890000,
+        BadConfigurationError = Bad | 0x80890000,
         [EnumMemberAttribute()]
-        Bad_DeviceFailure = Bad | 0x808B0000,
+        BadDeviceFailure = Bad | 0x808B0000,
         /// <summary>
         /// The members are not in numeric order. Check for duplicate values across the whole list
         /// before adding a code.
         /// </summary>
         [EnumMemberAttribute()]
-        Bad_IndexRangeInvalid = Bad | 0x80360000,
+        BadIndexRangeInvalid = Bad | 0x80360000,
         [EnumMemberAttribute()]
-        Bad_InvalidState = Bad | 0x80AF0000,
+        BadInvalidState = Bad | 0x80AF0000,
         [EnumMemberAttribute()]
-        Bad_MaxAgeInvalid = Bad | 0x80700000,
+        BadMaxAgeInvalid = Bad | 0x80700000,
         [EnumMemberAttribute()]
-        Bad_NodeInvalid = Bad | 0x80330000,
+        BadNodeIdInvalid = Bad | 0x80330000,
         [EnumMemberAttribute()]
-        Bad_NotConnected = Bad | 0x808A0000,
+        BadNotConnected = Bad | 0x808A0000,
         [EnumMemberAttribute()]
-        Bad_NothingToDo = Bad | 0x800F0000,
+        BadNothingToDo = Bad | 0x800F0000,
         [EnumMemberAttribute()]
-        Bad_NotReadable = Bad | 0x803A0000,
+        BadNotReadable = Bad | 0x803A0000,
         [EnumMemberAttribute()]
-        Bad_NotSupported = Bad | 0x803D0000,
+        BadNotSupported = Bad | 0x803D0000,
         [EnumMemberAttribute()]
-        Bad_NotWritable = Bad | 0x803B0000,
+        BadNotWritable = Bad | 0x803B0000,
         [EnumMemberAttribute()]
-        Bad_OutOfRange = Bad | 0x803C0000,
+        BadOutOfRange = Bad | 0x803C0000,
         [EnumMemberAttribute()]
-        Bad_OutOfService = Bad | 0x808D0000,
+        BadOutOfService = Bad | 0x808D0000,
         [EnumMemberAttribute()]
-        Bad_SensorFailure = Bad | 0x808C0000,
+        BadSensorFailure = Bad | 0x808C0000,
         [EnumMemberAttribute()]
-        Bad_SubscriptionIdInvalid = Bad | 0x80280000,
+        BadSubscriptionIdInvalid = Bad | 0x80280000,
         [EnumMemberAttribute()]
-        Bad_Timeout = Bad | 0x80850000,
+        BadTimeout = Bad | 0x80850000,
         [EnumMemberAttribute()]
-        Bad_TooManyOperations = Bad | 0x80100000,
+        BadTooManyOperations = Bad | 0x80100000,
         [EnumMemberAttribute()]
-        Bad_TooManySubscriptions = Bad | 0x80770000,
+        BadTooManySubscriptions = Bad | 0x80770000,
         [EnumMemberAttribute()]
-        Bad_TypeMismatch = Bad | 0x80740000,
+        BadTypeMismatch = Bad | 0x80740000,
         [EnumMemberAttribute()]
-        Bad_UnexpectedError = Bad | 0x80010000,
+        BadUnexpectedError = Bad | 0x80010000,
         [EnumMemberAttribute()]
-        Bad_UserAccessDenied = Bad | 0x801F0000,
+        BadUserAccessDenied = Bad | 0x801F0000,
         [EnumMemberAttribute()]
-        Bad_WaitingForInitialData = Bad | 0x80320000,
+        BadWaitingForInitialData = Bad | 0x80320000,
         [EnumMemberAttribute()]
-        Bad_RequestCancelled = Bad | 0x805A0000,
+        BadRequestCancelled = Bad | 0x805A0000,
 
         /// <summary>
         /// As with Bad, the literal already includes the Uncertain bit: 0x40000000 | 0x408F0000 =
         /// 0x408F0000.
         /// </summary>
         [EnumMemberAttribute()]
-        Uncertain_NoCommunicationLastValue = Uncertain | 0x408F0000,
+        UncertainNoCommunicationLastUsableValue = Uncertain | 0x408F0000,
         [EnumMemberAttribute()]
-        Uncertain_LastUsableValue = Uncertain | 0x40900000,
+        UncertainLastUsableValue = Uncertain | 0x40900000,
         [EnumMemberAttribute()]
-        Uncertain_SubstituteValue = Uncertain | 0x40910000,
+        UncertainSubstituteValue = Uncertain | 0x40910000,
         [EnumMemberAttribute()]
-        Uncertain_InitialValue = Uncertain | 0x40920000,
+        UncertainInitialValue = Uncertain | 0x40920000,
         [EnumMemberAttribute()]
-        Uncertain_SensorNotAccurate = Uncertain | 0x40930000,
+        UncertainSensorNotAccurate = Uncertain | 0x40930000,
         [EnumMemberAttribute()]
-        Uncertain_EngineeringUnitsExceeded = Uncertain | 0x40940000,
+        UncertainEngineeringUnitsExceeded = Uncertain | 0x40940000,
         [EnumMemberAttribute()]
-        Uncertain_Subnormal = Uncertain | 0x40950000,
+        UncertainSubNormal = Uncertain | 0x40950000,
         [EnumMemberAttribute()]
-        Uncertain_DominantValueChanged = Uncertain | 0x40DE0000,
+        UncertainDominantValueChanged = Uncertain | 0x40DE0000,
         /// <summary>
         /// The Bad and Uncertain variants use neighbouring condition numbers (0xDE to 0xE3), so
         /// each one must keep its own severity prefix.
         /// </summary>
         [EnumMemberAttribute()]
-        Bad_DominantValueChanged = Bad | 0x80E10000,
+        BadDominantValueChanged = Bad | 0x80E10000,
         [EnumMemberAttribute()]
-        Uncertain_DependentValueChanged = Uncertain | 0x40E20000,
+        UncertainDependentValueChanged = Uncertain | 0x40E20000,
         [EnumMemberAttribute()]
-        Bad_DependentValueChanged = Bad | 0x80E30000
+        BadDependentValueChanged = Bad | 0x80E30000,
+        [EnumMemberAttribute()]
+        BadArgumentsMissing = Bad | 0x80760000,
+        [EnumMemberAttribute()]
+        BadWriteNotSupported = Bad | 0x80730000,
+        [EnumMemberAttribute()]
+        InvalidArgument = Bad | 0x80AB0000,
+        [EnumMemberAttribute()]
+        CommunicationError = Bad | 0x80050000,
+        /// <summary>
+        /// The codes below have no OPC UA counterpart; they take free Bad condition numbers.
+        /// MinBad is the lowest Bad code, Bad itself.
+        /// </summary>
+        [EnumMemberAttribute()]
+        CommandFailure = Bad | 0x80E40000,
+        [EnumMemberAttribute()]
+        BadOther = Bad | 0x80E50000,
+        [EnumMemberAttribute()]
+        BadParserConfigError = Bad | 0x80E60000,
+        [EnumMemberAttribute()]
+        MinBad = Bad
     }
 }

@@ -1,6 +1,3 @@
-using JalroRa.Model;
-using JalroRa.Server;
-using JalroRa.Utility;
 using System;
 using System.Linq;
 using System.Text;
@@ -128,6 +125,14 @@ namespace JalroRa.Control
             
                 OperationMode = OperationMode.Offline
             }, readSpecifierList, new DeviceReadCallback(OnDeviceReadCallback));
+        }
+
+        /// <summary>
+        /// Read callback of the upload: ReadFromDevice fills the controls, so it runs on the UI thread.
+        /// </summary>
+        private void OnDeviceReadCallback(DpiList<ReadResult> readResponse)
+        {
+            Dispatcher.Invoke(() => ReadFromDevice(readResponse));
         }
         #endregion
         #region Gateway Rules

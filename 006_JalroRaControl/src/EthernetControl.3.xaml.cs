@@ -2,7 +2,7 @@
 
 namespace JalroRa.Control
 {
-    using JalroRa.Strings;
+    using ralnoDex.Core;
     using System;
     using System.Collections.Generic;
     using System.CodeDom.Compiler;

@@ -5,12 +5,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Resources;
+using ralnoDex.Core;
 using ralnoDex.Core.Common;
 using ralnoDex.Core.Device;
-using ralnoDex.Core.Device.Events;
 using ralnoDex.Core.Log;
 using ralnoDex.DataTypes;
-using Xceed.Wpf.Toolkit;
 using System.Windows.Threading;
 using System.Collections.ObjectModel;
 

@@ -161,8 +161,8 @@ namespace JalroRa.Control
                 return;
             }
             // Only an explicit "No" cancels. Any other result goes on to reset the credentials.
-            MessageBoxResult msgr = MessageBox.Show(Device.ResourceProvider.GetString("res_resetMessage"), Device.ResourceProvider.GetString("res_resetheader"), MessageBoxButton.YesNo);
-            if (msgr == MessageBoxResult.No)
+            System.Windows.MessageBoxResult msgr = MessageBox.Show(Device.ResourceProvider.GetString("res_resetMessage"), Device.ResourceProvider.GetString("res_resetheader"), MessageBoxButton.YesNo);
+            if (msgr == System.Windows.MessageBoxResult.No)
             {
                 return;
             }
@@ -198,10 +198,10 @@ namespace JalroRa.Control
                 bool writeFailed = false;
                 if (writeResponse.Count > 0)
                 {
-                    // A status code equal to int.MinValue is treated as a device error. When
+                    // A Bad status is treated as a device error. When
                     // diagnostic info is present, the message adds its symbolic id and error text.
                     // Otherwise a generic device error text is shown.
-                    if ((int)writeResponse[0].StatusCode == int.MinValue && writeResponse[0].DiagnosticInfo != null)
+                    if (writeResponse[0].IsStatusBad() && writeResponse[0].DiagnosticInfo != null)
                     {
                         lblStatus.Content = Device.ResourceProvider.GetString("res_ErrfromDevicewithResponse") + writeResponse[0].DiagnosticInfo.SymbolicId +
                              "," + Device.ResourceProvider.GetString("res_ErrText") +
@@ -209,7 +209,7 @@ namespace JalroRa.Control
                         lblStatus.Visibility = Visibility.Visible;
                         writeFailed = true;
                     }
-                    else if ((int)writeResponse[0].StatusCode == int.MinValue)
+                    else if (writeResponse[0].IsStatusBad())
                     {
                         lblStatus.Content = Device.ResourceProvider.GetString("res_ErrfromDevice");
                         lblStatus.Visibility = Visibility.Visible;
@@ -308,14 +308,13 @@ namespace JalroRa.Control
                         labelName.Content = "!";
                         labelName.ToolTip = Controller.Device.ResourceProvider.GetString("res_IPmaxvalue");
                         textboxName.Foreground = Brushes.Red;
-                        // checkErrorVisibility is one flag for all fields. Whichever field was
-                        // validated last decides its value, so a valid entry clears it even when
-                        // another field is still marked.
-                        checkErrorVisibility = true;
+                        // Each field is marked on its own, so a valid entry clears only its own
+                        // mark.
+                        fieldsInError.Add(textboxName);
                     }
                     else
                     {
-                        checkErrorVisibility = false;
+                        fieldsInError.Remove(textboxName);
                         labelName.Visibility = Visibility.Collapsed;
                     }
                 }
@@ -325,7 +324,7 @@ namespace JalroRa.Control
                     labelName.Content = "!";
                     labelName.ToolTip = Controller.Device.ResourceProvider.GetString("res_IPValidError");
                     textboxName.ToolTip = Controller.Device.ResourceProvider.GetString("res_IPValidError");
-                    checkErrorVisibility = true;
+                    fieldsInError.Add(textboxName);
                 }
             }
             catch (Exception ee)
@@ -335,7 +334,7 @@ namespace JalroRa.Control
                 labelName.ToolTip = ee.Message;
                 textboxName.ToolTip = ee.Message;
                 textboxName.Foreground = Brushes.Red;
-                checkErrorVisibility = true;
+                fieldsInError.Add(textboxName);
                 _Log.Error("LostFocus ::  Error  textbox name - " + textboxName.Name + ee.StackTrace, LogType.FileOnly);
             }
         }
@@ -506,11 +505,11 @@ namespace JalroRa.Control
                         lblSessiontimeoutWarning.Content = "!";
                         lblSessiontimeoutWarning.ToolTip = Controller.Device.ResourceProvider.GetString("res_SessionTimeoutRange");
                         txtSessiontimeout.Foreground = Brushes.Red;
-                        checkErrorVisibility = true;
+                        fieldsInError.Add(txtSessiontimeout);
                     }
                     else
                     {
-                        checkErrorVisibility = false;
+                        fieldsInError.Remove(txtSessiontimeout);
                         lblSessiontimeoutWarning.Visibility = Visibility.Collapsed;
                     }
                 }
@@ -520,7 +519,7 @@ namespace JalroRa.Control
                     lblSessiontimeoutWarning.Visibility = Visibility.Visible;
                     lblSessiontimeoutWarning.Content = "!";
                     txtSessiontimeout.Foreground = Brushes.Red;
-                    checkErrorVisibility = true;
+                    fieldsInError.Add(txtSessiontimeout);
                 }
 
             }
@@ -529,7 +528,7 @@ namespace JalroRa.Control
                 lblSessiontimeoutWarning.Visibility = Visibility.Visible;
                 lblSessiontimeoutWarning.Content = "!";
                 txtSessiontimeout.Foreground = Brushes.Red;
-                checkErrorVisibility = true;
+                fieldsInError.Add(txtSessiontimeout);
                 _Log.Error("Sessiontimeout error " + ee.StackTrace, LogType.FileOnly);
             }
 
@@ -656,7 +655,7 @@ namespace JalroRa.Control
 
         /// <summary>
         /// The edit icon is set before ApplyGatewayRules runs, so it stays visible if that call
-        /// throws. Any exception marks the first gateway octet red and sets the error flag instead
+        /// throws. Any exception marks the first gateway octet red and records it in error instead
         /// of propagating out of the key handler.
         /// </summary>
         private void txtgatewayIP1_KeyDown(object sender, KeyEventArgs e)
@@ -671,7 +670,7 @@ namespace JalroRa.Control
                 lblgatewayIP1.Visibility = Visibility.Visible;
                 lblgatewayIP1.Content = "!";
                 txtgatewayIP1.Foreground = Brushes.Red;
-                checkErrorVisibility = true;
+                fieldsInError.Add(txtgatewayIP1);
                 _Log.Error("gatewayIP1 Error " + ee.StackTrace, LogType.FileOnly);
             }
         }
@@ -692,7 +691,7 @@ namespace JalroRa.Control
                 lblgatewayIP2.Visibility = Visibility.Visible;
                 lblgatewayIP2.Content = "!";
                 txtgatewayIP2.Foreground = Brushes.Red;
-                checkErrorVisibility = true;
+                fieldsInError.Add(txtgatewayIP2);
                 _Log.Error("gatewayIP2 Error " + ee.StackTrace, LogType.FileOnly);
             }
         }
@@ -713,7 +712,7 @@ namespace JalroRa.Control
                 lblgatewayIP3.Visibility = Visibility.Visible;
                 lblgatewayIP3.Content = "!";
                 txtgatewayIP3.Foreground = Brushes.Red;
-                checkErrorVisibility = true;
+                fieldsInError.Add(txtgatewayIP3);
                 _Log.Error("gatewayIP3 Error " + ee.StackTrace, LogType.FileOnly);
             }
         }
@@ -734,7 +733,7 @@ namespace JalroRa.Control
                 lblgatewayIP4.Visibility = Visibility.Visible;
                 lblgatewayIP4.Content = "!";
                 txtgatewayIP4.Foreground = Brushes.Red;
-                checkErrorVisibility = true;
+                fieldsInError.Add(txtgatewayIP4);
                 _Log.Error("gatewayIP4 Error " + ee.StackTrace, LogType.FileOnly);
             }
         }

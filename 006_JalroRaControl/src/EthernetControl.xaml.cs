@@ -1,6 +1,5 @@
 #region
 
-using JalroRa.Control.ViewModel;
 using JalroRa.MetaData;
 using System;
 using System.Collections.Generic;
@@ -8,13 +7,11 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using JalroRa.Control.Dialogs;
-using ralnoDex.Core.Attributes;
+using ralnoDex.Core;
 using ralnoDex.Core.Common;
 using ralnoDex.Core.Delegates;
 using ralnoDex.Core.Log;
 using ralnoDex.DataTypes;
-using ralnoDex.UIP;
 using MessageBoxResult = ralnoDex.Core.Common.MessageBoxResult;
 
 #endregion

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using ralnoDex.BaseClasses;
 using ralnoDex.Core;
 using ralnoDex.Core.Common;
 using ralnoDex.Core.Delegates;
@@ -53,7 +52,7 @@ namespace JalroRa.Control
         {
             // A visible field error stops the send before anything is disabled, so the user can
             // correct the input.
-            if (checkErrorVisibility)
+            if (fieldsInError.Count > 0)
             {
                 lblStatus.Visibility = Visibility.Visible;
                 lblStatus.Content = Device.ResourceProvider.GetString("res_IPValidError");

@@ -11,7 +11,6 @@ using System.Windows.Documents;
 
 using System.Collections.ObjectModel;
 using JalroRa.Control;
-using JalroRa.Control.FDIComm;
 using System.Windows.Threading;
 
 
@@ -46,7 +45,8 @@ namespace JalroRa.Control
         private ObservableCollection<System.Collections.Generic.KeyValuePair<int, string>> P2duplexstatusCollection { get; set; }
         private DispatcherTimer _DeviceStatusCyclicTimer;
 
-        private bool checkErrorVisibility = false;
+        // The fields whose value failed its check. Send waits until none is left.
+        private readonly HashSet<TextBox> fieldsInError = new HashSet<TextBox>();
         private bool _deviceStatusRead = false;
         /// <summary>
         /// Flags below coordinate the asynchronous upload, status and write flows: which responses

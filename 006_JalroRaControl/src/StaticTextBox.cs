@@ -12,7 +12,6 @@ using ralnoDex.Core.Device;
 using ralnoDex.Core.Log;
 using ralnoDex.Core.Localization;
 using ralnoDex.Core.UI;
-using ralnoDex.Core.Permissions;
 
 namespace JalroRa.Control
 {

@@ -50,6 +50,10 @@ namespace ralnoDex.Core.Common
       /// <summary>
       /// No button clicked.
       /// </summary>
-      buttonNo
+      buttonNo,
+
+      // Names other parts use.
+      None = nobutton, Abort = buttonAbort, Retry = buttonRetry, Ignore = buttonIgnore,
+      OK = buttonOk, Ok = buttonOk, Cancel = buttonCancel, Yes = buttonYes, No = buttonNo, Continue
      }
 }

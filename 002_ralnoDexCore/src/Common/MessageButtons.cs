@@ -38,6 +38,10 @@ namespace ralnoDex.Core.Common
       /// <summary>
       /// The button set is Yes,No,Cancel.
       /// </summary>
-      buttonsYesNoCancel
+      buttonsYesNoCancel,
+
+      // Names other parts use.
+      OK = buttonsOk, Ok = buttonsOk, OKCancel = buttonsOkCancel, RetryCancel = buttonsRetryCancel,
+      YesNo = buttonsYesNo, YesNoCancel = buttonsYesNoCancel, None, OKIgnore
      }
 }

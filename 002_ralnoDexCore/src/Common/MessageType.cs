@@ -26,6 +26,10 @@ namespace ralnoDex.Core.Common
       /// <summary>
       /// The message box will contain a stop sign icon.
       /// </summary>
-      messageStop
+      messageStop,
+
+      // Names other parts use.
+      Warning = messageExclamation, Information = messageInformation, Info = messageInformation,
+      Question = messageQuestion, Error = messageStop
      }
 }

@@ -18,6 +18,12 @@ namespace ralnoDex.Core.Common
         /// Transaction is done upon device (online) mode
         /// </summary>
         [EnumMember]
-        Online
+        Online,
+
+        // Names other parts use for device (online) access.
+        Interactive = Online,
+        Auto = Online,
+        Synchronous = Online,
+        SINGLEVARIABLE = Online
     }
 }

@@ -8,7 +8,7 @@ namespace ralnoDex.Core.Communication
     /// </summary>
     public interface IOnlineCommunicationChannel : ICommunicationChannel, IDisposable
     {
-        IAsyncResult BeginTransaction(TransactionRequest transactionRequest, AsyncCallback asyncCallback, object asyncState);
+        IAsyncResult BeginTransaction(TransactionRequest transactionRequest, AsyncCallback asyncCallback, object asyncState = null);
         TransactionResponse EndTransaction(IAsyncResult asyncResult);
         void CancelTransaction(IAsyncResult asyncResult);
     }

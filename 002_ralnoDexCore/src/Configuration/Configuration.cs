@@ -80,7 +80,7 @@ namespace ralnoDex.Core.Configuration
             bool result = false;
             if (section == null)
             {
-                _Log.Error(String.Format("{0}{1}{2}", "Configuration :: GetSection : Failed to add section for ", section.Name, ", Argument is null"), LogType.Application);
+                _Log.Error(String.Format("{0}{1}{2}", "Configuration :: GetSection : Failed to add section for ", section?.Name, ", Argument is null"), LogType.Application);
                 return result;
             }
             result = AddElement(section);          
@@ -88,7 +88,7 @@ namespace ralnoDex.Core.Configuration
         }
 
         /// <summary>
-        /// The guard throws on null before the null branch below can run.
+        /// Returns false for a null section.
         /// </summary>
         public bool RemoveSection(Section section)
         {
@@ -96,7 +96,7 @@ namespace ralnoDex.Core.Configuration
             bool result = false;
             if (section == null)
             {
-                _Log.Error(String.Format("{0}{1}{2}", "Configuration :: RemoveSection : Failed to remove section for ", section.Name, ", Argument is null"), LogType.Application);
+                _Log.Error(String.Format("{0}{1}{2}", "Configuration :: RemoveSection : Failed to remove section for ", section?.Name, ", Argument is null"), LogType.Application);
                 return result;
             }
             result = RemoveElement(section);           
@@ -104,7 +104,7 @@ namespace ralnoDex.Core.Configuration
         }
 
         /// <summary>
-        /// The guard throws on an empty name before the check below can run.
+        /// Returns false for an empty name or a name that is not a section.
         /// </summary>
         public bool RemoveSection(string sectionName)
         {

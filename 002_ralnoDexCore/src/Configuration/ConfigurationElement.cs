@@ -189,7 +189,7 @@ namespace ralnoDex.Core.Configuration
             if(ContainsElement(elementName))
             {
                 IConfigurationElement configurationElement = _Children[elementName];
-                if(configurationElement == null)
+                if(configurationElement != null)
                 {
                     isRemoved = RemoveElement(configurationElement);
                 }

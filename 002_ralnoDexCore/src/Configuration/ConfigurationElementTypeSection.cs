@@ -37,7 +37,7 @@ namespace ralnoDex.Core.Configuration
 
                     // Only typeof="type" is accepted. Any other value is logged and the entry is
                     // skipped.
-                    if (!typeOf.Equals("type"))
+                    if (typeOf != "type")
                     {
                         Debug.Assert(false, "Invalid type for property");                        
                         be.Error(string.Format("ConfigurationElementTypeSection :: ProcessDataItems : Failed to process the data item for the type {0} ", typeOf), Log.LogType.Application);
@@ -67,8 +67,8 @@ namespace ralnoDex.Core.Configuration
                                         string attribute= configXmlReader.GetAttribute(name);
                                         if(!string.IsNullOrEmpty( attribute))
                                         {
-                                            //since everything is string ; set this property directly
-                                            propertyInfo.SetValue(configElement, attribute, null);
+                                            // Converted to the property's type (the insertAt* flags are bool).
+                                            propertyInfo.SetValue(configElement, Convert.ChangeType(attribute, propertyInfo.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
                                         }
                                     }
                                 }

@@ -1,5 +1,4 @@
 using System;
-using ralnoDex.Core.Exceptions;
 
 namespace ralnoDex.Core.Configuration
 {

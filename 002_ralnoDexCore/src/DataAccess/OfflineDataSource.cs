@@ -148,10 +148,9 @@ namespace ralnoDex.Core.DataAccess
 
             foreach (WriteSpecifier writeSpecifier in itemsToWrite)
             {
-                // A null or unnamed entry ends the loop, so no entry after it is written or
-                // reported.
+                // A null or unnamed entry is skipped, as in Read.
                 if ((writeSpecifier == null) || string.IsNullOrEmpty(writeSpecifier.Name))
-                    break;
+                    continue;
 
                 WriteResult writeResult = new WriteResult(writeSpecifier.Name, StatusCode.Good, null);
                 index++;

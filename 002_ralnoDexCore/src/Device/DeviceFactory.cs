@@ -24,9 +24,9 @@ namespace ralnoDex.Core.Device
                                                     IFrameUi frameUi,
                                                     IFdiDeviceModel fdideviceModel)
         {
-            // CodeBase is a URI, so the directory name keeps a "file:\" prefix that has to be
-            // stripped before the path is used for logging.
-            string currentExePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            // CodeBase is a URI; its local path gives the directory used for logging (a "file:\"
+            // prefix left on the name is stripped below).
+            string currentExePath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             if (currentExePath.Contains(@"file:\"))
             {

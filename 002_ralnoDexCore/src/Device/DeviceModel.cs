@@ -1,4 +1,3 @@
-using log4net.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,7 +16,6 @@ using ralnoDex.Core.Interfaces;
 using ralnoDex.Core.Localization;
 using ralnoDex.Core.Log;
 using ralnoDex.Core.UI;
-using ralnoDex.Core.UI.Constants;
 using ralnoDex.Core.UI.Validators;
 using ralnoDex.Core.Util;
 using ralnoDex.DataTypes;

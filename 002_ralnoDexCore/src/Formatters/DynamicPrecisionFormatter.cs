@@ -19,9 +19,9 @@ namespace ralnoDex.Core.Formatters
         #region Private_members
 
         /// <summary>
-        /// To get the precision Variable
+        /// Name of the precision variable, set by GetFormatterItems
         /// </summary>
-        private IDataItem _PrecisionVariable = null;
+        private string _PrecisionVariable = null;
 
         /// <summary>
         /// To get the Precision value
@@ -97,6 +97,7 @@ namespace ralnoDex.Core.Formatters
             }
 
             //Create a readspecifier item and add to collection and return it 
+            _PrecisionVariable = precisionVariable;
             precisionItems.Add(new ReadSpecifier(precisionVariable));
 
             return precisionItems;
@@ -112,6 +113,7 @@ namespace ralnoDex.Core.Formatters
             if (readResults == null)
             {
                 _Log.Error($"DynamicPrecisionFormatter::UpdateValues:Failed to update the values, invalid input arguments", LogType.Application);
+                return;
             }
 
             if (_PrecisionVariable == null)
@@ -122,10 +124,10 @@ namespace ralnoDex.Core.Formatters
 
             // Only the result named like the precision variable is used, and other results in the
             // list are ignored.
-            ReadResult item = readResults.Find(R => R.Name.Equals(_PrecisionVariable.Name));
+            ReadResult item = readResults.Find(R => R.Name.Equals(_PrecisionVariable));
             if (item == null)
             {
-                _Log.Error($"DynamicPrecisionFormatter::UpdateValues:Read Result doesn't contain a variable {_PrecisionVariable.Name}", LogType.Application);
+                _Log.Error($"DynamicPrecisionFormatter::UpdateValues:Read Result doesn't contain a variable {_PrecisionVariable}", LogType.Application);
                 return;
             }
 
@@ -170,7 +172,7 @@ namespace ralnoDex.Core.Formatters
             formattedValue = value.ToString();
 
             // The second argument only has to be non-empty. Its text does not choose the
-            // precision, which comes from _PrecisionVariable.
+            // precision, which comes from the precision variable's device value.
             if (string.IsNullOrEmpty(precisionVariable))
             {
                 _Log.Debug($"DynamicPrecisionFormatter::Format: Failed to format dynamic precision variable. PrecisionVariable {precisionVariable} is Null or Empty", LogType.Application);
@@ -185,19 +187,10 @@ namespace ralnoDex.Core.Formatters
 
             if (_Device != null)
             {
-                if (_PrecisionVariable == null || _PrecisionVariable.Value == null)
+                // The precision value is the one UpdateValues last read from the device.
+                if (_PrecisionVariable == null)
                 {
                     _Log.Error($"DynamicPrecisionFormatter::Format: Failed to format. Unable to get the precisionVariable and value", LogType.Application);
-                    return formattedValue;
-                }
-
-                // This parses straight into the field, so each call takes the precision variable's
-                // current value. On failure int.TryParse writes 0 into the field, and the return
-                // below keeps that 0 from being used in this call.
-                var flag = int.TryParse(_PrecisionVariable.Value.ToString(), out _PrecisionVariableValue);
-                if (!flag)
-                {
-                    _Log.Error($"DynamicPrecisionFormatter::Format: Failed to format. Value {_PrecisionVariable.Value.ToString()} is not able to convert to integer type", LogType.Application);
                     return formattedValue;
                 }
             }
@@ -214,7 +207,7 @@ namespace ralnoDex.Core.Formatters
             formattedValue = DPIUtility.FormatFloat(value, precision, _Log);
             if (string.IsNullOrEmpty(formattedValue))
             {
-                _Log.Error($"DynamicPrecisionFormatter::Format: Failed to to format dynamic precision variable. Unable to format dynamic precision value for variable {_PrecisionVariable.Name}", LogType.Application);
+                _Log.Error($"DynamicPrecisionFormatter::Format: Failed to to format dynamic precision variable. Unable to format dynamic precision value for variable {_PrecisionVariable}", LogType.Application);
                 return formattedValue;
             }
 

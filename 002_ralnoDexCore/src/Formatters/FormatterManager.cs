@@ -104,7 +104,7 @@ namespace ralnoDex.Core.Formatters
             {
                 _Log.Error($"FormatterManager :: InitializeFormatters : Failed to initialize Formatter, FDADeviceConfiguration pointer is null", LogType.Application);
 
-                return status;
+                return false;
             }
 
             // To get Formatter Section
@@ -112,7 +112,7 @@ namespace ralnoDex.Core.Formatters
             if (formatterSection == null)
             {
                 _Log.Error($"FormatterManager :: InitializeFormatters : Failed to initialize Formatter, error getting formatter or not defined", LogType.Application);
-                return status;
+                return false;
             }
 
 
@@ -422,11 +422,6 @@ namespace ralnoDex.Core.Formatters
                     _FormatterReadComplete();
                 }
                 subscription = null;
-
-                if (_FormatterReadComplete != null)
-                {
-                    _FormatterReadComplete();
-                }
             }
             else
             {

@@ -15,7 +15,15 @@ namespace ralnoDex.Core.Log
         /// <summary>
         /// Logging for traffic.
         /// </summary>
-        Traffic
+        Traffic,
+
+        // Kinds other parts log under.
+        FileOnly,
+        General,
+        ICTLog,
+        File,
+        Error,
+        BuiltInUIResource
     }
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using System;
 using System.Diagnostics;
-using log4net;
 using ralnoDex.Core.Configuration;
 using ralnoDex.DataTypes;
 using ralnoDex.Core.Common;

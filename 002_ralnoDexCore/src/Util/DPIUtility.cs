@@ -108,43 +108,43 @@ namespace ralnoDex.Core.Util
         /// <returns></returns>
         public static DataType GetDataType(string dataType)
         {
-            // Every signed width maps to INT32 and every unsigned one to UINT32, including 64-bit
-            // names; date and time names all map to DATETIME. Unknown names and null give
-            // UNSUPPORTED.
+            // Every signed width maps to Int and every unsigned one to UInt, including 64-bit
+            // names; date and time names all map to DateTime. Unknown names and null give
+            // Null.
             switch (dataType)
             {
                 case "Bool":
                 case "Bit":
-                    return DataType.BOOL;
+                    return DataType.Boolean;
                 case "Byte":
-                    return DataType.BYTE;
+                    return DataType.Byte;
                 case "Int8":
                 case "Int16":
                 case "Int24":
                 case "Int32":
                 case "Int64":
-                    return DataType.INT32;
+                    return DataType.Int;
                 case "UInt8":
                 case "UInt16":
                 case "UInt24":
                 case "UInt32":
                 case "UInt64":
-                    return DataType.UINT32;
+                    return DataType.UInt;
                 case "Float":
-                    return DataType.FLOAT;
+                    return DataType.Float;
                 case "Double":
-                    return DataType.DOUBLE;
+                    return DataType.Double;
                 case "String":
                 case "Packed":
                 case "HexDecimal":
-                    return DataType.STRING;
+                    return DataType.String;
                 case "TimeDifference":
                 case "TimeValue":
                 case "Date":  
                 case "Time":
-                    return DataType.DATETIME;
+                    return DataType.DateTime;
                 default:
-                    return DataType.UNSUPPORTED;
+                    return DataType.Null;
             }
         }
         #endregion

@@ -26,6 +26,14 @@ namespace ralnoDex.Core.Util
         }
 
         /// <summary>
+        /// Typed form of ArgumentNotNull.
+        /// </summary>
+        public static void ArgumentNotNull<T>(T argumentValue, string argumentName)
+        {
+            ArgumentNotNull((object)argumentValue, argumentName);
+        }
+
+        /// <summary>
         /// Argument should not be NULL or Empty string 
         /// </summary>
         /// <param name="argumentValue">The value.</param>

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using ralnoDex.Core.Common;
@@ -69,10 +70,10 @@ namespace ralnoDex.Core.UI.Validators
                 return isValid;
             }
 
-            // The trimmed text is parsed with the current culture.
+            // The trimmed text is parsed with '.' as the decimal point, whatever the culture.
             string currentValue = value.ToString().Trim();
             float cv = 0.0f;
-            if (!float.TryParse(currentValue, out cv))
+            if (!float.TryParse(currentValue, NumberStyles.Float, CultureInfo.InvariantCulture, out cv))
             {
                 _Log.Error(string.Format("FloatFormatValidator::isValid: Failed to validate. Value {0} is not able to convert to float type", currentValue), LogType.Application);
                 return isValid;
@@ -92,11 +93,11 @@ namespace ralnoDex.Core.UI.Validators
 
             //Parse test value always from definition format,
             //Suppose current value is 123. need to match this with format.
-            //first split accoding to decimal(".") and type=> 123 becomes 123.0
-            string textBoxFloatString = cv.ToString();
+            //first split accoding to decimal(".") and type=> 123 becomes "123." (no digit after it)
+            string textBoxFloatString = cv.ToString(CultureInfo.InvariantCulture);
             if (!textBoxFloatString.Contains('.'))
             {
-                textBoxFloatString += ".0F";
+                textBoxFloatString += ".";
             }
             
             // Format must contain a '.', because index 1 of the split is read below.
