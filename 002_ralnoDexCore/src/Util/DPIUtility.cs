@@ -108,43 +108,43 @@ namespace ralnoDex.Core.Util
         /// <returns></returns>
         public static DataType GetDataType(string dataType)
         {
-            // Every signed width maps to Int and every unsigned one to UInt, including 64-bit
-            // names; date and time names all map to DateTime. Unknown names and null give
-            // Null.
+            // Every signed width maps to INT32 and every unsigned one to UINT32, including 64-bit
+            // names; date and time names all map to DATETIME. Unknown names and null give
+            // UNSUPPORTED.
             switch (dataType)
             {
                 case "Bool":
                 case "Bit":
-                    return DataType.Boolean;
+                    return DataType.BOOL;
                 case "Byte":
-                    return DataType.Byte;
+                    return DataType.BYTE;
                 case "Int8":
                 case "Int16":
                 case "Int24":
                 case "Int32":
                 case "Int64":
-                    return DataType.Int;
+                    return DataType.INT32;
                 case "UInt8":
                 case "UInt16":
                 case "UInt24":
                 case "UInt32":
                 case "UInt64":
-                    return DataType.UInt;
+                    return DataType.UINT32;
                 case "Float":
-                    return DataType.Float;
+                    return DataType.FLOAT;
                 case "Double":
-                    return DataType.Double;
+                    return DataType.DOUBLE;
                 case "String":
                 case "Packed":
                 case "HexDecimal":
-                    return DataType.String;
+                    return DataType.STRING;
                 case "TimeDifference":
                 case "TimeValue":
                 case "Date":  
                 case "Time":
-                    return DataType.DateTime;
+                    return DataType.DATETIME;
                 default:
-                    return DataType.Null;
+                    return DataType.UNSUPPORTED;
             }
         }
         #endregion
