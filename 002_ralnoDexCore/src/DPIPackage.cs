@@ -277,7 +277,7 @@ namespace ralnoDex.Core
         private bool LoadPackageAssembly()
         {
             // The file must be named after the package and sit directly in the package folder.
-            string assemblyPath = string.Format(@"{0}\{1}.dll", _PackageInfo.Path, _PackageInfo.Name);
+            string assemblyPath = Path.Combine(_PackageInfo.Path, _PackageInfo.Name + ".dll");
             if (!File.Exists(assemblyPath))
             {
                 _Log.Error(string.Format("DPIPackage::LoadPackageAssembly: File not found in the path {0}", assemblyPath), LogType.Application);

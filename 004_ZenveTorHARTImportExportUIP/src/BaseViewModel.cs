@@ -14,13 +14,17 @@ using ralnoDex.Core.Device;
 using ralnoDex.Core.Log;
 using ralnoDex.Core.Util;
 using ralnoDex.DataTypes;
+using ralnoDex.HART;
+using ralnoDex.Service;
+using ZenveTor_HART_PrintUIP;
 using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using MessageBox = System.Windows.MessageBox;
 using System.Windows.Threading;
-using Monitor = ralnoDex.Core.Util.Monitor;
+using ReadSpecifier = ralnoDex.DataTypes.ReadSpecifier;
+using ReadResult = ralnoDex.DataTypes.ReadResult;
 using System.Globalization;
 
 namespace ZenveTor_HART_ImportExportUIP
@@ -30,7 +34,7 @@ namespace ZenveTor_HART_ImportExportUIP
     /// </summary>
     public class BaseViewModel : Base
     {
-        public FdiDeviceModel FdiDeviceModel;
+        public FdiDeviceModelService FdiDeviceModel;
 
         public Dictionary<string, int> DictionaryParameterLength;
         public HartDataSource HartDataSource;
@@ -84,7 +88,7 @@ namespace ZenveTor_HART_ImportExportUIP
         /// <param name="deviceAccess"></param>
         /// <param name="fdiDeviceModel"></param>
         /// <param name="deviceModel"></param>
-        public BaseViewModel(Context context, TypeLoader typeLoader, AssemblyPackageInformation assemblyInfo, ILogger log, IDeviceAccess deviceAccess, FdiDeviceModel fdiDeviceModel, IDeviceModel deviceModel)
+        public BaseViewModel(Context context, TypeLoader typeLoader, AssemblyPackageInformation assemblyInfo, ILogger log, IDeviceAccess deviceAccess, FdiDeviceModelService fdiDeviceModel, IDeviceModel deviceModel)
         {
             Log = log;
             Context = context;
@@ -122,15 +126,15 @@ namespace ZenveTor_HART_ImportExportUIP
             {
                 // The layout file is looked up next to the executing assembly, so it must be
                 // deployed alongside the plug-in.
-                HartImportExport = Serializer<ImportExport>.Deserialize(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Configuration_High.xml");
+                HartImportExport = Serializer<ImportExport>.Deserialize(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Configuration_High.xml")));
             }
             else if (readValues[0].GetValue().ToString().Equals("5") || readValues[0].GetValue().ToString().Equals("6"))
             {
-                HartImportExport = Serializer<ImportExport>.Deserialize(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Configuration_Low.xml");
+                HartImportExport = Serializer<ImportExport>.Deserialize(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Configuration_Low.xml")));
             }
             else
             {
-                HartImportExport = Serializer<ImportExport>.Deserialize(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Configuration_High.xml");
+                HartImportExport = Serializer<ImportExport>.Deserialize(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "Configuration_High.xml")));
             }
 
             // Must run after HartImportExport is loaded, since the Compare tab visibility comes

@@ -46,7 +46,7 @@ namespace ZenveTor_HART_ImportExportUIP
 
         private string labelField;
 
-        private List<Parameter> itemListField;
+        private List<Parameters> itemListField;
 
         private string styleField;
 
@@ -67,7 +67,7 @@ namespace ZenveTor_HART_ImportExportUIP
 
         /// <remarks/>
         [System.Xml.Serialization.XmlArrayItemAttribute("Parameter", IsNullable = false)]
-        public List<Parameter> ItemList
+        public List<Parameters> ItemList
         {
             get
             {

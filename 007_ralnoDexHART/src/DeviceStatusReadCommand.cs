@@ -52,9 +52,9 @@ namespace ralnoDex.HART
         /// <returns, Returns the hart request byte stream.></returns>
         public override byte[] Pack(IConfigurationElement configurationElement, DpiList<ReadSpecifier> readSpecifiers)
         {
-            // Only the first read specifier is used; an empty list makes FirstOrDefault return
-            // null and this line throws.
-            _StatusItemName = readSpecifiers.FirstOrDefault().Name;
+            // The status item is the read specifier named in this command's Reply; the list holds
+            // the items of every command in the request.
+            _StatusItemName = readSpecifiers.FirstOrDefault(R => configurationElement.GetElement("Reply")?.ContainsElement(R.Name) == true)?.Name;
 
             //save reply parameters to the class level member variables.
             _Responses = _Configuration.GetReplyParameters(configurationElement);

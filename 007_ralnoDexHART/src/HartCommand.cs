@@ -479,10 +479,9 @@ namespace ralnoDex.HART
 
                                 // The field value is serialised big-endian by reversing
                                 // BitConverter output, which is little-endian on the platforms
-                                // this framework runs on. For a 3-byte field the 4 int bytes are
-                                // reversed and only the first 3 are copied, so the top byte of the
-                                // int is kept and the lowest dropped. A value that fails to parse
-                                // is written as zero.
+                                // this framework runs on. The last Length bytes are copied, so a
+                                // 3-byte field keeps the low 3 bytes of the int. A value that
+                                // fails to parse is written as zero.
                                 switch (actualByteParam.Length)
                                 {
                                     case 1:
@@ -508,7 +507,7 @@ namespace ralnoDex.HART
                                         break;
                                 }
 
-                                Array.Copy(byteArray, 0, data, posOffset, actualByteParam.Length);
+                                Array.Copy(byteArray, byteArray.Length - actualByteParam.Length, data, posOffset, actualByteParam.Length);
                             }
 
                             arrayIndex = 0;

@@ -260,6 +260,8 @@ namespace ralnoDex.HART
             }
 
             string commandName = string.Empty;
+            // Prioritised matches are collected per lookup, so earlier lookups do not decide this one.
+            _PriorityMap.Clear();
 
             //Loop through the command tag collection to find the validity of the passed name
             foreach (var cmd in _CommandTagCollection.Keys.ToList())

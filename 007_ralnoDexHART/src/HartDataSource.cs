@@ -49,6 +49,11 @@ namespace ralnoDex.HART
         /// Defines the DEVICE_STATUS
         /// </summary>
         private const string DEVICE_STATUS = "device_status";
+
+        /// <summary>
+        /// Receives the progress of Read, per command sent.
+        /// </summary>
+        public IProgress<ProgressReportModel> progressModel;
         #endregion
 
         #region Constructor
@@ -162,9 +167,11 @@ namespace ralnoDex.HART
                     return;
                 }
                 DpiList<ReadResult> transactionResults = new DpiList<ReadResult>();
+                int commandsDone = 0;
 
                 foreach (string cmdName in readCmdMap.Keys)
                 {
+                    this.progressModel?.Report(new ProgressReportModel { PercentageComplete = commandsDone++ * 100 / readCmdMap.Count });
 
                     // Check command name is null or empty
                     if (string.IsNullOrEmpty(cmdName))
@@ -286,6 +293,7 @@ namespace ralnoDex.HART
             }
             finally
             {
+                this.progressModel?.Report(new ProgressReportModel { PercentageComplete = 100 });
                 (readRequest?.AsyncResult as DpiAsyncOperation<DpiList<ReadResult>>).Complete(readResults);
             }
         }
@@ -1032,9 +1040,9 @@ namespace ralnoDex.HART
                     continue;
                 }
 
-                // The scaling is applied in place to the caller's WriteSpecifier. Sending the same
-                // specifier list twice scales it twice.
-                items.Value.Value = this.CalculateScalingFactor(items.Name, items.Value.Value);
+                // The inverse scaling is applied in place to the caller's WriteSpecifier, turning
+                // the shown value back into the device value. Sending the same list twice scales it twice.
+                items.Value.Value = this.CalculateScalingFactor(items.Name, items.Value.Value, true);
                 string cmdName = this._Configuration?.GetCommandNameByItem(items.Name, Operations.Write);
 
                 if (string.IsNullOrEmpty(cmdName))
@@ -1068,12 +1076,12 @@ namespace ralnoDex.HART
         /// <param name="name">The name<see cref="string"/></param>
         /// <param name="value">The value<see cref="object"/></param>
         /// <returns>The <see cref="object"/></returns>
-        protected object CalculateScalingFactor(string name, object value)
+        protected object CalculateScalingFactor(string name, object value, bool inverse = false)
         {
             // The method scales a value by one configured operand, depending on the Operation. For
             // example, with Division and a factor of 10, 250 becomes 25.0, and with Subtraction
-            // and a factor of 4, 20 becomes 16.0. Values that cannot be parsed, or have no factor,
-            // are returned unchanged.
+            // and a factor of 4, 20 becomes 16.0; inverse (for writes) undoes that. Values that
+            // cannot be parsed, or have no factor, are returned unchanged.
             object calculatedFactor = null;
             if (string.IsNullOrEmpty(name) || this._FDAConfiguration == null)
             {
@@ -1109,16 +1117,16 @@ namespace ralnoDex.HART
             switch (variableDefn.Operation)
             {
                 case "Addition":
-                    calculatedFactor = scalingFactor + parameterValue;
+                    calculatedFactor = inverse ? parameterValue - scalingFactor : scalingFactor + parameterValue;
                     break;
                 case "Subtraction":
-                    calculatedFactor = parameterValue - scalingFactor;
+                    calculatedFactor = inverse ? parameterValue + scalingFactor : parameterValue - scalingFactor;
                     break;
                 case "Multiplication":
-                    calculatedFactor = scalingFactor * parameterValue;
+                    calculatedFactor = inverse ? parameterValue / scalingFactor : scalingFactor * parameterValue;
                     break;
                 case "Division":
-                    calculatedFactor = parameterValue / scalingFactor;
+                    calculatedFactor = inverse ? parameterValue * scalingFactor : parameterValue / scalingFactor;
                     break;
             }
 

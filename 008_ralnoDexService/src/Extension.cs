@@ -10,6 +10,7 @@ using ralnoDex.Core;
 using System.Linq;
 using ArrayIndexRange = Fdi.DeviceAccess.ArrayIndexRange;
 using AttributeType = Fdi.DeviceAccess.AttributeType;
+using DataType = ralnoDex.DataTypes.DataType;
 using DataValues = ralnoDex.DataTypes.DataValues;
 using ProgressInfo = Fdi.ProgressInfo;
 using ReadResult = Fdi.DeviceAccess.ReadResult;
@@ -17,6 +18,9 @@ using ReadSpecifier = Fdi.DeviceAccess.ReadSpecifier;
 using StatusCode = Fdi.DeviceAccess.StatusCode;
 using WriteResult = Fdi.DeviceAccess.WriteResult;
 using WriteSpecifier = Fdi.DeviceAccess.WriteSpecifier;
+
+// The conversions are tested directly.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("ralnoDex.Tests")]
 
 namespace ralnoDex.Service
 {
@@ -311,9 +315,6 @@ namespace ralnoDex.Service
                     LocalizedText localText = null;
                     if (fdiEuInfo != null && fdiEuInfo.DisplayName != null)
                     {
-                        // This passes Text first and then Locale, while the LocalizedText cases
-                        // below pass Locale first; keep the order each constructor expects when
-                        // editing either one.
                         localText = new LocalizedText(fdiEuInfo.DisplayName.Text, fdiEuInfo.DisplayName.Locale);
                     }
 
@@ -327,9 +328,7 @@ namespace ralnoDex.Service
                     }
                     else
                     {
-                        // Here Locale is passed first and Text second, which is the reverse of the
-                        // EUInfo and Enum cases in this method.
-                        value = new LocalizedTextValue(new LocalizedText(text.Locale, text.Text));
+                        value = new LocalizedTextValue(new LocalizedText(text.Text, text.Locale));
                     }
 
                     break;
@@ -368,11 +367,8 @@ namespace ralnoDex.Service
                     break;
 
                 case Fdi.DataTypes.DataType.Range:
-                    // For ranges the payload is the Value property, not dataValue itself, so the
-                    // range object must arrive wrapped in an outer value whose DataType is Range.
-                    // If Value is not a DataValue, the cast yields null and the extension is
-                    // called on null.
-                    value = (dataValue.Value as Fdi.DataTypes.DataValue).GetFdiRangeValueFromDmsRange();
+                    // The range value itself carries the typed RangeValue<T> tested below.
+                    value = dataValue.GetFdiRangeValueFromDmsRange();
                     break;
 
                 // Any data type without a case here, including types that can be sent the other
@@ -664,10 +660,8 @@ namespace ralnoDex.Service
                     break;
 
                 case DataType.EUInfo:
-                    // The EUInfo payload is read as the FDI EUInfo type even though the source is
-                    // the plug-in value, so this only works when Value already holds an FDI EUInfo
-                    // instance.
-                    Fdi.DataTypes.EUInfo fdiEuInfo = (dataValue.Value as Fdi.DataTypes.EUInfo);
+                    // The EUInfo payload is the plug-in EUInfo held in Value.
+                    EUInfo fdiEuInfo = (dataValue.Value as EUInfo);
                     Fdi.DataTypes.LocalizedText fdiLocalText = null;
                     if (fdiEuInfo != null && fdiEuInfo.DisplayName != null)
                     {
@@ -684,15 +678,14 @@ namespace ralnoDex.Service
                     }
                     else
                     {
-                        value = new Fdi.DataTypes.LocalizedTextValue(new Fdi.DataTypes.LocalizedText(text.Locale, text.Text));
+                        value = new Fdi.DataTypes.LocalizedTextValue(new Fdi.DataTypes.LocalizedText(text.Text, text.Locale));
                     }
 
                     break;
                 case DataType.Enum:
-                    // The enum is taken from the Value property and cast to the plug-in EnumValue
-                    // wrapper. When Value holds anything else the cast gives null and an empty FDI
-                    // EnumValue is produced.
-                    DataValues.EnumValue fdiEnumValue = (dataValue.Value) as DataValues.EnumValue;
+                    // The plug-in EnumValue wrapper carries the entry. Without an entry an empty
+                    // FDI EnumValue is produced.
+                    DataValues.EnumValue fdiEnumValue = dataValue as DataValues.EnumValue;
                     if (fdiEnumValue != null && fdiEnumValue.Value != null)
                     {
                         value = new Fdi.DataTypes.EnumValue(new Fdi.DataTypes.EnumEntry(fdiEnumValue.Value.Index, new Fdi.DataTypes.LocalizedText(fdiEnumValue.Value.Label.Text, fdiEnumValue.Value.Label.Locale)));

@@ -127,9 +127,9 @@ namespace ralnoDex.Service
                                                                 {
                                                                     _Log?.Exception("FdiCommunicationChannel.EndExitDirectAccess:: Exception is ", ex, LogType.General);
                                                                     // If exiting direct access fails, the parsed reply
-                                                                    // is still delivered, but the unlock step is skipped
-                                                                    // and the lock is never released.
+                                                                    // is still delivered, and the lock is released.
                                                                     dpiAsyncResult?.Complete(response);
+                                                                    ReleaseAfterFailure(false);
                                                                 }
                                                             }, null);
                                                         }
@@ -137,15 +137,17 @@ namespace ralnoDex.Service
                                                         {
                                                             _Log?.Exception("FdiCommunicationChannel.BeginExitDirectAccess:: Exception is ", ex, LogType.General);
                                                             dpiAsyncResult?.Complete(response);
+                                                            ReleaseAfterFailure(false);
                                                         }
                                                     }
                                                     catch (Exception ex)
                                                         {
                                                             // When a step fails after the lock is taken, the
-                                                            // error goes to the caller with no exit or unlock
-                                                            // attempt.
+                                                            // error goes to the caller, then direct access and
+                                                            // the lock are released.
                                                             _Log?.Exception("FdiCommunicationChannel.EndTransfer:: Exception is ", ex, LogType.General);
                                                             dpiAsyncResult?.HandleException(ex);
+                                                            ReleaseAfterFailure(true);
                                                         }
                                                     }, null);
 
@@ -154,12 +156,14 @@ namespace ralnoDex.Service
                                                 {
                                                     _Log?.Exception("FdiCommunicationChannel.BeginTransfer:: Exception is ", ex, LogType.General);
                                                     dpiAsyncResult?.HandleException(ex);
+                                                    ReleaseAfterFailure(true);
                                                 }
                                             }
                                             catch (Exception ex)
                                             {
                                                 _Log?.Exception("FdiCommunicationChannel.EndInitDirectAccess:: Exception is ", ex, LogType.General);
                                                 dpiAsyncResult?.HandleException(ex);
+                                                ReleaseAfterFailure(false);
                                             }
 
                                         }, null);
@@ -210,6 +214,47 @@ namespace ralnoDex.Service
 
         public void CancelTransaction(IAsyncResult asyncResult)
         {
+        }
+
+        /// <summary>
+        /// Releases the device lock after a failed step, leaving direct access first when asked.
+        /// </summary>
+        private void ReleaseAfterFailure(bool exitDirectAccess)
+        {
+            try
+            {
+                if (exitDirectAccess)
+                {
+                    _DeviceAccess?.DirectAccess?.BeginExitDirectAccess(false, (exitCallback) =>
+                    {
+                        try
+                        {
+                            _DeviceAccess?.DirectAccess?.EndExitDirectAccess(exitCallback);
+                        }
+                        catch (Exception ex)
+                        {
+                            _Log?.Exception("FdiCommunicationChannel.EndExitDirectAccess:: Exception is ", ex, LogType.General);
+                        }
+                        ReleaseAfterFailure(false);
+                    }, null);
+                    return;
+                }
+                _DeviceAccess?.AccessControl?.BeginExitLock(new NodeSpecifier(String.Empty, true), (unlockResult) =>
+                {
+                    try
+                    {
+                        _DeviceAccess?.AccessControl?.EndExitLock(unlockResult);
+                    }
+                    catch (Exception ex)
+                    {
+                        _Log?.Exception("FdiCommunicationChannel.EndExitLock:: Exception is ", ex, LogType.General);
+                    }
+                }, null);
+            }
+            catch (Exception ex)
+            {
+                _Log?.Exception("FdiCommunicationChannel.ReleaseAfterFailure:: Exception is ", ex, LogType.General);
+            }
         }
 
         /// <summary>

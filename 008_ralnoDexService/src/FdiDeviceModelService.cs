@@ -463,6 +463,9 @@ namespace ralnoDex.Service
             {
                 try
                 {
+                    // Converted before the lock is taken, so a conversion failure leaves no lock
+                    // behind.
+                    FdiList<Fdi.DeviceAccess.WriteSpecifier> convertedWriteVariables = variablesToWrite.ToFdiWriteSpecifier(context);
                     // Initialize lock.
                     NodeSpecifier lockNodeSpecifier = new NodeSpecifier(string.Empty, true);
                     _DeviceAccess?.AccessControl?.BeginInitLock(lockNodeSpecifier, "", (result) =>
@@ -472,9 +475,6 @@ namespace ralnoDex.Service
                             // The write is started only after the lock has been granted. If
                             // EndInitLock throws, no write is issued and the lock is not exited.
                             _DeviceAccess?.AccessControl?.EndInitLock(result);
-                            // Converted only after the lock is held, so a conversion failure
-                            // leaves the lock taken without any exit call on this path.
-                            FdiList<Fdi.DeviceAccess.WriteSpecifier> convertedWriteVariables = variablesToWrite.ToFdiWriteSpecifier(context);
                             IAsyncResult tmpAsyncResult = _DeviceAccess?.DeviceModel?.BeginWrite(convertedWriteVariables, returnInnerErrorInfo, (callBack) =>
                             {
                                 try

@@ -17,7 +17,7 @@ namespace ralnoDex.Core.Common
         /// Compares the string forms, so an item with value "3" matches the integer 3. A null value
         /// gives null, and when values repeat the first item wins.
         /// </summary>
-        public EnumItemDefinition GetItemMatchingValue(object value)
+        public virtual EnumItemDefinition GetItemMatchingValue(object value)
         {
 
             if (value == null)
@@ -106,11 +106,10 @@ namespace ralnoDex.Core.Common
     public class ConditionalEnumerationDefinition : EnumerationDefinition
     {
         /// <summary>
-        /// This hides the base method rather than overriding it, so a call through an
-        /// EnumerationDefinition reference runs the base search instead. Here the children are
-        /// groups, and each group holds the items.
+        /// Overrides the base search, so a call through an EnumerationDefinition reference also
+        /// lands here. Here the children are groups, and each group holds the items.
         /// </summary>
-        public new EnumItemDefinition GetItemMatchingValue(object value)
+        public override EnumItemDefinition GetItemMatchingValue(object value)
         {
             if (value == null)
             {

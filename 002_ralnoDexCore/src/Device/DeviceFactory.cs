@@ -103,9 +103,8 @@ namespace ralnoDex.Core.Device
             {
                 logger.Error($"DeviceFactory::CreateDevice:Unable to get the supported language for device {deviceTypeName}, returning false", LogType.Application);
             }
-            // Falls back to "en-US" only when no language matches. A match whose Culture is null
-            // still sets selectedLanguage to null.
-            selectedLanguage = supportlanguage == null ? selectedLanguage : supportlanguage.Culture;
+            // Falls back to "en-US" when no language matches or the match has no Culture.
+            selectedLanguage = supportlanguage?.Culture ?? selectedLanguage;
 
             DeviceModel deviceModel;
             // With no channel, the constructor overload without a communication channel is used.

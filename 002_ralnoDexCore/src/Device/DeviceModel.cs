@@ -72,11 +72,11 @@ namespace ralnoDex.Core.Device
         /// <summary>
         /// Holds the RequestQueueLock
         /// </summary>
-        protected object _RequestQueueLock = null;
+        protected object _RequestQueueLock = new object();
         /// <summary>
         /// Holds the RequestQueue
         /// </summary>
-        protected PriorityQueue<DPIRequest> _RequestQueue = null;
+        protected PriorityQueue<DPIRequest> _RequestQueue = new PriorityQueue<DPIRequest>();
         /// <summary>
         /// Holds the ControlFactory
         /// </summary>
@@ -259,6 +259,22 @@ namespace ralnoDex.Core.Device
             get { return _FdiDeviceModel; }
         }
 
+        /// <summary>
+        /// The culture of the model's texts, picked from the package's languages.
+        /// </summary>
+        public string CurrentCulture
+        {
+            get { return _CurrentCulture; }
+        }
+
+        /// <summary>
+        /// The online data source EnableCommunication created; null while offline.
+        /// </summary>
+        public IDataSource OnlineDataSource
+        {
+            get { return _OnlineDataSource; }
+        }
+
         public bool IsObserver
         {
             get
@@ -322,10 +338,35 @@ namespace ralnoDex.Core.Device
         #region Public Methods
       
         /// <summary>
-        /// Initializes the device model by initializing the various device definition parameters.
+        /// Initializes the device model, then its control factory. InitializeModel is the part
+        /// that names no WPF type.
         /// </summary>
         /// <returns>Returns true or false based on the result from the initialization.</returns>
         public bool Initialize()
+        {
+            if (!InitializeModel())
+            {
+                return false;
+            }
+
+            return InitializeControlFactory();
+        }
+
+        /// <summary>
+        /// Creates the control factory over the package's resource dictionary (WPF, UI thread).
+        /// </summary>
+        public bool InitializeControlFactory()
+        {
+            _ControlFactory = new ControlFactory(_Log);
+            return _ControlFactory.Initialize(_Package, _DeviceDefinition.PacakgeInfo.ResourceDictionary);
+        }
+
+        /// <summary>
+        /// Initializes the device model by initializing the various device definition parameters:
+        /// configurations, features, formatters, validators and the language.
+        /// </summary>
+        /// <returns>Returns true or false based on the result from the initialization.</returns>
+        public bool InitializeModel()
         {
             // Order matters here. The FDA configuration must load before the UI configuration and
             // the managers, which look up variable definitions in it.
@@ -398,16 +439,13 @@ namespace ralnoDex.Core.Device
                 _Log.Error("DeviceModel :: Initialize : Failed to initialize Validators", LogType.Application);
             }
 
-            _ControlFactory = new ControlFactory(_Log);
-            success = _ControlFactory.Initialize(_Package, resourcePath);
             // Handlers are attached only after the managers exist. A value change on either
             // manager then refreshes every active widget.
             _FeatureManager.FeatureValueChanged +=  new FeatureValueChangedDelegate(OnFeatureValueChanged);
             _FormatterManager.FormatterValueChanged += new FormatterValueChangedDelegate(OnFormatterValueChanged);
-            // The language culture is loaded last, after the control factory has been initialized
-            // with the resource dictionary path.
+            // The language culture is loaded last.
             _ResourceProvider.LoadLanguageCulture(_CurrentCulture);
-            return success;
+            return true;
         }
 
         /// <summary>
@@ -1442,7 +1480,7 @@ namespace ralnoDex.Core.Device
             DpiList<ReadResult> readResults = new DpiList<ReadResult>();
             foreach (ReadSpecifier item in ddItems)
             {
-                readResults.Add(new ReadResult(new DataTypes.DataValues.NullValue(), StatusCode.Bad, DateTime.Now, DateTime.Now, new DiagnosticInformation()));
+                readResults.Add(new ReadResult(new DataTypes.DataValues.NullValue(), StatusCode.Bad, DateTime.Now, DateTime.Now, new DiagnosticInformation()) { Name = item.Name });
             }
 
             return readResults;
@@ -1828,7 +1866,7 @@ namespace ralnoDex.Core.Device
 
                 // Given items are grouped by command as in the device-wide upload, using
                 // Operations.Write, and each group is then read from the device in one request.
-                Dictionary<string, List<string>> itemsToUpload = _OnlineDataSource.GroupVariablesByCommand(uploadItems, Operations.Write);
+                Dictionary<string, List<string>> itemsToUpload = _OnlineDataSource?.GroupVariablesByCommand(uploadItems, Operations.Write);
                 if (itemsToUpload == null || itemsToUpload.Count == 0)
                 {
                     abortCallback(new AbortMessage("No items to upload, data exchange impossible!!!"));
@@ -1884,6 +1922,24 @@ namespace ralnoDex.Core.Device
                 return true;
             }
 
+            // Upload reads online and writes offline, so it needs both sources.
+            if (_OnlineDataSource == null || _OfflineDataSource == null)
+            {
+                abortCallback(new AbortMessage("No data source, data exchange impossible!!!"));
+                _Log.Error("DeviceModel::ProcessUpload:Unable to start the upload operation, online or offline data source is null", LogType.Application);
+                asyncOperation?.Complete(false);
+                return false;
+            }
+
+            // The last group completes the operation, whatever its outcome.
+            Action<int> completeIfLast = group =>
+            {
+                if (group >= uploadItemCount && !asyncOperation.IsCompleted)
+                {
+                    asyncOperation.Complete(uploadResult);
+                }
+            };
+
             // The cache is cleared first so that the upload reads fresh values from the device
             // rather than values cached earlier on the online data source.
             if (_OnlineDataSource != null && _OnlineDataSource is ICacheManager)
@@ -1937,7 +1993,10 @@ namespace ralnoDex.Core.Device
                     percentComplete = (Int16)(percentage * 100);
                     ProgressInfo progInfo = new ProgressInfo((Int32)percentComplete);
                     progInfo.Message = uploadItemsMessage.ToString();
+                    // The invoke id names the progress display the caller opened for this upload.
+                    progInfo.TransactionId = asyncOperation.Id;
                     progressCallback(progInfo);
+                    int uploadGroup = itemsUploaded;
 
                     IAsyncResult asyncReadResult = _OnlineDataSource?.BeginRead(new OperationContext() { OperationMode = OperationMode.Online }, itemsToRead,
                         delegate(IAsyncResult asyncResult)
@@ -1946,6 +2005,8 @@ namespace ralnoDex.Core.Device
                     if (response == null)
                     {
                         _Log.Error("DeviceModel::ProcessUpload:Read Failed. Return response is null or invalid", LogType.Application);
+                        uploadResult = false;
+                        completeIfLast(uploadGroup);
                         return;
                     }
 
@@ -1968,6 +2029,7 @@ namespace ralnoDex.Core.Device
                         }
                         errorCallback(errorMessage.ToString());
                         uploadResult = false;
+                        completeIfLast(uploadGroup);
                         return;
                     }
 
@@ -2019,16 +2081,10 @@ namespace ralnoDex.Core.Device
                         }, null);
 
                     asyncWriteResult.AsyncWaitHandle.WaitOne();
-                    // Only the write callback of the last group completes the operation, with the
+                    // Only the read callback of the last group completes the operation, with the
                     // combined uploadResult. The IsCompleted check keeps it from being completed
                     // twice.
-                    if (itemsUploaded >= uploadItemCount)
-                    {
-                        if (!asyncOperation.IsCompleted)
-                        {
-                            asyncOperation.Complete(uploadResult);
-                        }
-                    }
+                    completeIfLast(uploadGroup);
                         }, null);
 
                     asyncReadResult.AsyncWaitHandle.WaitOne();
@@ -2106,7 +2162,7 @@ namespace ralnoDex.Core.Device
                 }
                 // Given items are grouped by command before processing, one group per device
                 // request.
-                Dictionary<string, List<string>> itemsToDownload = _OnlineDataSource.GroupVariablesByCommand(downloadItems, Operations.Write);
+                Dictionary<string, List<string>> itemsToDownload = _OnlineDataSource?.GroupVariablesByCommand(downloadItems, Operations.Write);
                 if(itemsToDownload == null || itemsToDownload.Count == 0)
                 {
                     abortCallback(new AbortMessage("No items to download, data exchange impossible!!!"));
@@ -2175,6 +2231,24 @@ namespace ralnoDex.Core.Device
                 return true;
             }
 
+            // Download reads offline and writes online, so it needs both sources.
+            if (_OnlineDataSource == null || _OfflineDataSource == null)
+            {
+                abortCallback(new AbortMessage("No data source, data exchange impossible!!!"));
+                _Log.Error("DeviceModel::ProcessDownload:Unable to start the download operation, online or offline data source is null", LogType.Application);
+                asyncOperation?.Complete(false);
+                return false;
+            }
+
+            // The last group completes the operation, whatever its outcome.
+            Action<int> completeIfLast = group =>
+            {
+                if (group >= downloadItemCount && !asyncOperation.IsCompleted)
+                {
+                    asyncOperation.Complete(downloadResult);
+                }
+            };
+
             // As in upload, feature and formatter values are read online first, so that the
             // IncludeIf expressions below are evaluated against the device's current feature set.
             ReadFeatureManager();
@@ -2228,21 +2302,18 @@ namespace ralnoDex.Core.Device
                         percentComplete = (Int16)(percentage * 100);
                         ProgressInfo progInfo = new ProgressInfo((Int32)percentComplete);
                         progInfo.Message = downloadItemsMessage.ToString();
+                        // The invoke id names the progress display the caller opened for this download.
+                        progInfo.TransactionId = asyncOperation.Id;
                         progressCallback(progInfo);
+                        int downloadGroup = itemsDownloaded;
 
                         // A skipped group still counts as processed. It advances the counter and
-                        // completes the operation when the count reaches the number of groups,
-                        // because no write callback will run for it.
+                        // completes the operation when it is the last group, because no write
+                        // callback will run for it.
                         if(isIncludeCriteriaSuccess == false)
                         {
                             itemsDownloaded++;
-                            if (itemsDownloaded >= downloadItemCount)
-                            {
-                                if (!asyncOperation.IsCompleted)
-                                {
-                                    asyncOperation.Complete(downloadResult);
-                                }
-                            }
+                            completeIfLast(downloadGroup);
                             continue;
                         }
 
@@ -2252,11 +2323,13 @@ namespace ralnoDex.Core.Device
                         delegate(IAsyncResult result)
                         {
                             DpiList<ReadResult> response = _OfflineDataSource.EndRead(result);
-                            // A null offline response returns without a write. Completion for this
-                            // group then rests on later groups.
+                            // A null offline response returns without a write; the group counts as
+                            // failed.
                             if (response == null)
                             {
                                 _Log.Error("DeviceModel::ProcessDownload:Read Failed. Return response is null or invalid", LogType.Application);
+                                downloadResult = false;
+                                completeIfLast(downloadGroup);
                                 return;
                             }
 
@@ -2270,12 +2343,13 @@ namespace ralnoDex.Core.Device
                                 foreach (ReadSpecifier res in itemsToRead)
                                 {
                                     VariableDefinition varDef = _FDADeviceConfiguration?.GetVariableDefinition(res.Name);
-                                    errorMessage.AppendLine(_ResourceProvider?.GetString(varDef.Label));
+                                    errorMessage.AppendLine(_ResourceProvider?.GetString(varDef?.Label));
                                 }
                                 
                                 _Log.Error(String.Format("DeviceModel::ProcessDownload: {0}", errorMessage.ToString()), LogType.Application);
                                 downloadResult = false;
                                 errorCallback?.Invoke(errorMessage.ToString());
+                                completeIfLast(downloadGroup);
                                 return;
                             }
 
@@ -2299,6 +2373,8 @@ namespace ralnoDex.Core.Device
                                     DpiList<WriteResult> writeResult = _OnlineDataSource?.EndWrite(result1);
                                     if (writeResult == null)
                                     {
+                                        downloadResult = false;
+                                        completeIfLast(downloadGroup);
                                         return;
                                     }
                                     
@@ -2321,17 +2397,9 @@ namespace ralnoDex.Core.Device
                                         errorCallback?.Invoke(errorMessage.ToString());
                                     }
 
-                                    // Completion uses the counter shared with the loop. The loop
-                                    // increments it only after this callback's write has been
-                                    // waited on, so the last group sees the count equal to the
-                                    // number of groups.
-                                    if (itemsDownloaded >= downloadItemCount)
-                                    {
-                                        if (!asyncOperation.IsCompleted)
-                                        {
-                                            asyncOperation.Complete(downloadResult);
-                                        }
-                                    }
+                                    // Completion uses this group's own number, not the counter
+                                    // the loop advances meanwhile.
+                                    completeIfLast(downloadGroup);
                                 }, null);
                             
 

@@ -262,8 +262,15 @@ namespace ralnoDex.Core.Subscription
                 ReadResultItemsEventArgs eventArgs = new ReadResultItemsEventArgs(ToDpiReadResult(changeNotificationData));
 
                 // BeginInvoke runs the handlers on a thread-pool thread, off the device callback
-                // thread, so any WPF access in a handler must go through the dispatcher.
-                _DeviceSubscriptionEvent.BeginInvoke(this, eventArgs, null, null);
+                // thread, so any WPF access in a handler must go through the dispatcher. It takes
+                // one handler at a time.
+                if (_DeviceSubscriptionEvent != null)
+                {
+                    foreach (DeviceSubscriptionEventDelegate handler in _DeviceSubscriptionEvent.GetInvocationList())
+                    {
+                        handler.BeginInvoke(this, eventArgs, null, null);
+                    }
+                }
             }
         }
 

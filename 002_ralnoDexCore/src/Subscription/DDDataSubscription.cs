@@ -234,8 +234,12 @@ namespace ralnoDex.Core.Subscription
                 if (_DeviceSubscriptionEvent != null)
                 {
                     // BeginInvoke queues the handlers instead of running them here, so the
-                    // server's callback thread does not wait on subscriber code.
-                    _DeviceSubscriptionEvent.BeginInvoke(this, eventArgs, null, null);
+                    // server's callback thread does not wait on subscriber code. It takes one
+                    // handler at a time.
+                    foreach (DeviceSubscriptionEventDelegate handler in _DeviceSubscriptionEvent.GetInvocationList())
+                    {
+                        handler.BeginInvoke(this, eventArgs, null, null);
+                    }
                 }
                 _IsActive = false;
             }

@@ -529,6 +529,14 @@ namespace ralnoDex.Core.Subscription
             if (_ItemsToSubscribe == null || _ItemsToSubscribe.Count == 0)
                 return;
 
+            // The timer stays off while the read is outstanding; the read callback below is what
+            // turns it back on, so it is switched off before the read starts.
+            if (_Timer != null)
+            {
+                _Timer.AutoReset = false;
+                _Timer.Enabled = false;
+            }
+
             if (_IsActive)
             {
                 _AsyncResult = _Device.Read(new OperationContext { Priority = this.Priority, OperationMode = this.OperationMode },
@@ -556,14 +564,6 @@ namespace ralnoDex.Core.Subscription
                                                         }
                                                     }
                                                 }, null, null);
-            }
-
-            // The timer stays off while the read is outstanding; the read callback above is what
-            // turns it back on.
-            if (_Timer != null)
-            {
-                _Timer.AutoReset = false;
-                _Timer.Enabled = false;
             }
 
         }

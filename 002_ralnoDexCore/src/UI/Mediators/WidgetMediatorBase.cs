@@ -12,7 +12,7 @@ namespace ralnoDex.Core.UI.Mediators
     /// <summary>
     /// WidgetMediatorBase class
     /// </summary>
-    public class WidgetMediatorBase
+    public class WidgetMediatorBase : IWidgetMediator
     {
         /// <summary>
         /// Base for mediators. Every hook is an empty virtual, so a subclass overrides only the

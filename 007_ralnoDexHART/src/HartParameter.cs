@@ -3,13 +3,11 @@ using System.Linq;
 
 using ralnoDex.Core;
 using ralnoDex.Core.Formatters;
-using ralnoDex.Core.ServiceProvider;
 using ralnoDex.Core.Log;
-using Microsoft.Practices.Prism.PubSubEvents;
 
 
 
-namespace ZenveTor_HART_ImportExportUIP
+namespace ralnoDex.HART
 {
     /// <summary>
     /// This class represents the Parameter with DataType
@@ -465,13 +463,12 @@ namespace ZenveTor_HART_ImportExportUIP
                     case "HexDecimal":
                         {
                             var str = _Value.ToString();
-                            // Each pair of hex digits becomes one byte. After the reverse, the
-                            // first pair ends up last. For example, "1234" packs to 34 12.
+                            // Each pair of hex digits becomes one byte, in text order, as Unpack
+                            // reads them. For example, "1234" packs to 12 34.
                             byte[] tempBytes = Enumerable.Range(0, str.Length)
                                 .Where(x => x % 2 == 0)
                                 .Select(x => Convert.ToByte(str.Substring(x, 2), 16))
                                 .ToArray();
-                            Array.Reverse(tempBytes);
                             Array.Copy(tempBytes, 0, retval, 0, retval.Length);
                         }
                         break;
@@ -643,15 +640,15 @@ namespace ZenveTor_HART_ImportExportUIP
                     case "Int24":
                         {
                             int temp = 0;
-                            // Three bytes fill only the low 24 bits, so the result is never
-                            // negative here. For example, FF FF FF gives 16777215.
+                            // Three bytes fill the low 24 bits; the shifts below extend the sign,
+                            // as Pack writes two's complement. For example, FF FF FF gives -1.
                             for (int index = 0, loopIndex = 0; loopIndex < 3; loopIndex++)
                             {
                                 temp <<= 8;
                                 temp |= dataBuffer[index];
                                 index++;
                             }
-                            _Value = temp;
+                            _Value = (temp << 8) >> 8;
                         }
                         break;
                     case "UInt32":
@@ -776,7 +773,7 @@ namespace ZenveTor_HART_ImportExportUIP
                         {
                             // Gives the year, month and day used for the unpacked time.
                             var time = DateTime.Now;
-                            int val = dataBuffer[0];
+                            long val = dataBuffer[0];
                             for (int index = 1; index < dataBuffer.Length; index++)
                             {
                                 val = (val << 8) | dataBuffer[index];
@@ -784,9 +781,9 @@ namespace ZenveTor_HART_ImportExportUIP
 
                             // Converts the count of 1/32000 second units back to whole seconds and
                             // drops the remainder.
-                            int secs1 = val / 32000;
-                            int ssecs = val / (1920000);
-                            int msec1 = val / (115200000);
+                            int secs1 = (int)(val / 32000);
+                            long ssecs = val / (1920000);
+                            long msec1 = val / (115200000);
 
                             var totalSeconds = secs1;
 

@@ -1,4 +1,4 @@
-namespace ZenveTor_HART_ImportExportUIP
+namespace ralnoDex.HART
 {
     /// <summary>
     /// Progress value given to the device read, as a whole percentage.
