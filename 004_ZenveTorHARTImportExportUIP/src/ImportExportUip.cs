@@ -66,17 +66,16 @@ namespace ZenveTor_HART_ImportExportUIP
             _CommunicationChannel = new FdiCommunicationChannel(deviceAccess, Log);
             _FrameUi = new FdiFrameUiServices(frame, Log);
 
-            DeviceModel = DeviceFactory.CreateDeviceModel(cultureCode, DeviceTypeName, PackageInformation, null, _FrameUi, _FdiDeviceModel);
+            DeviceModel = DeviceFactory.CreateDeviceModel(cultureCode, DeviceTypeName, PackageInformation,
+                new FdiOfflineCommunicationChannel(deviceAccess, Log), _FrameUi, _FdiDeviceModel);
             if (DeviceModel == null)
             {
                 Log.Error("ImportExportUip::Open: No device model for the package", LogType.Application);
                 return null;
             }
 
-            // The variable definitions that reads and writes are routed by, and the texts of the model's language;
-            // Initialize loads the rest with the UI.
-            DeviceModel.InitializeFDAConfiguration(DeviceModel.DeviceDefinition.PacakgeInfo.FdaConfiguration);
-            DeviceModel.ResourceProvider.LoadLanguageCulture(DeviceModel.CurrentCulture);
+            // Configurations, features, formatters, validators and the language; the control factory comes with the UI.
+            DeviceModel.InitializeModel();
             if (context == Context.Online && !DeviceModel.EnableCommunication(_CommunicationChannel))
             {
                 Log.Error("ImportExportUip::Open: Failed to go online", LogType.Application);
@@ -86,11 +85,15 @@ namespace ZenveTor_HART_ImportExportUIP
         }
 
         /// <summary>
-        /// Initializes the device model's UI part and creates the view model over the opened model (WPF).
+        /// Builds the device model's control factory once and creates the view model over the opened model (WPF).
         /// </summary>
         public BaseViewModel CreateViewModel()
         {
-            DeviceModel.Initialize();
+            if (DeviceModel.ControlFactory == null)
+            {
+                DeviceModel.InitializeControlFactory();
+            }
+
             return new BaseViewModel(_Context, DeviceModel.TypeLoader as TypeLoader, PackageInformation, Log, _DeviceAccess, _FdiDeviceModel, DeviceModel)
             {
                 HartDataSource = DeviceModel.OnlineDataSource as HartDataSource,

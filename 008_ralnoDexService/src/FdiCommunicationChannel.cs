@@ -65,8 +65,9 @@ namespace ralnoDex.Service
                 try
                 {
                     // Lock and direct access are both keyed by the request Id, so a null request
-                    // throws here and is reported as a BeginInitLock failure.
-                    _DeviceAccess?.AccessControl?.BeginInitLock(new NodeSpecifier(String.Empty, true),
+                    // throws here and is reported as a BeginInitLock failure; so does a channel
+                    // already disposed, whose operation would otherwise never complete.
+                    _DeviceAccess.AccessControl.BeginInitLock(new NodeSpecifier(String.Empty, true),
                                 transactionRequest.Id, (lockresult) =>
                                 {
                                     try

@@ -1,6 +1,7 @@
 // Stands in for the FDI host's device access (Fdi.DeviceAccess.IDeviceAccess) over the stand-in HART device: DD reads
 // and writes by node name, subscriptions with data-change callbacks, locks, and HART direct-access transfers in the HART
-// profile's sendData/receiveData XML. Every Begin* completes at once and calls its callback once; End* gives the result.
+// profile's sendData/receiveData XML. Nodes not used online are the host's offline data set, a table beside the
+// device's. Every Begin* completes at once and calls its callback once; End* gives the result.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -40,6 +41,7 @@ namespace FdiHost
 
         readonly HartDevice _Device;
         readonly Dictionary<SubscriptionId, Subscription> _Subscriptions = new Dictionary<SubscriptionId, Subscription>();
+        readonly Dictionary<string, object> _Offline = new Dictionary<string, object>();
         int _Locks, _DirectAccess;
 
         public DeviceAccess(HartDevice device)
@@ -51,6 +53,12 @@ namespace FdiHost
         public IDeviceModelServices DeviceModel => this;
         public IAccessControl AccessControl => this;
         public IDirectAccess DirectAccess => this;
+
+        /// <summary>A value of the offline data set.</summary>
+        public bool TryGetOfflineValue(string name, out object value)
+        {
+            lock (_Offline) return _Offline.TryGetValue(name ?? string.Empty, out value);
+        }
 
         static IAsyncResult Begin(Func<object> work, AsyncCallback callback, object state)
         {
@@ -98,7 +106,8 @@ namespace FdiHost
                 {
                     object value = null;
                     StatusCode status = item.AttributeType != AttributeType.Value ? StatusCode.BadAttributeIdInvalid
-                        : _Device.TryGetValue(item.Node?.NodePath, out value) ? StatusCode.Good : StatusCode.BadNodeIdInvalid;
+                        : (item.Node?.UseOnline == false ? TryGetOfflineValue(item.Node.NodePath, out value) : _Device.TryGetValue(item.Node?.NodePath, out value))
+                        ? StatusCode.Good : StatusCode.BadNodeIdInvalid;
                     results.Add(new ReadResult(status == StatusCode.Good ? ToDataValue(value) : new NullValue(), status, DateTime.Now, DateTime.Now,
                         ErrorInfo(status, item.Node?.NodePath, returnInnerErrorInfo)));
                 }
@@ -115,7 +124,7 @@ namespace FdiHost
         {
             return Begin(() =>
             {
-                if (Volatile.Read(ref _Locks) == 0)
+                if (Volatile.Read(ref _Locks) == 0 && itemsToWrite.Exists(i => i.Node?.UseOnline != false))
                 {
                     throw new FdiLockRequiredException("Writing needs the device lock.");
                 }
@@ -124,7 +133,8 @@ namespace FdiHost
                 foreach (WriteSpecifier item in itemsToWrite)
                 {
                     object old;
-                    StatusCode status = !_Device.TryGetValue(item.Node?.NodePath, out old) ? StatusCode.BadNodeIdInvalid
+                    StatusCode status = item.Node?.UseOnline == false ? WriteOffline(item)
+                        : !_Device.TryGetValue(item.Node?.NodePath, out old) ? StatusCode.BadNodeIdInvalid
                         : item.Value == null ? StatusCode.BadTypeMismatch
                         : _Device.Write(item.Node.NodePath, item.Value.Value) ? StatusCode.Good : StatusCode.BadTypeMismatch;
                     results.Add(new WriteResult(status, ErrorInfo(status, item.Node?.NodePath, returnInnerErrorInfo)));
@@ -132,6 +142,18 @@ namespace FdiHost
 
                 return results;
             }, asyncCallback, asyncState);
+        }
+
+        /// <summary>Any name may be stored in the offline data set; the device and its change counter stay as they are.</summary>
+        StatusCode WriteOffline(WriteSpecifier item)
+        {
+            if (item.Value?.Value == null)
+            {
+                return StatusCode.BadTypeMismatch;
+            }
+
+            lock (_Offline) _Offline[item.Node.NodePath ?? string.Empty] = item.Value.Value;
+            return StatusCode.Good;
         }
 
         public FdiList<WriteResult> EndWrite(IAsyncResult asyncResult) => End<FdiList<WriteResult>>(asyncResult);

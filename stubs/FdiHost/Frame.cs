@@ -18,13 +18,17 @@ namespace FdiHost
         /// <summary>Audit-trail entries as the host would log them.</summary>
         public List<string> AuditTrailEntries { get; } = new List<string>();
 
-        /// <summary>Created on first use: its message boxes name WPF types, which Mono cannot load.</summary>
+        /// <summary>Created on first use: with message boxes where WPF loads; Mono cannot load their class.</summary>
         public IFrameUserInterface FrameUi => _FrameUi ?? (_FrameUi = CreateFrameUi());
 
         public IAuditTrailService AuditTrail => this;
 
+        static IFrameUserInterface CreateFrameUi() =>
+            Type.GetType("System.Windows.MessageBox, PresentationFramework, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") != null
+                ? CreateMessageBoxFrameUi() : new FrameUserInterface();
+
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static IFrameUserInterface CreateFrameUi() => new FrameUserInterface();
+        static IFrameUserInterface CreateMessageBoxFrameUi() => new MessageBoxFrameUserInterface();
 
         public void Notify(FdiList<AuditTrailNotification> notifications, string additionalDescription, bool isOnlineNotification)
         {
@@ -93,6 +97,17 @@ namespace FdiHost
 
         public void EndCloseDtmUi(IAsyncResult asyncResult) { }
 
+        public IProgressUi ShowProgress(string message, CancelEventHandler cancelCallback)
+        {
+            Progress progress = new Progress { Message = message, Cancel = cancelCallback };
+            lock (Progresses) Progresses.Add(progress);
+            return progress;
+        }
+    }
+
+    /// <summary>The frame's UI services with the message boxes (WPF types).</summary>
+    public class MessageBoxFrameUserInterface : FrameUserInterface, IMessageBoxUi
+    {
         public System.Windows.MessageBoxResult ShowMessageBox(string messageBoxText) =>
             ShowMessageBox(messageBoxText, null, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.None, System.Windows.MessageBoxResult.OK);
 
@@ -109,13 +124,6 @@ namespace FdiHost
         {
             lock (Messages) Messages.Add(string.IsNullOrEmpty(caption) ? messageBoxText : caption + ": " + messageBoxText);
             return defaultResult;
-        }
-
-        public IProgressUi ShowProgress(string message, CancelEventHandler cancelCallback)
-        {
-            Progress progress = new Progress { Message = message, Cancel = cancelCallback };
-            lock (Progresses) Progresses.Add(progress);
-            return progress;
         }
     }
 }

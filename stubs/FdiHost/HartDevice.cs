@@ -59,6 +59,7 @@ namespace FdiHost
             ["DeviceSpecificStatus0"] = (byte)0,
             ["/ParameterSet/PhysicalBlockFEB_transmType"] = (byte)1,
             ["/ParameterSet/PhysicalBlockFEB_longTag"] = "FLOW-01",
+            ["/ParameterSet/PhysicalBlockFEB_pvDecimals"] = (byte)2,
         };
 
         readonly ILogger _Log = new Logger("HartDevice", AppDomain.CurrentDomain.BaseDirectory);

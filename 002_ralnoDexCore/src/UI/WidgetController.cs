@@ -31,7 +31,7 @@ namespace ralnoDex.Core.UI
             Definition = definition;
             Device = device;
             _Mode = mode;
-            _Log = device.Logger;
+            _Log = device?.Logger;
             BindableItemCollection = new DataItemCollection();
             MediatorCollection = new MediatorCollection();
             WidgetSubscriptions = new DeviceDataSubscriptionCollection();
@@ -87,7 +87,8 @@ namespace ralnoDex.Core.UI
         public IDeviceDataSubscription CreateSubscription(SubscriptionDefinition subscriptionDefintion)
         {
             Priorities priority;
-            Enum.TryParse(subscriptionDefintion.Priority, out priority);
+            if (!Enum.TryParse(subscriptionDefintion.Priority, out priority))
+                priority = Priorities.Medium;
             IDeviceDataSubscription subscription = subscriptionDefintion.UpdateOnce
                 ? new DeviceDataSubscription(subscriptionDefintion.Name, Device)
                 : (IDeviceDataSubscription)new DeviceDataIntervalSubscription(subscriptionDefintion.Name, Device, subscriptionDefintion.PublishingInterval);
