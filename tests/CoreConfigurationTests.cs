@@ -13,23 +13,6 @@ namespace ralnoDex.Tests
 {
     public class CoreConfigurationTests
     {
-        /// <summary>
-        /// Test helper: a package whose files are strings and whose folder is the test output,
-        /// so the real TypeLoader finds ralnoDex.Core.dll there.
-        /// </summary>
-        private class StringPackage : IDPIPackage
-        {
-            public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
-            public string AppplicationPath => Path.GetDirectoryName(typeof(Configuration).Assembly.Location);
-            public string GetFileAbsoultePath(string relativePath) => Path.Combine(AppplicationPath, relativePath);
-            public StreamReader GetFileStreamReader(string relativePath) => throw new NotSupportedException();
-            public Stream GetFileStream(string relativePath) => throw new NotSupportedException();
-            public string GetFileContent(string relativePath) => Files.TryGetValue(relativePath, out string text) ? text : null;
-            public byte[] GetFileBinaryData(string relationPath) => throw new NotSupportedException();
-            public bool Load() => true;
-            public void Dispose() { }
-        }
-
         private const string Header = @"<configuration>
   <configSections>
     <section name='typeSection' type='ralnoDex.Core.Configuration.ConfigurationElementTypeSection, ralnoDex.Core'/>

@@ -18,21 +18,6 @@ namespace ralnoDex.Tests
 {
     public class HartTests
     {
-        /// <summary>Test helper: package files as strings; an assembly is the one already loaded (for the TypeLoader).</summary>
-        private class StringPackage : IDPIPackage
-        {
-            public readonly Dictionary<string, string> Files = new Dictionary<string, string>();
-            public string AppplicationPath => Path.GetDirectoryName(typeof(HartCommand).Assembly.Location);
-            public string GetFileAbsoultePath(string relativePath) =>
-                Array.Find(AppDomain.CurrentDomain.GetAssemblies(), a => a.GetName().Name + ".dll" == relativePath)?.Location;
-            public StreamReader GetFileStreamReader(string relativePath) => throw new NotSupportedException();
-            public Stream GetFileStream(string relativePath) => throw new NotSupportedException();
-            public string GetFileContent(string relativePath) => Files.TryGetValue(relativePath, out string text) ? text : null;
-            public byte[] GetFileBinaryData(string relationPath) => throw new NotSupportedException();
-            public bool Load() => true;
-            public void Dispose() { }
-        }
-
         /// <summary>Test helper: a device answering each HART request with the reply bytes (code, status, data) given.</summary>
         private class FakeChannel : IOnlineCommunicationChannel
         {
