@@ -111,8 +111,11 @@ namespace ralnoDex.Tests
         public void CancelledUpload_EndsWithTheCancellation()
         {
             DeviceModel model = Open();
-            IAsyncResult upload = model.BeginUpload(Guid.NewGuid(), p => { }, a => { }, e => { }, null, null);
+            // The first group's progress waits for the cancel, so the next group boundary sees it.
+            var cancelled = new ManualResetEvent(false);
+            IAsyncResult upload = model.BeginUpload(Guid.NewGuid(), p => cancelled.WaitOne(), a => { }, e => { }, null, null);
             model.CancelUploadDownload(upload);
+            cancelled.Set();
             Assert.Throws<DpiAsyncOperationCancelledException>(() => End(upload, model.EndUpload));
         }
 
