@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Resources;
 using System.Threading.Tasks;
 using DTMFEW5xxFEX6xxFExx1xHART.Ui.View;
 using DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel;
@@ -51,7 +50,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui
         {
             host.Log.Info("DeviceUiHost (+) BeginLoadDeviceUI");
             _AboutView = new AboutView(host.Log, host.DtmInfo, host.UIConnector);
-            _StatusBar = new FdtStatusBarViewModel(host.DtmInfo, GetResourceManager(host.DtmInfo), host.Dispatcher, host.EditContextManager);
+            _StatusBar = new FdtStatusBarViewModel(host.DtmInfo, AboutView.GetResourceManger(CultureInfo.GetCultureInfo((int)host.DtmInfo.LanguageID)), host.Dispatcher, host.EditContextManager);
             _ApplyCommand = new ApplyCommand(host.Dispatcher, host.EditContextManager, host.Log);
             _RevertCommand = new RevertCommand(host.Dispatcher, host.EditContextManager, host.Log);
 
@@ -60,16 +59,6 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui
             host.ApplyCommand = _ApplyCommand;
             host.RevertCommand = _RevertCommand;
             host.Log.Info("DeviceUiHost (-) BeginLoadDeviceUI");
-        }
-
-        /// <summary>
-        /// The same choice as AboutView: the resources of the DTM's language, English for any other culture.
-        /// </summary>
-        static ResourceManager GetResourceManager(DtmInfo dtmInfo)
-        {
-            string culture = CultureInfo.GetCultureInfo((int)dtmInfo.LanguageID).Name;
-            string language = Array.IndexOf(new[] { "ru-RU", "zh-CN", "fr-FR", "de-DE", "es-ES", "it-IT", "ja-JP" }, culture) >= 0 ? culture.Substring(0, 2).ToUpperInvariant() : "EN";
-            return new ResourceManager("DTMFEW5xxFEX6xxFExx1xHART.Ui.Resources.Strings.Resources-" + language, typeof(DeviceUiHost).Assembly);
         }
 
         public void Dispose()

@@ -252,7 +252,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.View
         /// The culture name must match exactly. Any other culture, such as "en-GB" or "de-AT",
         /// falls back to the English resources.
         /// </summary>
-        private ResourceManager GetResourceManger(CultureInfo culture)
+        internal static ResourceManager GetResourceManger(CultureInfo culture)
         {
             if (culture.Name == "en-US")
             {
