@@ -111,18 +111,7 @@ namespace ralnoDex.Service
                                                                     // this unlock finishes. An unlock failure is only
                                                                     // logged.
                                                                     dpiAsyncResult?.Complete(response);
-                                                                    _DeviceAccess.AccessControl.BeginExitLock(new NodeSpecifier(String.Empty, true),
-                                                                        (unlockResult) =>
-                                                                        {
-                                                                            try
-                                                                            {
-                                                                                _DeviceAccess?.AccessControl?.EndExitLock(unlockResult);
-                                                                            }
-                                                                            catch (Exception ex)
-                                                                            {
-                                                                                _Log?.Exception("FdiCommunicationChannel.EndExitLock:: Exception is ", ex, LogType.General);
-                                                                            }
-                                                                        }, null);
+                                                                    ReleaseLock(false);
                                                                 }
                                                                 catch (Exception ex)
                                                                 {
@@ -130,7 +119,7 @@ namespace ralnoDex.Service
                                                                     // If exiting direct access fails, the parsed reply
                                                                     // is still delivered, and the lock is released.
                                                                     dpiAsyncResult?.Complete(response);
-                                                                    ReleaseAfterFailure(false);
+                                                                    ReleaseLock(false);
                                                                 }
                                                             }, null);
                                                         }
@@ -138,7 +127,7 @@ namespace ralnoDex.Service
                                                         {
                                                             _Log?.Exception("FdiCommunicationChannel.BeginExitDirectAccess:: Exception is ", ex, LogType.General);
                                                             dpiAsyncResult?.Complete(response);
-                                                            ReleaseAfterFailure(false);
+                                                            ReleaseLock(false);
                                                         }
                                                     }
                                                     catch (Exception ex)
@@ -148,7 +137,7 @@ namespace ralnoDex.Service
                                                             // the lock are released.
                                                             _Log?.Exception("FdiCommunicationChannel.EndTransfer:: Exception is ", ex, LogType.General);
                                                             dpiAsyncResult?.HandleException(ex);
-                                                            ReleaseAfterFailure(true);
+                                                            ReleaseLock(true);
                                                         }
                                                     }, null);
 
@@ -157,14 +146,14 @@ namespace ralnoDex.Service
                                                 {
                                                     _Log?.Exception("FdiCommunicationChannel.BeginTransfer:: Exception is ", ex, LogType.General);
                                                     dpiAsyncResult?.HandleException(ex);
-                                                    ReleaseAfterFailure(true);
+                                                    ReleaseLock(true);
                                                 }
                                             }
                                             catch (Exception ex)
                                             {
                                                 _Log?.Exception("FdiCommunicationChannel.EndInitDirectAccess:: Exception is ", ex, LogType.General);
                                                 dpiAsyncResult?.HandleException(ex);
-                                                ReleaseAfterFailure(false);
+                                                ReleaseLock(false);
                                             }
 
                                         }, null);
@@ -218,9 +207,9 @@ namespace ralnoDex.Service
         }
 
         /// <summary>
-        /// Releases the device lock after a failed step, leaving direct access first when asked.
+        /// Releases the device lock, leaving direct access first when asked; a failure is only logged.
         /// </summary>
-        private void ReleaseAfterFailure(bool exitDirectAccess)
+        private void ReleaseLock(bool exitDirectAccess)
         {
             try
             {
@@ -236,7 +225,7 @@ namespace ralnoDex.Service
                         {
                             _Log?.Exception("FdiCommunicationChannel.EndExitDirectAccess:: Exception is ", ex, LogType.General);
                         }
-                        ReleaseAfterFailure(false);
+                        ReleaseLock(false);
                     }, null);
                     return;
                 }
@@ -254,7 +243,7 @@ namespace ralnoDex.Service
             }
             catch (Exception ex)
             {
-                _Log?.Exception("FdiCommunicationChannel.ReleaseAfterFailure:: Exception is ", ex, LogType.General);
+                _Log?.Exception("FdiCommunicationChannel.ReleaseLock:: Exception is ", ex, LogType.General);
             }
         }
 
