@@ -29,7 +29,7 @@ namespace ralnoDex.Tests
   </typeSection>
 ";
 
-        private static FDADeviceConfiguration Load(string sections)
+        internal static FDADeviceConfiguration Load(string sections)
         {
             var package = new StringPackage();
             package.Files["fda.xml"] = Header + sections + "</configuration>";

@@ -25,7 +25,10 @@ namespace ralnoDex.Tests
             public readonly ManualResetEvent Entered = new ManualResetEvent(false);
             public int DeviceReads;
 
-            public TableDataSource(ILogger log) : base(new DPIContainer(log), log) { }
+            public TableDataSource(ILogger log) : base(new DPIContainer(log), log)
+            {
+                _FDAConfiguration = CoreConfigurationTests.Load("<variableSection><Variable name='PV' isCacheable='true'/></variableSection>");
+            }
 
             protected override void Read(DPIReadRequest request)
             {

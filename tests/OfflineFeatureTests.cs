@@ -157,7 +157,7 @@ namespace ralnoDex.Tests
             model.FormatterManager.FormattersReadComplete += () => read.Set();
             model.FormatterManager.SubscribeAll(OperationMode.Online);
             Assert.True(read.WaitOne(10000));
-            Assert.Equal("12.50", model.GetFormattedText("DynamicPrecision", 12.5f, "PV"));
+            Assert.Equal("12.50", model.GetFormattedText("DynamicPrecision", 12.5f, model.GetVariableDefinition("PV").DisplayFormat));
         }
 
         [Theory]

@@ -143,12 +143,16 @@ namespace ralnoDex.Tests
         }
 
         [Fact]
-        public void ChangedCounter_ClearsTheReadCache()
+        public void LiveValues_AreReadFresh_WhileACachedValueWaitsForTheChangedCounter()
         {
             DeviceModel model = Open();
-            Assert.Equal(100f, Read(model, "URV")["URV"].GetValue());
+            Dictionary<string, ReadResult> results = Read(model, "URV", "PV", "DeviceStatus");
+            Assert.Equal(new object[] { 100f, 12.5f, (byte)0 }, new[] { results["URV"].GetValue(), results["PV"].GetValue(), results["DeviceStatus"].GetValue() });
             _Device["URV"] = 42f;
-            Assert.Equal(100f, Read(model, "URV")["URV"].GetValue());
+            _Device["PV"] = 6.5f;
+            _Device["DeviceSpecificStatus0"] = (byte)0x01;
+            results = Read(model, "URV", "PV", "DeviceStatus");
+            Assert.Equal(new object[] { 100f, 6.5f, (byte)2 }, new[] { results["URV"].GetValue(), results["PV"].GetValue(), results["DeviceStatus"].GetValue() });
 
             // The first command-0 poll only notes the counter.
             Assert.True(SpinWait.SpinUntil(() => { lock (_Device.Commands) return _Device.Commands.Contains(0); }, 5000));

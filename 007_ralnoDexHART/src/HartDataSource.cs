@@ -153,8 +153,8 @@ namespace ralnoDex.HART
             var readResults = this.GetDefaultReadResults(ref lstReadItems);
             try
             {
-                // Only items missing from the cache are grouped into commands and sent to the
-                // device. Cached items are filled into readResults here.
+                // Only items the cache does not serve (missing or not cacheable) are grouped into
+                // commands and sent to the device. Cached items are filled into readResults here.
                 var lstUnCachedItems = this.ValidateCache(readRequest.ReadSpecifiers, ref readResults);
 
                 Dictionary<string, List<string>> readCmdMap = this.GetReadCommandMap(lstUnCachedItems);

@@ -1,32 +1,17 @@
-using System;
 using ralnoDex.DataTypes.DataValues;
 
 namespace ralnoDex.Core.Cache
 {
     /// <summary>
-    /// A cached parameter value with the time it was stored and its max age.
+    /// A cached parameter value.
     /// </summary>
     public class CacheParameter
     {
-        public CacheParameter(DataValue value, TimeSpan maxAge)
+        public CacheParameter(DataValue value)
         {
             Value = value;
-            MaxAge = maxAge;
-            Timestamp = DateTime.Now;
         }
 
         public DataValue Value { get; private set; }
-
-        public TimeSpan MaxAge { get; private set; }
-
-        public DateTime Timestamp { get; private set; }
-
-        /// <summary>
-        /// True once the value is older than MaxAge.
-        /// </summary>
-        public bool IsExpired
-        {
-            get { return DateTime.Now - Timestamp > MaxAge; }
-        }
     }
 }

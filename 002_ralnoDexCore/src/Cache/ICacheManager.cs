@@ -5,13 +5,13 @@ using ralnoDex.DataTypes.DataValues;
 namespace ralnoDex.Core.Cache
 {
     /// <summary>
-    /// Cache of parameter values with their max age. Setting a parameter returns false when it is
+    /// Cache of parameter values. Setting a parameter returns false when it is
     /// not updated, and the clear overloads drop either everything or just the listed names.
     /// </summary>
     public interface ICacheManager
     {
         /// <summary>
-        /// Used to get the cache parameter value(Parameter Value, Max Age) for the corresponding parameter name 
+        /// Used to get the cache parameter value for the corresponding parameter name 
         /// </summary>
         /// <param name="name">Parameter name to get the values of the parameter</param>
         /// <returns>Cache Parameter for the corresponding parameter in the cache</returns>

@@ -175,7 +175,8 @@ namespace ralnoDex.Core.DataAccess
         #region Cache
         /// <summary>
         /// Fills the results of the cached items with their cached value (Good) and returns the
-        /// items that are not in the cache.
+        /// items to read from the device: those not in the cache and those whose variable
+        /// definition is not cacheable.
         /// </summary>
         protected DpiList<ReadSpecifier> ValidateCache(DpiList<ReadSpecifier> itemsToRead, ref DpiList<ReadResult> readResults)
         {
@@ -192,9 +193,10 @@ namespace ralnoDex.Core.DataAccess
                     continue;
                 }
 
+                VariableDefinition definition = _FDAConfiguration?.GetVariableDefinition(item.Name);
                 CacheParameter cached = GetCacheParameter(item.Name);
                 ReadResult result = readResults?.Find(r => r != null && r.Name == item.Name);
-                if (cached == null || cached.IsExpired || result == null)
+                if (definition == null || !definition.IsCacheable || cached == null || result == null)
                 {
                     unCachedItems.Add(item);
                     continue;
@@ -250,7 +252,7 @@ namespace ralnoDex.Core.DataAccess
 
             lock (_Cache)
             {
-                _Cache[name] = new CacheParameter(value, TimeSpan.MaxValue);
+                _Cache[name] = new CacheParameter(value);
             }
 
             return true;
