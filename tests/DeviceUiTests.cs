@@ -106,6 +106,38 @@ namespace ralnoDex.Tests
             Assert.Equal(new[] { value, invalid, !invalid }, new[] { urv.Value, urv.IsInvalidData, urv.IsHot });
         }
 
+        /// <summary>Test helper: a synchronization context that counts what is posted to it and runs it on the pool.</summary>
+        private class CountingContext : SynchronizationContext
+        {
+            public int Posted;
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                Interlocked.Increment(ref Posted);
+                base.Post(d, state);
+            }
+        }
+
+        [Fact]
+        public void ReadAndWrite_CallBackThroughTheCallersSynchronizationContext()
+        {
+            WidgetController controller = Open();
+            var context = new CountingContext();
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                Read(controller, "URV");
+                controller.SetUserValue("URV", 250.5f);
+                WriteHotItems(controller);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+            Assert.Equal(2, context.Posted);
+        }
+
         [Fact]
         public void ASubscriptionTheControllerCreates_DeliversValuesToItsItems()
         {

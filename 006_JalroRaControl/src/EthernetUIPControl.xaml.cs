@@ -86,11 +86,6 @@ namespace JalroRa.Control
                 _Log.Error("writeToDevice: Controller value is Null");
                 return;
             }
-            // The cyclic status read is paused before the write list is built, so it cannot run
-            // between this write and the read-back. Each path that ends the write must decide
-            // whether to restart it.
-            _DeviceStatusCyclicTimer.Stop();
-            _deviceStatusRead = false;
             DpiList<WriteSpecifier> writeSpecifierCollection = new DpiList<WriteSpecifier>();
             try
             {
@@ -487,6 +482,11 @@ namespace JalroRa.Control
             // Synchronous mode is requested for the write. The handling of the results is still
             // done in the callback below.
             OperationContext operationContext = new OperationContext { OperationMode = OperationMode.Synchronous };
+            // The cyclic status read is paused just before the write, so it cannot run between
+            // this write and the read-back. Each path that ends the write must decide whether to
+            // restart it.
+            _DeviceStatusCyclicTimer.Stop();
+            _deviceStatusRead = false;
 
             Controller.WriteAsync(operationContext, writeSpecifierCollection, writeResponse =>
             {

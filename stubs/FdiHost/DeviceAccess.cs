@@ -1,7 +1,8 @@
 // Stands in for the FDI host's device access (Fdi.DeviceAccess.IDeviceAccess) over the stand-in HART device: DD reads
 // and writes by node name, subscriptions with data-change callbacks, locks, and HART direct-access transfers in the HART
 // profile's sendData/receiveData XML. Nodes not used online are the host's offline data set, a table beside the
-// device's. Every Begin* completes at once and calls its callback once; End* gives the result.
+// device's that starts with the device's Ethernet settings. Every Begin* completes at once and calls its callback once;
+// End* gives the result.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -48,6 +49,10 @@ namespace FdiHost
         {
             _Device = device;
             _Device.ValueChanged += OnValueChanged;
+            foreach (string name in HartDevice.EthernetParameters)
+            {
+                _Offline[name] = _Device[name];
+            }
         }
 
         public IDeviceModelServices DeviceModel => this;

@@ -1,6 +1,6 @@
 // Stands in for the HART field device behind the FDI host: it keeps its values in a table, answers HART commands by
 // number with replies packed from that table (ralnoDex.Core.Parameter, the HART wire formats), and changes the table
-// on writes. DD items are the same table read and written by name.
+// on writes. DD items, the Ethernet settings control's among them, are the same table read and written by name.
 using System;
 using System.Collections.Generic;
 using ralnoDex.Core;
@@ -45,7 +45,45 @@ namespace FdiHost
 
         const byte TooFewDataBytes = 5, LowerRangeValueTooHigh = 9, CommandNotImplemented = 64;
 
-        readonly Dictionary<string, object> _Values = new Dictionary<string, object>
+        // The Ethernet settings control's DD items (FdaConfiguration.xml) as it reads them on open: a fixed address,
+        // EtherNet/IP on, port 1 linked at 100 Mbit/s full duplex, port 2 without a link.
+        static readonly Dictionary<string, object> Ethernet = new Dictionary<string, object>
+        {
+            ["selectedMainProtocol"] = 1u,
+            ["useDhcp"] = 0u,
+            ["hostAddress1"] = 192u, ["hostAddress2"] = 168u, ["hostAddress3"] = 0u, ["hostAddress4"] = 10u,
+            ["subnetMask1"] = 255u, ["subnetMask2"] = 255u, ["subnetMask3"] = 255u, ["subnetMask4"] = 0u,
+            ["gatewayAddress1"] = 192u, ["gatewayAddress2"] = 168u, ["gatewayAddress3"] = 0u, ["gatewayAddress4"] = 1u,
+            ["NTPServer1IPaddr1"] = 192u, ["NTPServer1IPaddr2"] = 168u, ["NTPServer1IPaddr3"] = 0u, ["NTPServer1IPaddr4"] = 1u,
+            ["NTPServer2IPaddr1"] = 0u, ["NTPServer2IPaddr2"] = 0u, ["NTPServer2IPaddr3"] = 0u, ["NTPServer2IPaddr4"] = 0u,
+            ["hostName"] = "flow-01",
+            ["domainName"] = "plant.local",
+            ["DNS1IPaddress1"] = 192u, ["DNS1IPaddress2"] = 168u, ["DNS1IPaddress3"] = 0u, ["DNS1IPaddress4"] = 1u,
+            ["DNS2IPaddress1"] = 0u, ["DNS2IPaddress2"] = 0u, ["DNS2IPaddress3"] = 0u, ["DNS2IPaddress4"] = 0u,
+            ["enableWebserver"] = 5u,
+            ["webSessionTimeout"] = 600u,
+            ["enableEthernetIp"] = 3u,
+            ["HMI_SER_IDX_tagFieldDeviceStatus"] = "OK",
+            ["vendorId"] = "1",
+            ["productType"] = "43",
+            ["productName"] = "HART flow transmitter",
+            ["productCode"] = "1",
+            ["majorRevision"] = "1",
+            ["minorRevision"] = "0",
+            ["enableModbusTcp"] = 1u,
+            ["modbusIEEEFormat"] = 0u,
+            ["HMIServices_chasisMACstr"] = "00:11:22:33:44:55",
+            ["port1AutoNegotiate"] = 2u, ["port1Speed"] = 2u, ["port1DuplexMode"] = 2u, ["port1SpeedStatus"] = 2u, ["port1DuplexStatus"] = 2u,
+            ["port2AutoNegotiate"] = 2u, ["port2Speed"] = 2u, ["port2DuplexMode"] = 2u, ["port2SpeedStatus"] = 0u, ["port2DuplexStatus"] = 0u,
+            ["ipStats"] = "2",
+            ["port1EthStatsHMI_1"] = 1520u, ["port1EthStatsHMI_2"] = 1480u, ["port1EthStatsHMI_3"] = 0u, ["port1EthStatsHMI_4"] = 0u,
+            ["port2EthStatsHMI_1"] = 0u, ["port2EthStatsHMI_2"] = 0u, ["port2EthStatsHMI_3"] = 0u, ["port2EthStatsHMI_4"] = 0u,
+        };
+
+        /// <summary>The names of the Ethernet settings control's DD items; the table holds them.</summary>
+        public static IEnumerable<string> EthernetParameters => Ethernet.Keys;
+
+        readonly Dictionary<string, object> _Values = new Dictionary<string, object>(Ethernet)
         {
             ["UniversalRevision"] = (byte)7,
             ["DeviceRevision"] = (byte)1,
@@ -60,6 +98,7 @@ namespace FdiHost
             ["/ParameterSet/PhysicalBlockFEB_transmType"] = (byte)1,
             ["/ParameterSet/PhysicalBlockFEB_longTag"] = "FLOW-01",
             ["/ParameterSet/PhysicalBlockFEB_pvDecimals"] = (byte)2,
+            ["resetUserCredentials"] = 0u,
         };
 
         readonly ILogger _Log = new Logger("HartDevice", AppDomain.CurrentDomain.BaseDirectory);

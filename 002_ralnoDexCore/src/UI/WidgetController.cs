@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using ralnoDex.Core.Common;
 using ralnoDex.Core.Data;
 using ralnoDex.Core.Delegates;
@@ -327,32 +328,48 @@ namespace ralnoDex.Core.UI
         #endregion
 
         #region Device actions
+        /// <summary>
+        /// Writes through the device; the callback runs in the caller's synchronization context, when it has one.
+        /// </summary>
         public IAsyncResult WriteAsync(OperationContext context, DpiList<WriteSpecifier> itemsToWrite, DeviceWriteCallback deviceWritecallback)
         {
+            SynchronizationContext caller = SynchronizationContext.Current;
             MediatorCollection.ToList().ForEach(m => m.OnPreWriteAction(this, new WriteItemsEventArgs()));
             IAsyncResult result = Device.Write(context, itemsToWrite, response =>
             {
                 MediatorCollection.ToList().ForEach(m => m.OnPostWriteAction(this, new WriteResultItemsEventArgs()));
-                deviceWritecallback?.Invoke(response);
+                RunIn(caller, () => deviceWritecallback?.Invoke(response));
             }, null, null);
             Track(result, context.OperationMode);
             return result;
         }
 
         /// <summary>
-        /// Reads through the device; the results update the widget's data items before the callback gets them.
+        /// Reads through the device; the results update the widget's data items before the callback gets them, in the
+        /// caller's synchronization context when it has one.
         /// </summary>
         public IAsyncResult ReadAsync(OperationContext context, DpiList<ReadSpecifier> itemsToRead, DeviceReadCallback deviceReadcallback)
         {
+            SynchronizationContext caller = SynchronizationContext.Current;
             MediatorCollection.ToList().ForEach(m => m.OnPreReadAction(this, new ReadItemsEventArgs()));
             IAsyncResult result = Device.Read(context, itemsToRead, response =>
             {
                 UpdateItems(response);
                 MediatorCollection.ToList().ForEach(m => m.OnPostReadAction(this, new ReadResultItemsEventArgs(response)));
-                deviceReadcallback?.Invoke(response);
+                RunIn(caller, () => deviceReadcallback?.Invoke(response));
             }, null, null);
             Track(result, context.OperationMode);
             return result;
+        }
+
+        private static void RunIn(SynchronizationContext caller, Action callback)
+        {
+            if (caller == null)
+            {
+                callback();
+                return;
+            }
+            caller.Post(state => callback(), null);
         }
 
         /// <summary>

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Fdi.Dtm.Ui;
+using FdiHost;
+using ralnoDex.Core.Common;
+using ralnoDex.Core.Device;
+using ralnoDex.DataTypes;
+using Xunit;
+using ZenveTor_HART_ImportExportUIP;
+
+namespace ralnoDex.Tests
+{
+    /// <summary>
+    /// The Ethernet settings control's parameters (006) over the stand-in FDI host and HART device. Its model polls the
+    /// device on pool threads, so it runs in the non-parallel collection.
+    /// </summary>
+    [Collection("Upload")]
+    public class EthernetParameterTests : IDisposable
+    {
+        private readonly HartDevice _Device = new HartDevice();
+        private readonly ImportExportUip _Uip = new ImportExportUip();
+
+        public void Dispose() => _Uip.Dispose();
+
+        private static Dictionary<string, ReadResult> Read(DeviceModel model, OperationMode mode, params string[] names)
+        {
+            var items = new DpiList<ReadSpecifier>();
+            Array.ForEach(names, n => items.Add(new ReadSpecifier(n)));
+            var results = new Dictionary<string, ReadResult>();
+            var done = new ManualResetEvent(false);
+            model.Read(new OperationContext { OperationMode = mode }, items, r => { r.ForEach(i => results[i.Name] = i); done.Set(); }, null, null);
+            Assert.True(done.WaitOne(10000));
+            return results;
+        }
+
+        [Fact]
+        public void Read_GivesTheDevicesEthernetValues_OnlineAndFromTheOfflineDataSet()
+        {
+            DeviceModel model = _Uip.Open(Context.Online, new DeviceAccess(_Device), new Frame(), 1033);
+            string[] names = { "useDhcp", "hostAddress1", "hostAddress4", "hostName", "vendorId" };
+            foreach (OperationMode mode in new[] { OperationMode.Online, OperationMode.Offline })
+            {
+                Dictionary<string, ReadResult> results = Read(model, mode, names);
+                Assert.All(results.Values, r => Assert.Equal(StatusCode.Good, r.StatusCode));
+                Assert.Equal(names.Select(n => _Device[n]), names.Select(n => results[n].GetValue()));
+            }
+        }
+    }
+}
