@@ -263,6 +263,8 @@ namespace ralnoDex.Tests
             model.NotifyAuditTrailEvents(new DpiList<AuditTrailNotification> { new GeneralNotification { Descriptor = "Uploaded" } }, "to the data set", true);
             Assert.Equal(new[] { "Uploaded: to the data set (online)" }, _Frame.AuditTrailEntries);
 
+            // A probe on the frame services' events: the program's own subscriber comes with the device UI
+            // (ImportExportUip.CreateDeviceUi, WPF).
             var launched = new List<string>();
             model.FrameUi.ShowMethod += launched.Add;
             model.FrameUi.ShowPopup += launched.Add;

@@ -35,6 +35,7 @@ namespace ZenveTor_HART_ImportExportUIP
         private FdiDeviceModelService _FdiDeviceModel;
         private FdiCommunicationChannel _CommunicationChannel;
         private FdiFrameUiServices _FrameUi;
+        private bool _LaunchesShown;
 
         public ILogger Log { get; private set; }
 
@@ -102,7 +103,8 @@ namespace ZenveTor_HART_ImportExportUIP
 
         /// <summary>
         /// The device UI (WPF, on the host's UI thread): the model's control factory once, then the root widget of the
-        /// UI configuration's layoutSection, which creates its controls (the Ethernet control among them).
+        /// UI configuration's layoutSection, which creates its controls (the Ethernet control among them). Launched
+        /// methods and popups are shown from then on.
         /// </summary>
         public IWidget CreateDeviceUi()
         {
@@ -118,10 +120,54 @@ namespace ZenveTor_HART_ImportExportUIP
                 return null;
             }
 
+            if (!_LaunchesShown)
+            {
+                _FrameUi.ShowMethod += ShowLayout;
+                _FrameUi.ShowPopup += ShowLayout;
+                _LaunchesShown = true;
+            }
+
             ControlDefinition root = DeviceModel.UIConfiguration?.GetSection("layoutSection")?.Children.OfType<ControlDefinition>().FirstOrDefault();
             IWidget widget = DeviceModel.ControlFactory.CreateWidget(DeviceModel, root, _Context == Context.Online ? OperationMode.Online : OperationMode.Offline);
             widget?.ActivateWidget();
             return widget;
+        }
+
+        /// <summary>
+        /// A launched method or popup: the widget of the UI configuration's layoutSection that the name gives, in a
+        /// window of its own owned by the host's UI. An unknown name is logged.
+        /// </summary>
+        private void ShowLayout(string name)
+        {
+            Dispatcher ui = Application.Current?.Dispatcher;
+            if (ui != null && !ui.CheckAccess())
+            {
+                ui.Invoke(() => ShowLayout(name));
+                return;
+            }
+
+            ControlDefinition definition = DeviceModel?.UIConfiguration?.GetSection("layoutSection")?.GetElement(name) as ControlDefinition;
+            if (definition == null)
+            {
+                Log.Error(string.Format("ImportExportUip::ShowLayout: No layout {0} in the UI configuration", name), LogType.Application);
+                return;
+            }
+
+            IWidget widget = DeviceModel.ControlFactory.CreateWidget(DeviceModel, definition, _Context == Context.Online ? OperationMode.Online : OperationMode.Offline);
+            if (widget == null)
+            {
+                Log.Error(string.Format("ImportExportUip::ShowLayout: Failed to create the widget {0}", name), LogType.Application);
+                return;
+            }
+
+            Window window = new Window { Title = name, Content = widget, Owner = Application.Current?.MainWindow, SizeToContent = SizeToContent.WidthAndHeight };
+            window.Closed += (sender, e) =>
+            {
+                widget.Close();
+                widget.Dispose();
+            };
+            widget.ActivateWidget();
+            window.Show();
         }
 
         public void Dispose()
