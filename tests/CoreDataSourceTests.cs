@@ -132,17 +132,5 @@ namespace ralnoDex.Tests
             Assert.Equal(5, source.EndRead(running)[0].Value.Value);
             Assert.Throws<DpiAsyncOperationCancelledException>(() => source.EndRead(queued));
         }
-
-        [Fact]
-        public void GroupVariablesByCommand_WithoutCommands_KeepsOneGroupPerItemInOrder()
-        {
-            TableDataSource source = NewSource();
-            var items = new List<ReadSpecifier> { new ReadSpecifier("B"), new ReadSpecifier("A"), new ReadSpecifier("B") };
-
-            Dictionary<string, List<string>> groups = source.GroupVariablesByCommand(items, Operations.Read);
-
-            Assert.Equal(new[] { "B", "A" }, groups.Keys);
-            Assert.Equal(new[] { "A" }, groups["A"]);
-        }
     }
 }

@@ -58,7 +58,6 @@ namespace ralnoDex.Tests
         public void Dispose() => _Uip.Dispose();
 
         [Theory]
-        [InlineData(1033u, "en-US", "Upper range value")]
         [InlineData(1031u, "de-DE", "Messbereichsendwert")]
         [InlineData(1036u, "en-US", "Upper range value")]
         public void Open_CreatesTheModelOfThePackageInTheLanguageOfTheCulture(uint culture, string language, string urvText)

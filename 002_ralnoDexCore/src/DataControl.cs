@@ -41,12 +41,10 @@ namespace ralnoDex.Core
         }
 
         /// <summary>
-        /// Called after the properties are set. Labels are applied again whenever the language changes.
+        /// Called after the properties are set.
         /// </summary>
         public virtual void Initialize()
         {
-            if (Device != null && Device.ResourceProvider != null)
-                Device.ResourceProvider.LanguageChanged += OnLanguageChanged;
         }
 
         /// <summary>
@@ -56,15 +54,8 @@ namespace ralnoDex.Core
         {
         }
 
-        private void OnLanguageChanged(string culture)
-        {
-            ApplyLabels();
-        }
-
         public virtual void Dispose()
         {
-            if (Device != null && Device.ResourceProvider != null)
-                Device.ResourceProvider.LanguageChanged -= OnLanguageChanged;
         }
     }
 }

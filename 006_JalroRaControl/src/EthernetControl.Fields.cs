@@ -242,7 +242,9 @@ namespace JalroRa.Control
         public void InitializeComponent()
         {
             if (_contentLoaded)
+            {
                 return;
+            }
             _contentLoaded = true;
             System.Windows.Application.LoadComponent(this, new System.Uri("/JalroRa.Control;component/control.xaml", System.UriKind.Relative));
         }

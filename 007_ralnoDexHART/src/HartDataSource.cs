@@ -316,8 +316,8 @@ namespace ralnoDex.HART
 
             try
             {
-                // Building the command map scales each specifier's value in place, so Pack sends
-                // the scaled value and UpdateCacheValues stores that scaled value as well.
+                // Building the command map turns each specifier's shown value back into the device
+                // value in place, so Pack sends the device value and UpdateCacheValues stores it.
                 Dictionary<string, List<string>> readCmdMap = this.GetWriteCommandMap(writeRequest.WriteSpecifiers);
 
                 if (readCmdMap == null)

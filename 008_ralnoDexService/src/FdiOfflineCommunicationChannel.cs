@@ -36,9 +36,35 @@ namespace ralnoDex.Service
         {
             DpiList<ReadSpecifier> items = new DpiList<ReadSpecifier>() { readRequest };
             DpiAsyncOperation<ReadResult> operation = new DpiAsyncOperation<ReadResult>(asyncCallback, asyncState);
-            Run(readRequest?.Name, operation, error => new ReadResult(new NullValue(), StatusCode.Bad, DateTime.Now, DateTime.Now, error) { Name = readRequest?.Name },
-                done => _DeviceAccess.DeviceModel.BeginRead(items.ToFdiReadSpecifier(OfflineContext), true, 0,
-                    hostResult => done(() => _DeviceAccess.DeviceModel.EndRead(hostResult).ToDpiReadResult(items).FirstOrDefault()), null));
+            // The operation completes with the converted result, or with a Bad result when the
+            // host fails.
+            try
+            {
+                _DeviceAccess.DeviceModel.BeginRead(items.ToFdiReadSpecifier(OfflineContext), true, 0, (hostResult) =>
+                {
+                    ReadResult result = null;
+                    try
+                    {
+                        result = _DeviceAccess.DeviceModel.EndRead(hostResult).ToDpiReadResult(items).FirstOrDefault();
+                    }
+                    catch (Exception ex)
+                    {
+                        _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginRead: Offline data set access failed for {0}", readRequest?.Name), ex, LogType.General);
+                        operation.Complete(GetBadReadResult(readRequest, GetDiagnosticInformation(ex)));
+                        return;
+                    }
+                    if (result == null)
+                    {
+                        result = GetBadReadResult(readRequest, new DiagnosticInformation());
+                    }
+                    operation.Complete(result);
+                }, null);
+            }
+            catch (Exception ex)
+            {
+                _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginRead: Offline data set access failed for {0}", readRequest?.Name), ex, LogType.General);
+                operation.Complete(GetBadReadResult(readRequest, GetDiagnosticInformation(ex)));
+            }
             return operation;
         }
 
@@ -51,9 +77,35 @@ namespace ralnoDex.Service
         {
             DpiList<WriteSpecifier> items = new DpiList<WriteSpecifier>() { writeRequest };
             DpiAsyncOperation<WriteResult> operation = new DpiAsyncOperation<WriteResult>(asyncCallback, asyncState);
-            Run(writeRequest?.Name, operation, error => new WriteResult(writeRequest?.Name, StatusCode.Bad, error),
-                done => _DeviceAccess.DeviceModel.BeginWrite(items.ToFdiWriteSpecifier(OfflineContext), true,
-                    hostResult => done(() => _DeviceAccess.DeviceModel.EndWrite(hostResult).ToDpiWriteResult(items).FirstOrDefault()), null));
+            // The operation completes with the converted result, or with a Bad result when the
+            // host fails.
+            try
+            {
+                _DeviceAccess.DeviceModel.BeginWrite(items.ToFdiWriteSpecifier(OfflineContext), true, (hostResult) =>
+                {
+                    WriteResult result = null;
+                    try
+                    {
+                        result = _DeviceAccess.DeviceModel.EndWrite(hostResult).ToDpiWriteResult(items).FirstOrDefault();
+                    }
+                    catch (Exception ex)
+                    {
+                        _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginWrite: Offline data set access failed for {0}", writeRequest?.Name), ex, LogType.General);
+                        operation.Complete(new WriteResult(writeRequest?.Name, StatusCode.Bad, GetDiagnosticInformation(ex)));
+                        return;
+                    }
+                    if (result == null)
+                    {
+                        result = new WriteResult(writeRequest?.Name, StatusCode.Bad, new DiagnosticInformation());
+                    }
+                    operation.Complete(result);
+                }, null);
+            }
+            catch (Exception ex)
+            {
+                _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginWrite: Offline data set access failed for {0}", writeRequest?.Name), ex, LogType.General);
+                operation.Complete(new WriteResult(writeRequest?.Name, StatusCode.Bad, GetDiagnosticInformation(ex)));
+            }
             return operation;
         }
 
@@ -62,40 +114,14 @@ namespace ralnoDex.Service
             return End<WriteResult>(asyncResult);
         }
 
-        /// <summary>
-        /// Starts the host call; its callback hands over the function that ends it. The operation
-        /// completes with the converted result, or with the Bad result when the host fails.
-        /// </summary>
-        private void Run<T>(string name, DpiAsyncOperation<T> operation, Func<DiagnosticInformation, T> badResult, Action<Action<Func<T>>> begin) where T : class
+        private static ReadResult GetBadReadResult(ReadSpecifier readRequest, DiagnosticInformation error)
         {
-            Action<Exception> fail = e =>
-            {
-                _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::Run: Offline data set access failed for {0}", name), e, LogType.General);
-                operation.Complete(badResult(new DiagnosticInformation(e.GetType().Name, new LocalizedText(e.Message, string.Empty))));
-            };
+            return new ReadResult(new NullValue(), StatusCode.Bad, DateTime.Now, DateTime.Now, error) { Name = readRequest?.Name };
+        }
 
-            try
-            {
-                begin(end =>
-                {
-                    T result;
-                    try
-                    {
-                        result = end();
-                    }
-                    catch (Exception e)
-                    {
-                        fail(e);
-                        return;
-                    }
-
-                    operation.Complete(result ?? badResult(new DiagnosticInformation()));
-                });
-            }
-            catch (Exception e)
-            {
-                fail(e);
-            }
+        private static DiagnosticInformation GetDiagnosticInformation(Exception ex)
+        {
+            return new DiagnosticInformation(ex.GetType().Name, new LocalizedText(ex.Message, string.Empty));
         }
 
         private static T End<T>(IAsyncResult asyncResult)

@@ -32,7 +32,9 @@ namespace ralnoDex.Core.Configuration
             {
                 // The section's own tag is the element at the section depth.
                 if (!configXmlReader.IsStartElement() || configXmlReader.Depth <= Depth)
+                {
                     continue;
+                }
 
                 ConfigurationElement configElement = CreateElement(configuration, configXmlReader.Name);
                 SetProperties(configElement, configXmlReader, be);
@@ -62,7 +64,9 @@ namespace ralnoDex.Core.Configuration
                 {
                     ConfigurationElement element = Activator.CreateInstance(type) as ConfigurationElement;
                     if (element != null)
+                    {
                         return element;
+                    }
                 }
                 catch (Exception e)
                 {
@@ -82,10 +86,14 @@ namespace ralnoDex.Core.Configuration
             {
                 ConfigXMLFieldAttribute[] fields = propertyInfo.GetCustomAttributes(typeof(ConfigXMLFieldAttribute), false) as ConfigXMLFieldAttribute[];
                 if (fields == null || fields.Length == 0 || !propertyInfo.CanWrite)
+                {
                     continue;
+                }
                 string attribute = reader.GetAttribute(fields[0].Name);
                 if (string.IsNullOrEmpty(attribute))
+                {
                     continue;
+                }
                 try
                 {
                     propertyInfo.SetValue(element, Convert.ChangeType(attribute, propertyInfo.PropertyType, CultureInfo.InvariantCulture), null);

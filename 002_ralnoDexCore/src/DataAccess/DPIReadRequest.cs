@@ -6,20 +6,16 @@ using ralnoDex.DataTypes;
 namespace ralnoDex.Core.DataAccess
 {
     /// <summary>
-    /// Carries one read batch to the data source together with the callback that receives the
-    /// per-item results.
+    /// Carries one read batch to the data source; its operation receives the per-item results.
     /// </summary>
     public class DPIReadRequest : DPIRequest
     {
         public DpiList<ReadSpecifier> ReadSpecifiers { get; private set; }
 
-        public DeviceReadCallback ReadCallback { get; private set; }
-
         public DPIReadRequest(DpiList<ReadSpecifier> readSpecifier, OperationContext context, DeviceReadCallback readCallback, DpiAsyncOperation asyncResult)
         {
             ReadSpecifiers = readSpecifier;
             Context = context;
-            ReadCallback = readCallback;
             AsyncResult = asyncResult;
         }
     }

@@ -293,19 +293,11 @@ namespace ralnoDex.Core.DataAccess
         }
 
         /// <summary>
-        /// Without commands every item is a group of its own, keyed by its name, in list order.
+        /// The online source groups the items by its commands; the base has none.
         /// </summary>
         public virtual Dictionary<string, List<string>> GroupVariablesByCommand(List<ReadSpecifier> itemCollection, Operations operation)
         {
-            var groups = new Dictionary<string, List<string>>();
-            itemCollection?.ForEach(item =>
-            {
-                if (item != null && !string.IsNullOrEmpty(item.Name) && !groups.ContainsKey(item.Name))
-                {
-                    groups.Add(item.Name, new List<string> { item.Name });
-                }
-            });
-            return groups;
+            return null;
         }
         #endregion
 

@@ -24,8 +24,8 @@ namespace ralnoDex.Core.Device
                                                     IFrameUi frameUi,
                                                     IFdiDeviceModel fdideviceModel)
         {
-            // CodeBase is a URI; its local path gives the directory used for logging (a "file:\"
-            // prefix left on the name is stripped below).
+            // CodeBase is a URI; its local path gives the directory used for logging, with no
+            // "file:\" prefix left on it.
             string currentExePath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
             if (currentExePath.Contains(@"file:\"))

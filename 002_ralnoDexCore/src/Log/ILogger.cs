@@ -22,8 +22,7 @@ namespace ralnoDex.Core.Log
         General,
         ICTLog,
         File,
-        Error,
-        BuiltInUIResource
+        Error
     }
 
     /// <summary>

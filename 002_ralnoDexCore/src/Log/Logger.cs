@@ -22,7 +22,9 @@ namespace ralnoDex.Core.Log
             lock (typeof(Logger))
             {
                 if (Array.Exists(LogManager.GetAllRepositories(), r => r.Name == _Repository))
+                {
                     return;
+                }
                 Hierarchy hierarchy = (Hierarchy)LogManager.CreateRepository(_Repository);
                 PatternLayout layout = new PatternLayout("%date [%thread] %-5level %logger - %message%newline%exception");
                 layout.ActivateOptions();
@@ -45,20 +47,44 @@ namespace ralnoDex.Core.Log
             return LogManager.GetLogger(_Repository, type.ToString());
         }
 
-        public void Debug(string message, LogType type = LogType.Application) { Get(type).Debug(message); }
+        public void Debug(string message, LogType type = LogType.Application)
+        {
+            Get(type).Debug(message);
+        }
 
-        public void Info(string message, LogType type = LogType.Application) { Get(type).Info(message); }
+        public void Info(string message, LogType type = LogType.Application)
+        {
+            Get(type).Info(message);
+        }
 
-        public void Warning(string message, LogType type = LogType.Application) { Get(type).Warn(message); }
+        public void Warning(string message, LogType type = LogType.Application)
+        {
+            Get(type).Warn(message);
+        }
 
-        public void Error(string message, LogType type = LogType.Application) { Get(type).Error(message); }
+        public void Error(string message, LogType type = LogType.Application)
+        {
+            Get(type).Error(message);
+        }
 
-        public void Fatal(string message, LogType type = LogType.Application) { Get(type).Fatal(message); }
+        public void Fatal(string message, LogType type = LogType.Application)
+        {
+            Get(type).Fatal(message);
+        }
 
-        public void Exception(string message, Exception ex, LogType type = LogType.Application) { Get(type).Error(message, ex); }
+        public void Exception(string message, Exception ex, LogType type = LogType.Application)
+        {
+            Get(type).Error(message, ex);
+        }
 
-        public void EnterBlockMessage(string message, LogType type = LogType.Application) { Get(type).Debug("Enter: " + message); }
+        public void EnterBlockMessage(string message, LogType type = LogType.Application)
+        {
+            Get(type).Debug("Enter: " + message);
+        }
 
-        public void LeaveBlockMessage(string message, LogType type = LogType.Application) { Get(type).Debug("Leave: " + message); }
+        public void LeaveBlockMessage(string message, LogType type = LogType.Application)
+        {
+            Get(type).Debug("Leave: " + message);
+        }
     }
 }

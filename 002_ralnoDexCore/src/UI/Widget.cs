@@ -30,7 +30,11 @@ namespace ralnoDex.Core.UI
         public string WidgetName { get; set; }
         public OperationMode Mode { get; set; }
         public UIWidgetCollection Widgets { get; private set; }
-        public bool IsDirty { get { return Controller != null && Controller.IsDirty; } }
+
+        public bool IsDirty
+        {
+            get { return Controller != null && Controller.IsDirty; }
+        }
 
         public override void Initialize()
         {
@@ -45,9 +49,13 @@ namespace ralnoDex.Core.UI
             {
                 IControl control = Device.ControlFactory.CreateControl(Controller, child);
                 if (control is UIElement)
+                {
                     _Panel.Children.Add((UIElement)control);
+                }
                 if (control is IWidget)
+                {
                     Widgets.Add((IWidget)control);
+                }
             }
         }
 
@@ -62,18 +70,45 @@ namespace ralnoDex.Core.UI
             _Header.Visibility = string.IsNullOrEmpty(str) || Definition.NoTitle ? Visibility.Collapsed : Visibility.Visible;
         }
 
-        public void CancelChanges() { Controller.CancelChanges(); }
-        public void ActivateWidget() { Controller.Activate(); Widgets.ForEach(w => w.ActivateWidget()); }
-        public void DeactivateWidget() { Widgets.ForEach(w => w.DeactivateWidget()); Controller.Deactivate(); }
-        public void ClearHotItems() { Controller.ClearAllHotItems(); }
-        public void SetEnableState(bool state) { Enabled = state; }
-        public void Close() { Controller.Close(); }
+        public void CancelChanges()
+        {
+            Controller.CancelChanges();
+        }
+
+        public void ActivateWidget()
+        {
+            Controller.Activate();
+            Widgets.ForEach(w => w.ActivateWidget());
+        }
+
+        public void DeactivateWidget()
+        {
+            Widgets.ForEach(w => w.DeactivateWidget());
+            Controller.Deactivate();
+        }
+
+        public void ClearHotItems()
+        {
+            Controller.ClearAllHotItems();
+        }
+
+        public void SetEnableState(bool state)
+        {
+            Enabled = state;
+        }
+
+        public void Close()
+        {
+            Controller.Close();
+        }
 
         public void Remove(string widgetName)
         {
             IWidget widget = Widgets.FirstOrDefault(w => w.WidgetName == widgetName);
             if (widget == null)
+            {
                 return;
+            }
             Widgets.Remove(widget);
             _Panel.Children.Remove(widget as UIElement);
             widget.Close();

@@ -44,14 +44,28 @@ namespace ralnoDex.Core.UI
 
         public bool IsActive { get; private set; }
         public IWidget Widget { get; set; }
-        public bool IsDirty { get { return BindableItemCollection.Any(i => i.IsHot); } }
-        public string Name { get { return Definition?.Name; } }
+
+        public bool IsDirty
+        {
+            get { return BindableItemCollection.Any(i => i.IsHot); }
+        }
+
+        public string Name
+        {
+            get { return Definition?.Name; }
+        }
+
         public ControlDefinition Definition { get; set; }
         public DataItemCollection BindableItemCollection { get; private set; }
         public bool IsSubscribable { get; set; }
         public MediatorCollection MediatorCollection { get; private set; }
         public IDeviceModel Device { get; set; }
-        public IResourceProvider ResourceProvider { get { return Device?.ResourceProvider; } }
+
+        public IResourceProvider ResourceProvider
+        {
+            get { return Device?.ResourceProvider; }
+        }
+
         public DeviceDataSubscriptionCollection WidgetSubscriptions { get; private set; }
 
         /// <summary>
@@ -67,9 +81,13 @@ namespace ralnoDex.Core.UI
             foreach (var child in Definition.Children)
             {
                 if (child is SubscriptionDefinition)
+                {
                     CreateSubscription((SubscriptionDefinition)child);
+                }
                 else if (child is DDSubscriptionDefinition)
+                {
                     CreateDDSubscription((DDSubscriptionDefinition)child);
+                }
             }
             return true;
         }
@@ -89,14 +107,18 @@ namespace ralnoDex.Core.UI
         {
             Priorities priority;
             if (!Enum.TryParse(subscriptionDefintion.Priority, out priority))
+            {
                 priority = Priorities.Medium;
+            }
             IDeviceDataSubscription subscription = subscriptionDefintion.UpdateOnce
                 ? new DeviceDataSubscription(subscriptionDefintion.Name, Device)
                 : (IDeviceDataSubscription)new DeviceDataIntervalSubscription(subscriptionDefintion.Name, Device, subscriptionDefintion.PublishingInterval);
             subscription.Priority = priority;
             subscription.OperationMode = _Mode;
             foreach (var item in subscriptionDefintion.Children)
+            {
                 subscription.AddItem(new ReadSpecifier(item.Name));
+            }
             return AddSubscription(subscription);
         }
 
@@ -104,7 +126,9 @@ namespace ralnoDex.Core.UI
         {
             var subscription = new DDDataIntervalSubscription(subscriptionDefintion.Name, Device) { OperationMode = _Mode };
             foreach (var item in subscriptionDefintion.Children)
+            {
                 subscription.AddItem(new ReadSpecifier(item.Name));
+            }
             return AddSubscription(subscription);
         }
 
@@ -129,7 +153,9 @@ namespace ralnoDex.Core.UI
         public void RemoveSubscription(IDeviceDataSubscription subscription)
         {
             if (subscription == null || !WidgetSubscriptions.Remove(subscription))
+            {
                 return;
+            }
             subscription.Unsubscribe();
             subscription.DeviceSubscriptionEvent -= OnSubscriptionEvent;
             subscription.Dispose();
@@ -140,24 +166,70 @@ namespace ralnoDex.Core.UI
             WidgetSubscriptions.Dispose();
         }
 
-        public void PauseSubscription(string name) { PauseSubscription(GetSubscription(name)); }
-        public void PauseSubscription(IDeviceDataSubscription subscription) { subscription?.Unsubscribe(); }
-        public void PauseAllSubscription() { WidgetSubscriptions.ToList().ForEach(PauseSubscription); }
-        public void ResumeSubscription(string name) { ResumeSubscription(GetSubscription(name)); }
-        public void ResumeSubscription(IDeviceDataSubscription subscription) { subscription?.Subscribe(); }
-        public void ResumeAllSubscription() { WidgetSubscriptions.ToList().ForEach(ResumeSubscription); }
+        public void PauseSubscription(string name)
+        {
+            PauseSubscription(GetSubscription(name));
+        }
+
+        public void PauseSubscription(IDeviceDataSubscription subscription)
+        {
+            subscription?.Unsubscribe();
+        }
+
+        public void PauseAllSubscription()
+        {
+            WidgetSubscriptions.ToList().ForEach(PauseSubscription);
+        }
+
+        public void ResumeSubscription(string name)
+        {
+            ResumeSubscription(GetSubscription(name));
+        }
+
+        public void ResumeSubscription(IDeviceDataSubscription subscription)
+        {
+            subscription?.Subscribe();
+        }
+
+        public void ResumeAllSubscription()
+        {
+            WidgetSubscriptions.ToList().ForEach(ResumeSubscription);
+        }
 
         public IDeviceDataSubscription GetSubscription(string name)
         {
             return name != null && WidgetSubscriptions.Contains(name) ? WidgetSubscriptions[name] : null;
         }
 
-        public void Subscribe() { WidgetSubscriptions.ToList().ForEach(Subscribe); }
-        public void Subscribe(string name) { Subscribe(GetSubscription(name)); }
-        public void Subscribe(IDeviceDataSubscription subscription) { subscription?.Subscribe(); }
-        public void UnSubscribe() { WidgetSubscriptions.ToList().ForEach(UnSubscribe); }
-        public void UnSubscribe(string name) { UnSubscribe(GetSubscription(name)); }
-        public void UnSubscribe(IDeviceDataSubscription subscription) { subscription?.Unsubscribe(); }
+        public void Subscribe()
+        {
+            WidgetSubscriptions.ToList().ForEach(Subscribe);
+        }
+
+        public void Subscribe(string name)
+        {
+            Subscribe(GetSubscription(name));
+        }
+
+        public void Subscribe(IDeviceDataSubscription subscription)
+        {
+            subscription?.Subscribe();
+        }
+
+        public void UnSubscribe()
+        {
+            WidgetSubscriptions.ToList().ForEach(UnSubscribe);
+        }
+
+        public void UnSubscribe(string name)
+        {
+            UnSubscribe(GetSubscription(name));
+        }
+
+        public void UnSubscribe(IDeviceDataSubscription subscription)
+        {
+            subscription?.Unsubscribe();
+        }
         #endregion
 
         #region Widget
@@ -169,16 +241,22 @@ namespace ralnoDex.Core.UI
             var definition = Definition?.GetElement(eventName);
             IOperation operation = null;
             if (definition is MethodOperationDefinition)
+            {
                 operation = new MethodOperation((MethodOperationDefinition)definition, this, _Log);
+            }
             else if (definition is PopUpOperationDefinition)
+            {
                 operation = new PopupOperation((PopUpOperationDefinition)definition, this, _Log);
+            }
             return operation != null && operation.Execute();
         }
 
         public void AddControl(IControl control)
         {
             if (control != null && !_Controls.Contains(control))
+            {
                 _Controls.Add(control);
+            }
         }
 
         /// <summary>
@@ -187,11 +265,16 @@ namespace ralnoDex.Core.UI
         public void AddFeature(string feature)
         {
             if (string.IsNullOrEmpty(feature) || Device.FeatureManager == null)
+            {
                 return;
+            }
             _FeatureSubscriptions.Add(Device.FeatureManager.Subscribe(feature.Split(',').Select(f => f.Trim()).ToList()));
         }
 
-        public void RemoveControl(IControl control) { _Controls.Remove(control); }
+        public void RemoveControl(IControl control)
+        {
+            _Controls.Remove(control);
+        }
 
         public IControl GetControl(string name)
         {
@@ -206,9 +289,13 @@ namespace ralnoDex.Core.UI
             foreach (IControl control in _Controls.Where(c => c.Definition != null))
             {
                 if (!string.IsNullOrEmpty(control.Definition.EnableIf))
+                {
                     control.Enabled = control.Definition.Enabled && !Device.IsObserver && Device.IsFeatureSetMatch(control.Definition.EnableIf);
+                }
                 if (!string.IsNullOrEmpty(control.Definition.IncludeIf))
+                {
                     control.Visible = Device.IsFeatureSetMatch(control.Definition.IncludeIf);
+                }
             }
         }
 
@@ -223,7 +310,9 @@ namespace ralnoDex.Core.UI
         {
             IDataItem item = GetItem(itemName);
             if (item == null)
+            {
                 return;
+            }
             item.IsHot = true;
             OnWidgetHotStateChanged();
         }
@@ -231,7 +320,9 @@ namespace ralnoDex.Core.UI
         public void SetHotItems(DpiList<ReadResult> itemCollection)
         {
             foreach (ReadResult result in itemCollection)
+            {
                 GetOrCreateBindableDataItem(result.Name)?.SetUserValue(result.GetValue());
+            }
             OnWidgetHotStateChanged();
         }
 
@@ -239,7 +330,9 @@ namespace ralnoDex.Core.UI
         {
             IDataItem item = GetItem(itemName);
             if (item == null)
+            {
                 return;
+            }
             item.IsHot = false;
             OnWidgetHotStateChanged();
         }
@@ -247,7 +340,9 @@ namespace ralnoDex.Core.UI
         public void ClearHotItems(DpiList<ReadResult> itemResultCollection)
         {
             foreach (ReadResult result in itemResultCollection)
+            {
                 GetItem(result.Name)?.ForceSetDeviceValue(result);
+            }
             OnWidgetHotStateChanged();
         }
 
@@ -272,7 +367,9 @@ namespace ralnoDex.Core.UI
             {
                 IDataItem item = GetItem(result.Name);
                 if (item != null && item.IsHot)
+                {
                     item.SetValue(item.Value);
+                }
             }
             OnWidgetHotStateChanged();
         }
@@ -323,7 +420,9 @@ namespace ralnoDex.Core.UI
             DpiList<ReadSpecifier> items = new DpiList<ReadSpecifier>();
             items.AddRange(BindableItemCollection.Select(i => i.GetItemToRead()));
             if (items.Count > 0)
+            {
                 ReadAsync(new OperationContext { OperationMode = _Mode }, items, null);
+            }
         }
         #endregion
 
@@ -379,11 +478,15 @@ namespace ralnoDex.Core.UI
         {
             DpiList<WriteSpecifier> hotItems = GetHotItems();
             if (hotItems.Count == 0)
+            {
                 return null;
+            }
             return WriteAsync(new OperationContext { Priority = priority, OperationMode = _Mode }, hotItems, response =>
             {
                 if (response != null)
+                {
                     ClearHotItems(response);
+                }
                 callback?.Invoke(response);
             });
         }
@@ -391,15 +494,21 @@ namespace ralnoDex.Core.UI
         private void UpdateItems(DpiList<ReadResult> response)
         {
             if (response == null)
+            {
                 return;
+            }
             foreach (ReadResult result in response)
+            {
                 GetItem(result.Name)?.SetDeviceValue(result);
+            }
         }
 
         private void Track(IAsyncResult result, OperationMode mode)
         {
             if (result == null)
+            {
                 return;
+            }
             lock (_Requests)
             {
                 _Requests.RemoveAll(r => r.Key.IsCompleted);
@@ -421,7 +530,9 @@ namespace ralnoDex.Core.UI
         {
             IDataItem item = GetOrCreateBindableDataItem(name);
             if (item == null)
+            {
                 return;
+            }
             item.SetUserValue(value);
             OnWidgetHotStateChanged();
         }
@@ -433,10 +544,14 @@ namespace ralnoDex.Core.UI
         {
             IDataItem item = GetItem(dataItemName);
             if (item != null)
+            {
                 return item;
+            }
             item = Device.GetOrCreateDataItem(dataItemName, _Mode);
             if (item == null)
+            {
                 return null;
+            }
             item.UserChangedDataItem += OnUserChangedDataItem;
             item.DeviceValueChanged += OnDeviceValueChanged;
             BindableItemCollection.Add(item);
@@ -466,7 +581,10 @@ namespace ralnoDex.Core.UI
         #endregion
 
         #region Other
-        public void SetObject(string key, object value) { _Objects[key] = value; }
+        public void SetObject(string key, object value)
+        {
+            _Objects[key] = value;
+        }
 
         public object GetObject(string key)
         {
@@ -474,8 +592,15 @@ namespace ralnoDex.Core.UI
             return _Objects.TryGetValue(key, out value) ? value : null;
         }
 
-        public void ShowControlHelp(string text) { HelpTextChanged?.Invoke(text); }
-        public void ShowControlLabel(string text) { HelpLabelChanged?.Invoke(text); }
+        public void ShowControlHelp(string text)
+        {
+            HelpTextChanged?.Invoke(text);
+        }
+
+        public void ShowControlLabel(string text)
+        {
+            HelpLabelChanged?.Invoke(text);
+        }
         #endregion
 
         public void Close()
@@ -521,7 +646,9 @@ namespace ralnoDex.Core.UI
         {
             List<string> list = errors?.ToList();
             if (list == null || list.Count == 0)
+            {
                 return false;
+            }
             Device.ShowMessageBox(string.Join(Environment.NewLine, list), ResourceProvider?.GetString(Definition?.Label), MessageButtons.buttonsOk, MessageType.messageExclamation);
             return true;
         }
@@ -551,7 +678,9 @@ namespace ralnoDex.Core.UI
         public void RegisterMediator(IWidgetMediator mediator)
         {
             if (mediator == null || MediatorCollection.Contains(mediator.Name))
+            {
                 return;
+            }
             MediatorCollection.Add(mediator);
             mediator.Initialize();
         }
@@ -559,24 +688,59 @@ namespace ralnoDex.Core.UI
         public void UnRegisterMediator(IWidgetMediator mediator)
         {
             if (mediator != null)
+            {
                 MediatorCollection.Remove(mediator.Name);
+            }
         }
 
         #region Controls
-        public void EnableControl(string controlName) { SetControl(controlName, c => c.Enabled = true); }
-        public void DisableControl(string controlName) { SetControl(controlName, c => c.Enabled = false); }
-        public void ShowControl(string controlName) { SetControl(controlName, c => c.Visible = true); }
-        public void HideControl(string controlName) { SetControl(controlName, c => c.Visible = false); }
-        public void EnableControls(string[] controls) { Array.ForEach(controls, EnableControl); }
-        public void DisableControls(string[] controls) { Array.ForEach(controls, DisableControl); }
-        public void ShowControls(string[] controls) { Array.ForEach(controls, ShowControl); }
-        public void HideControls(string[] controls) { Array.ForEach(controls, HideControl); }
+        public void EnableControl(string controlName)
+        {
+            SetControl(controlName, c => c.Enabled = true);
+        }
+
+        public void DisableControl(string controlName)
+        {
+            SetControl(controlName, c => c.Enabled = false);
+        }
+
+        public void ShowControl(string controlName)
+        {
+            SetControl(controlName, c => c.Visible = true);
+        }
+
+        public void HideControl(string controlName)
+        {
+            SetControl(controlName, c => c.Visible = false);
+        }
+
+        public void EnableControls(string[] controls)
+        {
+            Array.ForEach(controls, EnableControl);
+        }
+
+        public void DisableControls(string[] controls)
+        {
+            Array.ForEach(controls, DisableControl);
+        }
+
+        public void ShowControls(string[] controls)
+        {
+            Array.ForEach(controls, ShowControl);
+        }
+
+        public void HideControls(string[] controls)
+        {
+            Array.ForEach(controls, HideControl);
+        }
 
         private void SetControl(string controlName, Action<IControl> action)
         {
             IControl control = GetControl(controlName);
             if (control != null)
+            {
                 action(control);
+            }
         }
         #endregion
 

@@ -49,13 +49,6 @@ namespace uFdiDtm.DeviceUI.Model
             get { lock (_Pending) return _Pending.Count > 0; }
         }
 
-        /// <summary>An edit from one of the framework's parameter views.</summary>
-        public void SetValue(string name, object value)
-        {
-            lock (_Pending) _Pending[name] = value;
-            Changed?.Invoke();
-        }
-
         public IAsyncResult BeginCommit(AsyncCallback callback, object state)
         {
             return Run(() =>
