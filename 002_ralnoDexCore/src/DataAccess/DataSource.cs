@@ -71,14 +71,7 @@ namespace ralnoDex.Core.DataAccess
 
         public DpiList<ReadResult> EndRead(IAsyncResult asyncResult)
         {
-            var operation = asyncResult as DpiAsyncOperation<DpiList<ReadResult>>;
-            if (operation == null)
-            {
-                return null;
-            }
-
-            operation.AsyncWaitHandle.WaitOne();
-            return operation.Result;
+            return End<DpiList<ReadResult>>(asyncResult);
         }
 
         public IAsyncResult BeginWrite(OperationContext context, DpiList<WriteSpecifier> itemsToWrite, AsyncCallback callback, object asyncState)
@@ -91,7 +84,15 @@ namespace ralnoDex.Core.DataAccess
 
         public DpiList<WriteResult> EndWrite(IAsyncResult asyncResult)
         {
-            var operation = asyncResult as DpiAsyncOperation<DpiList<WriteResult>>;
+            return End<DpiList<WriteResult>>(asyncResult);
+        }
+
+        /// <summary>
+        /// Waits for the operation and gives its result; null for another kind of IAsyncResult.
+        /// </summary>
+        private static T End<T>(IAsyncResult asyncResult) where T : class
+        {
+            var operation = asyncResult as DpiAsyncOperation<T>;
             if (operation == null)
             {
                 return null;
