@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Fdi.Dtm.Ui;
 using FdiHost;
 using ralnoDex.Core.Common;
@@ -24,17 +23,6 @@ namespace ralnoDex.Tests
 
         public void Dispose() => _Uip.Dispose();
 
-        private static Dictionary<string, ReadResult> Read(DeviceModel model, OperationMode mode, params string[] names)
-        {
-            var items = new DpiList<ReadSpecifier>();
-            Array.ForEach(names, n => items.Add(new ReadSpecifier(n)));
-            var results = new Dictionary<string, ReadResult>();
-            var done = new ManualResetEvent(false);
-            model.Read(new OperationContext { OperationMode = mode }, items, r => { r.ForEach(i => results[i.Name] = i); done.Set(); }, null, null);
-            Assert.True(done.WaitOne(10000));
-            return results;
-        }
-
         [Fact]
         public void Read_GivesTheDevicesEthernetValues_OnlineAndFromTheOfflineDataSet()
         {
@@ -42,7 +30,7 @@ namespace ralnoDex.Tests
             string[] names = { "useDhcp", "hostAddress1", "hostAddress4", "hostName", "vendorId" };
             foreach (OperationMode mode in new[] { OperationMode.Online, OperationMode.Offline })
             {
-                Dictionary<string, ReadResult> results = Read(model, mode, names);
+                Dictionary<string, ReadResult> results = StartTests.Read(model, mode, names);
                 Assert.All(results.Values, r => Assert.Equal(StatusCode.Good, r.StatusCode));
                 Assert.Equal(names.Select(n => _Device[n]), names.Select(n => results[n].GetValue()));
             }

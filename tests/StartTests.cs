@@ -36,11 +36,16 @@ namespace ralnoDex.Tests
 
         private static Dictionary<string, ReadResult> Read(DeviceModel model, params string[] names)
         {
+            return Read(model, OperationMode.Online, names);
+        }
+
+        internal static Dictionary<string, ReadResult> Read(DeviceModel model, OperationMode mode, params string[] names)
+        {
             var items = new DpiList<ReadSpecifier>();
             Array.ForEach(names, n => items.Add(new ReadSpecifier(n)));
             var results = new Dictionary<string, ReadResult>();
             var done = new ManualResetEvent(false);
-            model.Read(new OperationContext { OperationMode = OperationMode.Online }, items, r => { r.ForEach(i => results[i.Name] = i); done.Set(); }, null, null);
+            model.Read(new OperationContext { OperationMode = mode }, items, r => { r.ForEach(i => results[i.Name] = i); done.Set(); }, null, null);
             Assert.True(done.WaitOne(10000));
             return results;
         }
