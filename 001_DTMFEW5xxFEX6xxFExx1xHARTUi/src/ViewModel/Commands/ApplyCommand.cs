@@ -102,15 +102,16 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
             // Shown before the commit starts. Hidden in the completion callback, or in the catch
             // below if BeginCommit throws.
             this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = true;
+            EditContext commitContext = _activeEditContext;
             try
             {
-                _activeEditContext.BeginCommit(delegate (System.IAsyncResult asyncResult)
+                commitContext.BeginCommit(delegate (System.IAsyncResult asyncResult)
                 {
                     try
                     {
                         // Runs when the commit completes, possibly after Execute has returned. It
-                        // reads the field as it is at that time.
-                        _activeEditContext.EndCommit(asyncResult);
+                        // uses the context that was active when the commit started.
+                        commitContext.EndCommit(asyncResult);
                             
                     }
                     catch (Exception ex)
@@ -119,7 +120,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
                     }
                     finally
                     {
-                        _activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;                        
+                        commitContext.DeviceUiHostViewModel.IsShowProgressView = false;                        
                     }
                 }, null);
             }
