@@ -105,6 +105,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
             // Shown before the revert starts. Hidden in the completion callback, or in the catch
             // below if BeginRevert throws.
             this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = true;
+            EditContext editContext = _activeEditContext;
             try
             {
                 _activeEditContext.BeginRevert(delegate (System.IAsyncResult asyncResult)
@@ -112,8 +113,8 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
                     try
                     {
                         // Runs when the revert completes, possibly after Execute has returned. It
-                        // uses the context held in the field at that time.
-                        _activeEditContext.EndRevert(asyncResult);
+                        // uses the context on which the revert was started.
+                        editContext.EndRevert(asyncResult);
                     }
                     catch(Exception ex)
                     {
@@ -121,7 +122,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
                     }
                     finally
                     {
-                        _activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;                        
+                        editContext.DeviceUiHostViewModel.IsShowProgressView = false;                        
                     }
                 }, null);
             }
