@@ -86,9 +86,9 @@ namespace ralnoDex.Core.Common
         public DataSourceDefinition GetDataSource(string name)
         {
             ralnoDex.Core.Util.Guard.ArgumentNotNullOrEmptyString(name, "name");
-            // DataSources is null when the element has no DataSources child, so this lookup needs
-            // that child to exist.
-            if (this.DataSources.ContainsElement(name)) return (this.DataSources.GetElement(name) as DataSourceDefinition);
+            // DataSources is null when the element has no DataSources child, so this lookup checks
+            // that the child exists first.
+            if (this.DataSources != null && this.DataSources.ContainsElement(name)) return (this.DataSources.GetElement(name) as DataSourceDefinition);
             else
                 return null;
         }
