@@ -57,14 +57,14 @@ namespace ralnoDex.Core.Common
 
         public Object GetItemValue(string name, string property)
         {
-            string itemValue = string.Empty;
+            Object itemValue = string.Empty;
 
 
             foreach (EnumItemDefinition item in Children)
             {
-                if (item.Value == name)
+                if (item.Name == name)
                 {
-                    itemValue = item.Value;
+                    itemValue = item.GetType().GetProperty(property).GetValue(item, null);
                     break;
                 }
             }
