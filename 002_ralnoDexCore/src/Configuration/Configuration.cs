@@ -172,10 +172,12 @@ namespace ralnoDex.Core.Configuration
                 }
 
                 // Note: read each child element and process it.                
-                while (reader.Read())
+                bool readNext = true;
+                while (!readNext || reader.Read())
                 {
                     // An element that is not a registered section is passed over without being
                     // logged.
+                    readNext = true;
                     if (reader.IsStartElement() && HasSection(reader.Name))
                     {
                         string sectionName = reader.Name;
@@ -183,6 +185,8 @@ namespace ralnoDex.Core.Configuration
                         {
                             if (innerReader != null)
                             {
+                                // The reader has already moved past the section element.
+                                readNext = false;
                                 Section section = GetSection(sectionName);
                                 if (section != null)
                                 {
