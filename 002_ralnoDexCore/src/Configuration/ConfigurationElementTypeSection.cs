@@ -37,7 +37,7 @@ namespace ralnoDex.Core.Configuration
 
                     // Only typeof="type" is accepted. Any other value is logged and the entry is
                     // skipped.
-                    if (!typeOf.Equals("type"))
+                    if (!"type".Equals(typeOf))
                     {
                         Debug.Assert(false, "Invalid type for property");                        
                         be.Error(string.Format("ConfigurationElementTypeSection :: ProcessDataItems : Failed to process the data item for the type {0} ", typeOf), Log.LogType.Application);
