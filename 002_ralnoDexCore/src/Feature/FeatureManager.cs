@@ -648,70 +648,33 @@ namespace ralnoDex.Core.Feature
             // compiled delegate is invoked, not while the tree is being built.
             var function = (System.Linq.Expressions.Expression<Func<string, bool>>)
                            (name => IsFeatureEnabled(name));
-            var operators = new Stack<string>();
             var expressions = new Stack<System.Linq.Expressions.Expression>();
-            foreach (string token in prefix)
+            foreach (string token in Enumerable.Reverse(prefix))
             {
                 switch (token)
                 {
                     case "And":
                     case "Or":
+                        {
+                            // Reading from the right, the first operand popped is the left one.
+                            var left = expressions.Pop();
+                            var right = expressions.Pop();
+                            expressions.Push(token == "And"
+                                ? System.Linq.Expressions.Expression.AndAlso(left, right)
+                                : System.Linq.Expressions.Expression.OrElse(left, right));
+                            break;
+                        }
                     case "Not":
-                        operators.Push(token);
+                        expressions.Push(System.Linq.Expressions.Expression.Not(expressions.Pop()));
                         break;
                     default:
-                        // A Not directly before a name is applied to that name at once; all other
-                        // operators wait on the stack.
-                        if (operators.Count > 0 && operators.Peek() == "Not")
-                        {
-                            operators.Pop();
-                            var operand = System.Linq.Expressions.Expression.Invoke(function, System.Linq.Expressions.Expression.Constant(token));
-                            var not = System.Linq.Expressions.Expression.Not(operand);
-                            expressions.Push(not);
-                        }
-                        else
-                        {
-                            var convertedExpression = System.Linq.Expressions.Expression.Invoke(function, System.Linq.Expressions.Expression.Constant(token));
-                            expressions.Push(convertedExpression);
-                        }
+                        var convertedExpression = System.Linq.Expressions.Expression.Invoke(function, System.Linq.Expressions.Expression.Constant(token));
+                        expressions.Push(convertedExpression);
                         break;
                 }
             }
-            // Pending operators are applied last-in first-out to the operand stack. For example,
-            // "And A Not B" leaves And pending with A and Not(B), giving A AndAlso Not B, and "Not
-            // And A B" gives Not(A AndAlso B).
-            while (operators.Count != 0)
-            {
-                var op = operators.Pop();
-                switch (op)
-                {
-                    case "And":
-                        {
-                            var right = expressions.Pop();
-                            var left = expressions.Pop();
-                            // AndAlso and OrElse short-circuit, so the right-hand feature may
-                            // never be looked up.
-                            var and = System.Linq.Expressions.Expression.AndAlso(left, right);
-                            expressions.Push(and);
-                            break;
-                        }
-                    case "Or":
-                        {
-                            var right = expressions.Pop();
-                            var left = expressions.Pop();
-                            var or = System.Linq.Expressions.Expression.OrElse(left, right);
-                            expressions.Push(or);
-                            break;
-                        }
-                    case "Not":
-                        {
-                            var op1 = expressions.Pop();
-                            var not = System.Linq.Expressions.Expression.Not(op1);
-                            expressions.Push(not);
-                            break;
-                        }
-                }
-            }
+            // Operators are applied as they are read from the right, so for example "Or And A B C"
+            // gives (A AndAlso B) OrElse C, and "Not And A B" gives Not(A AndAlso B).
             // This assert is checked only in debug builds.
             System.Diagnostics.Debug.Assert(expressions.Count == 1);
             var finalExpression = expressions.Pop();
