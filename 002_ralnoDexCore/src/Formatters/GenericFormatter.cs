@@ -1,3 +1,4 @@
+using System;
 using ralnoDex.Core.Common;
 using ralnoDex.Core.Device;
 using ralnoDex.Core.Log;
@@ -61,9 +62,12 @@ namespace ralnoDex.Core.Formatters
                 return formattedvalue;
             }
 
-            // formatString is ignored, and the value's own ToString() is returned. Integers and
-            // strings therefore appear exactly as given, and a null value gives an empty string.
-            formattedvalue = value.ToString();
+            // formatString is applied to formattable values such as integers; other values, and an
+            // empty formatString, use the value's own ToString(). A null value gives an empty string.
+            IFormattable formattable = value as IFormattable;
+            formattedvalue = (formattable != null && !string.IsNullOrEmpty(formatString))
+                ? formattable.ToString(formatString, null)
+                : value.ToString();
             return formattedvalue;
         }
     }
