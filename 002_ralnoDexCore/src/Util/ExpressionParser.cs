@@ -88,8 +88,8 @@ namespace ralnoDex.Core.Util
                         break;
                     case "Or":
                         // Or has the lowest precedence, so a pending And or Not is output first;
-                        // only one operator is moved per Or.
-                        if (operators_S.Count > 0 && (operators_S.Peek() == "And" || operators_S.Peek() == "Not"))
+                        // every pending And or Not above the group marker is moved per Or.
+                        while (operators_S.Count > 0 && (operators_S.Peek() == "And" || operators_S.Peek() == "Not"))
                         {
                             string opr = operators_S.Pop();
                             postfix.Add(opr);
