@@ -87,10 +87,10 @@ namespace ralnoDex.Core.Util
                 case "UInt16":
                 case "UInt24":
                 case "UInt32":
-                    // All unsigned names parse as UInt16, so values above 65535 fail to convert
-                    // and become null.
-                    UInt16 iValue;
-                    if (UInt16.TryParse(value.ToString(), out iValue))
+                    // All unsigned names parse as UInt32, so values above 4294967295 fail to
+                    // convert and become null.
+                    UInt32 iValue;
+                    if (UInt32.TryParse(value.ToString(), out iValue))
                     {
                         returnValue = iValue;
                     }
