@@ -30,9 +30,13 @@ namespace ralnoDex.DataTypes.Communication.FF
     /// Adds no members. The subclass exists only so read and write replies can be told apart by
     /// type.
     /// </summary>
+    [Serializable]
+    [DataContract]
     public class FFH1ReadResponse : FFH1TransactionResponse
     { }
 
+    [Serializable]
+    [DataContract]
     public class FFH1WriteResponse : FFH1TransactionResponse
     { }
 }
