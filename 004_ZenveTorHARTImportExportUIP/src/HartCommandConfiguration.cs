@@ -145,6 +145,7 @@ namespace ZenveTor_HART_ImportExportUIP
             catch (Exception ex)
             {
                 _Log.Exception($"HartCommandConfiguration::GetCommand:Failed to create instance for Command {commandName}", ex, LogType.FileOnly);
+                return null;
             }
 
             return hcmd;
