@@ -79,14 +79,29 @@ namespace JalroRa.Control
                         else if (result.IsStatusBad() && result.DiagnosticInfo != null)
                         {
                             _Log.Error("Ethernet UIP " + result.Name + "," + Device.ResourceProvider.GetString("res_Error") + result.DiagnosticInfo.ErrorText.Text);
+                            bool isInternetLayerParam = result.Name == "hostAddress1" || result.Name == "hostAddress2" || result.Name == "hostAddress3"
+                                || result.Name == "hostAddress4" || result.Name == "subnetMask1" || result.Name == "subnetMask2"
+                                || result.Name == "subnetMask3" || result.Name == "subnetMask4" || result.Name == "gatewayAddress1"
+                                || result.Name == "gatewayAddress2" || result.Name == "gatewayAddress3" || result.Name == "gatewayAddress4"
+                                || result.Name == "NTPServer1IPaddr1" || result.Name == "NTPServer1IPaddr2" || result.Name == "NTPServer1IPaddr3"
+                                || result.Name == "NTPServer1IPaddr4" || result.Name == "NTPServer2IPaddr1" || result.Name == "NTPServer2IPaddr2"
+                                || result.Name == "NTPServer2IPaddr3" || result.Name == "NTPServer2IPaddr4" || result.Name == "hostName"
+                                || result.Name == "domainName" || result.Name == "DNS1IPaddress1" || result.Name == "DNS1IPaddress2" || result.Name == "DNS1IPaddress3"
+                                || result.Name == "DNS1IPaddress4" || result.Name == "DNS2IPaddress1" || result.Name == "DNS2IPaddress2" || result.Name == "DNS2IPaddress3"
+                                || result.Name == "DNS2IPaddress4";
                             // Once a failure has been recorded, later failures are appended after
                             // ";" so the dialog lists them all. An internet-layer failure that
-                            // comes after a real failure is appended like any other and does not
-                            // set the internet-layer flag.
+                            // comes after a real failure is appended like any other and also
+                            // sets the internet-layer flag.
                             if (isFail)
                             {
                                 error = error + ";" + Device.ResourceProvider.GetString("res_param") + result.Name + ", " + Device.ResourceProvider.GetString("res_Error") + result.DiagnosticInfo.ErrorText.Text;
                                 isFail = true;
+                                if (isInternetLayerParam)
+                                {
+                                    isInternetLayerResponseRecieved = true;
+                                    isHostIPResponseRecieved = true;
+                                }
                             }
                             else
                             {
@@ -94,16 +109,7 @@ namespace JalroRa.Control
                                 // failure came before it, the failure is not counted in isFail.
                                 // Instead every address, host name and domain name field is
                                 // blanked below, and a "parameter not available" message is shown.
-                                if (result.Name == "hostAddress1" || result.Name == "hostAddress2" || result.Name == "hostAddress3"
-                                    || result.Name == "hostAddress4" || result.Name == "subnetMask1" || result.Name == "subnetMask2"
-                                    || result.Name == "subnetMask3" || result.Name == "subnetMask4" || result.Name == "gatewayAddress1"
-                                    || result.Name == "gatewayAddress2" || result.Name == "gatewayAddress3" || result.Name == "gatewayAddress4"
-                                    || result.Name == "NTPServer1IPaddr1" || result.Name == "NTPServer1IPaddr2" || result.Name == "NTPServer1IPaddr3"
-                                    || result.Name == "NTPServer1IPaddr4" || result.Name == "NTPServer2IPaddr1" || result.Name == "NTPServer2IPaddr2"
-                                    || result.Name == "NTPServer2IPaddr3" || result.Name == "NTPServer2IPaddr4" || result.Name == "hostName"
-                                    || result.Name == "domainName" || result.Name == "DNS1IPaddress1" || result.Name == "DNS1IPaddress2" || result.Name == "DNS1IPaddress3"
-                                    || result.Name == "DNS1IPaddress4" || result.Name == "DNS2IPaddress1" || result.Name == "DNS2IPaddress2" || result.Name == "DNS2IPaddress3"
-                                    || result.Name == "DNS2IPaddress4")
+                                if (isInternetLayerParam)
                                 {
                                     isInternetLayerResponseRecieved = true;
                                     isHostIPResponseRecieved = true;
@@ -689,9 +695,9 @@ namespace JalroRa.Control
                             //AutoNegotiate value for port1
                             int port1AutoNego = (int)cmbP1autonegotiation.SelectedValue;
                             int port2AutoNego = (int)cmbP2autonegotiation.SelectedValue;
-                            // Failure is offered as an option on both ports only when port 2
+                            // Failure is offered as an option on both ports only when either port
                             // reports Failure. Otherwise the lists hold only Disabled and Enabled.
-                            if (port2AutoNego == (int)EnumAutoNegotiate.Failure)
+                            if (port2AutoNego == (int)EnumAutoNegotiate.Failure || port1AutoNego == (int)EnumAutoNegotiate.Failure)
                             {
                                 // New collections are assigned to ItemsSource instead of editing
                                 // the bound ones. The selection is then restored from the values
@@ -717,9 +723,8 @@ namespace JalroRa.Control
                             }
                             else if (port2AutoNego != (int)EnumAutoNegotiate.Failure)
                             {
-                                // In this branch port 1 must be Disabled or Enabled. If port 1
-                                // holds Failure, First() throws and the outer catch reports a load
-                                // failure.
+                                // In this branch neither port holds Failure, so both lists hold
+                                // only Disabled and Enabled.
                                 P1autonegotiationCollection.Clear();
                                 P1autonegotiationCollection = new ObservableCollection<KeyValuePair<int, string>>
                                 {
@@ -786,55 +791,55 @@ namespace JalroRa.Control
                             string tcpconnectionsvalue = tcpconnections.GetValue().ToString();
                             txtTCPconnections.Text = tcpconnectionsvalue;
                         }
-                        // The traffic counters are converted with Convert.ToInt32. A counter above
-                        // int.MaxValue throws OverflowException into the outer catch, and the rest
-                        // of the fill is skipped. The same holds for every counter below.
+                        // The traffic counters are converted with Convert.ToInt64 so that
+                        // long-running counters above int.MaxValue are shown. The same holds for
+                        // every counter below.
                         ReadResult p1received = readResponse.Find(R => R.Name.Equals("port1EthStatsHMI_1"));
                         if (p1received?.GetValue() != null)
                         {
-                            string p1receivedvalue = Convert.ToInt32(p1received.GetValue()).ToString();
+                            string p1receivedvalue = Convert.ToInt64(p1received.GetValue()).ToString();
                             txtP1received.Text = p1receivedvalue;
                         }
                         ReadResult p1transmitted = readResponse.Find(R => R.Name.Equals("port1EthStatsHMI_2"));
                         if (p1transmitted?.GetValue() != null)
                         {
-                            string p1transmittedvalue = Convert.ToInt32(p1transmitted.GetValue()).ToString();
+                            string p1transmittedvalue = Convert.ToInt64(p1transmitted.GetValue()).ToString();
                             txtP1transmitted.Text = p1transmittedvalue;
                         }
                         ReadResult p1receiveerror = readResponse.Find(R => R.Name.Equals("port1EthStatsHMI_3"));
                         if (p1receiveerror?.GetValue() != null)
                         {
-                            string p1receiveerrorvalue = Convert.ToInt32(p1receiveerror.GetValue()).ToString();
+                            string p1receiveerrorvalue = Convert.ToInt64(p1receiveerror.GetValue()).ToString();
                             txtP1receiveerrors.Text = p1receiveerrorvalue;
                         }
                         ReadResult p1transmittedcollisions = readResponse.Find(R => R.Name.Equals("port1EthStatsHMI_4"));
                         if (p1transmittedcollisions?.GetValue() != null)
                         {
-                            string p1transmittedcollisionsvalue = Convert.ToInt32(p1transmittedcollisions.GetValue()).ToString();
+                            string p1transmittedcollisionsvalue = Convert.ToInt64(p1transmittedcollisions.GetValue()).ToString();
                             txtP1transmcollisions.Text = p1transmittedcollisionsvalue;
                         }
                         ReadResult p2received = readResponse.Find(R => R.Name.Equals("port2EthStatsHMI_1"));
                         if (p2received?.GetValue() != null)
                         {
-                            string p2receivedvalue = Convert.ToInt32(p2received.GetValue()).ToString();
+                            string p2receivedvalue = Convert.ToInt64(p2received.GetValue()).ToString();
                             txtP2received.Text = p2receivedvalue;
                         }
                         ReadResult p2transmitted = readResponse.Find(R => R.Name.Equals("port2EthStatsHMI_2"));
                         if (p2transmitted?.GetValue() != null)
                         {
-                            string p2transmittedvalue = Convert.ToInt32(p2transmitted.GetValue()).ToString();
+                            string p2transmittedvalue = Convert.ToInt64(p2transmitted.GetValue()).ToString();
                             txtP2transmitted.Text = p2transmittedvalue;
                         }
                         ReadResult p2receiveerror = readResponse.Find(R => R.Name.Equals("port2EthStatsHMI_3"));
                         if (p2receiveerror?.GetValue() != null)
                         {
-                            string p2receiveerrorvalue = Convert.ToInt32(p2receiveerror.GetValue()).ToString();
+                            string p2receiveerrorvalue = Convert.ToInt64(p2receiveerror.GetValue()).ToString();
                             txtP2receiveerrors.Text = p2receiveerrorvalue;
                         }
                         ReadResult p2transmittedcollisions = readResponse.Find(R => R.Name.Equals("port2EthStatsHMI_4"));
                         if (p2transmittedcollisions?.GetValue() != null)
                         {
-                            string p2transmittedcollisionsvalue = Convert.ToInt32(p2transmittedcollisions.GetValue()).ToString();
+                            string p2transmittedcollisionsvalue = Convert.ToInt64(p2transmittedcollisions.GetValue()).ToString();
                             txtP2transmcollisions.Text = p2transmittedcollisionsvalue;
                         }
                         // An internet-layer gap shows a message even though isFail is false. In
@@ -847,15 +852,15 @@ namespace JalroRa.Control
                                 // is still open. The flag is cleared only when the user picks
                                 // Ignore. After OK it stays set, so later reads show no further
                                 // dialog.
+                                // The status shows partial read failure whether or not a
+                                // dialog was shown.
+                                lblStatus.Content = Device.ResourceProvider.GetString("res_partialReadFailedMsg");
                                 if (!isErrorMessageShown)
                                 {
                                     isErrorMessageShown = true;
                                     // Ignore is the default result. Only that result re-arms the
                                     // message for the next read.
                                     ralnoDex.Core.Common.MessageBoxResult messageBoxResult = Device.ShowMessageBox(error, header, MessageButtons.OKIgnore, MessageType.Info, ralnoDex.Core.Common.MessageBoxResult.Ignore);
-                                    // The status shows partial read failure whether or not a
-                                    // dialog was shown.
-                                    lblStatus.Content = Device.ResourceProvider.GetString("res_partialReadFailedMsg");
                                     if (messageBoxResult == ralnoDex.Core.Common.MessageBoxResult.Ignore)
                                         isErrorMessageShown = false;
                                 }
