@@ -84,7 +84,7 @@ namespace ralnoDex.Service
                      FdiList<MonitoredItemSpecifier> fdiSubscribeItemSpecifier = _ItemsToSubscribe.ToFdiSubscribeItemSpecifier();
                      // Notifications are routed through OnDataChangeCallback, which converts them
                      // to DPI types before calling the caller's callback.
-                     Object obj = _DeviceAccess?.DeviceModel?.BeginCreateSubscription(_UpdateRate, new DataChangeCallback(OnDataChangeCallback),
+                     Object obj = _DeviceAccess.DeviceModel.BeginCreateSubscription(_UpdateRate, new DataChangeCallback(OnDataChangeCallback),
                          new AsyncCallback(callBack =>
                      {
                          try
@@ -104,11 +104,12 @@ namespace ralnoDex.Service
                              // The public id is published here, before the items are registered.
                              // The operation reports success only later, at Complete.
                              DpiSubscriptionId = FdiSubscriptionId.ToDpiSubscriptionId();
-                             // If the id cannot be converted, the chain stops at this point, even
-                             // though a device-side subscription already exists.
+                             // If the id cannot be converted, the chain stops at this point and
+                             // the device-side subscription that already exists is deleted.
                              if (DpiSubscriptionId == null)
                              {
                                  _Log?.Error(nameof(SubscriptionInfo) + "::" + nameof(BeginSubscribe) + ":" + " Invalid " + nameof(FdiSubscriptionId), LogType.FileOnly);
+                                 DeleteCreatedSubscription();
                                  dpiAsyncResult?.HandleException(new Exception("Invalid " + nameof(FdiSubscriptionId)));
                                  return;
                              }
@@ -120,6 +121,7 @@ namespace ralnoDex.Service
                        new AsyncCallback(resultCallback =>
                        {
                            //Subscribe resutls
+                           bool subscribed = false;
 
                            try
                            {
@@ -131,10 +133,12 @@ namespace ralnoDex.Service
                                {
                                    _Log?.Error(nameof(SubscriptionInfo) + "::" + nameof(BeginSubscribe) + ":" + nameof(SubscribeResult) + "" + " is " + "null", LogType.FileOnly);
                                    dpiAsyncResult.HandleException(new Exception(nameof(SubscribeResult) + "" + " is " + "null"));
+                                   DeleteCreatedSubscription();
                                    return;
                                }
                                // This is the only success path. It completes the operation with
                                // the converted id once both create and subscribe have finished.
+                               subscribed = true;
                                dpiAsyncResult?.Complete(DpiSubscriptionId);
                            }
                            catch (FdiInvalidSubscriptionIdException ex)
@@ -167,12 +171,17 @@ namespace ralnoDex.Service
                                _Log?.Error("Exception occured during Subscribe" + ex?.Message, LogType.FileOnly);
                                dpiAsyncResult?.HandleException(ex);
                            }
+                           if (!subscribed)
+                           {
+                               DeleteCreatedSubscription();
+                           }
 
                        }), null);
                              }
                              catch (FdiInvalidSubscriptionIdException ex)
                              {
                                  _Log?.Error("Exception occured during Subscribe" + ex?.Message, LogType.FileOnly);
+                                 DeleteCreatedSubscription();
                                  dpiAsyncResult?.HandleException(ex);
                                  return;
 
@@ -180,18 +189,21 @@ namespace ralnoDex.Service
                              catch (FdiNothingToDoException ex)
                              {
                                  _Log?.Error("Exception occured during Subscribe" + ex?.Message, LogType.FileOnly);
+                                 DeleteCreatedSubscription();
                                  dpiAsyncResult?.HandleException(ex);
                                  return;
                              }
                              catch (FdiUnexpectedErrorException ex)
                              {
                                  _Log?.Error("Exception occured during Subscribe" + ex?.Message, LogType.FileOnly);
+                                 DeleteCreatedSubscription();
                                  dpiAsyncResult?.HandleException(ex);
                                  return;
                              }
                              catch (Exception ex)
                              {
                                  _Log?.Error("Exception occured during Subscribe" + ex?.Message, LogType.FileOnly);
+                                 DeleteCreatedSubscription();
                                  dpiAsyncResult?.HandleException(ex);
                                  return;
                              }
@@ -291,7 +303,7 @@ namespace ralnoDex.Service
                     // Needs SubscribeResult from a finished subscribe. If it is null here, the
                     // exception lands in the generic catch below and fails the operation.
                     FdiList<MonitoredItemId> unSubscribeResult = SubscribeResult.ToFdiMonitoredItemId();
-                    IAsyncResult asyncResult = _DeviceAccess?.DeviceModel?.BeginUnsubscribe(FdiSubscriptionId, unSubscribeResult,
+                    IAsyncResult asyncResult = _DeviceAccess.DeviceModel.BeginUnsubscribe(FdiSubscriptionId, unSubscribeResult,
                         new AsyncCallback(unsubScribeCallback =>
                         {
                             //unsubscribe call back handling
@@ -482,6 +494,33 @@ namespace ralnoDex.Service
             }
             _Log?.Info(nameof(SubscriptionInfo) + "::" + "(-) " + nameof(OnDataChangeCallback), LogType.FileOnly);
 
+        }
+
+        /// <summary>
+        /// Deletes the device-side subscription when the subscribe chain fails after it was
+        /// created. Errors are only logged.
+        /// </summary>
+        private void DeleteCreatedSubscription()
+        {
+            try
+            {
+                _DeviceAccess?.DeviceModel?.BeginDeleteSubscription(FdiSubscriptionId,
+                    new AsyncCallback(deleteCallBack =>
+                    {
+                        try
+                        {
+                            _DeviceAccess?.DeviceModel?.EndDeleteSubscription(deleteCallBack);
+                        }
+                        catch (Exception ex)
+                        {
+                            _Log?.Error("Exeception occure during DeleteSubscription" + ex?.Message, LogType.FileOnly);
+                        }
+                    }), null);
+            }
+            catch (Exception ex)
+            {
+                _Log?.Error("Exeception occure during DeleteSubscription" + ex?.Message, LogType.FileOnly);
+            }
         }
 
         /// <summary>
