@@ -382,32 +382,31 @@ namespace JalroRa.Control
                                readResult = readResponse.Find(R => R.Name.Equals(nameof(MibeVexEthernetMetaData.port1EthStatsHMI_1)));
                                if (readResult?.GetValue() != null)
                                {
-                                   // Convert.ToInt32 throws for counter values outside the int
-                                   // range or for non-convertible types. Such a throw lands in the
-                                   // catch below, so the remaining counters are not updated in
-                                   // that cycle.
-                                   var dataValue = System.Convert.ToInt32(readResult.GetValue()).ToString();
+                                   // Convert.ToInt64 keeps long-running counters above int.MaxValue.
+                                   // A non-convertible type throws into the catch below, so the
+                                   // remaining counters are not updated in that cycle.
+                                   var dataValue = System.Convert.ToInt64(readResult.GetValue()).ToString();
                                    txtP1received.Text = dataValue;
                                }
 
                                readResult = readResponse.Find(R => R.Name.Equals(nameof(MibeVexEthernetMetaData.port1EthStatsHMI_2)));
                                if (readResult?.GetValue() != null)
                                {
-                                   var dataValue = System.Convert.ToInt32(readResult.GetValue()).ToString();
+                                   var dataValue = System.Convert.ToInt64(readResult.GetValue()).ToString();
                                    txtP1transmitted.Text = dataValue;
                                }
 
                                readResult = readResponse.Find(R => R.Name.Equals(nameof(MibeVexEthernetMetaData.port2EthStatsHMI_1)));
                                if (readResult?.GetValue() != null)
                                {
-                                   var dataValue = System.Convert.ToInt32(readResult.GetValue()).ToString();
+                                   var dataValue = System.Convert.ToInt64(readResult.GetValue()).ToString();
                                    txtP2received.Text = dataValue;
                                }
 
                                readResult = readResponse.Find(R => R.Name.Equals(nameof(MibeVexEthernetMetaData.port2EthStatsHMI_2)));
                                if (readResult?.GetValue() != null)
                                {
-                                   var dataValue = System.Convert.ToInt32(readResult.GetValue()).ToString();
+                                   var dataValue = System.Convert.ToInt64(readResult.GetValue()).ToString();
                                    txtP2transmitted.Text = dataValue;
                                }
                                // The settings are reloaded once, after the host address has
