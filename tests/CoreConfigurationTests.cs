@@ -85,5 +85,13 @@ namespace ralnoDex.Tests
             VariableDefinition pv = configuration.GetVariableDefinition("PV");
             Assert.Equal((0, -1L, "Read", "Application"), (pv.Length, pv.Expiry, pv.Access, pv.Source));
         }
+
+        [Fact]
+        public void Load_ReadsASectionThatDirectlyFollowsAnother()
+        {
+            FDADeviceConfiguration configuration = Load("<variableSection><Variable name='PV'/></variableSection><enumerationSection><Enumeration name='Units'/></enumerationSection>");
+            Assert.NotNull(configuration.GetVariableDefinition("PV"));
+            Assert.NotNull(configuration.GetEnumeration("Units"));
+        }
     }
 }

@@ -137,6 +137,8 @@ namespace ralnoDex.Tests
         [InlineData(2, "LowTransmitter Or HighTransmitter", true)]
         [InlineData(2, "LowTransmitter", false)]
         [InlineData(1, "Unknown Or HighTransmitter", false)]
+        [InlineData(2, "LowTransmitter And Unknown Or HighTransmitter", true)]
+        [InlineData(2, "HighTransmitter Or LowTransmitter And Unknown And Unknown", true)]
         public void FeatureExpression_FollowsTheDeviceValues(byte transmType, string expression, bool match)
         {
             _Device[TransmType] = transmType;
