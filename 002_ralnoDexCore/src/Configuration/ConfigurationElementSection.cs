@@ -22,7 +22,7 @@ namespace ralnoDex.Core.Configuration
             Configuration configuration = _Configuration as Configuration;
             if (configXmlReader == null || configuration == null)
             {
-                be.Error("ConfigurationElementSection :: Process : Failed to process, reader or configuration is null", Log.LogType.Application);
+                _Log.Error("ConfigurationElementSection :: Process : Failed to process, reader or configuration is null", Log.LogType.Application);
                 return;
             }
 
@@ -37,7 +37,7 @@ namespace ralnoDex.Core.Configuration
                 }
 
                 ConfigurationElement configElement = CreateElement(configuration, configXmlReader.Name);
-                SetProperties(configElement, configXmlReader, be);
+                SetProperties(configElement, configXmlReader, _Log);
                 if (string.IsNullOrEmpty(configElement.Name))
                 {
                     configElement.Name = configXmlReader.Name;
@@ -70,7 +70,7 @@ namespace ralnoDex.Core.Configuration
                 }
                 catch (Exception e)
                 {
-                    be.Exception(string.Format("ConfigurationElementSection :: CreateElement : Failed to create {0}", type), e, Log.LogType.Application);
+                    _Log.Exception(string.Format("ConfigurationElementSection :: CreateElement : Failed to create {0}", type), e, Log.LogType.Application);
                 }
             }
             return new ConfigurationElement();

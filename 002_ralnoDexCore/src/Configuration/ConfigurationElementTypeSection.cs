@@ -12,7 +12,7 @@ namespace ralnoDex.Core.Configuration
     {
         public ConfigurationElementTypeSection(string name,IConfiguration configuration,Log.ILogger logger):base(name,configuration,logger)
         {
-            be = logger; 
+            _Log = logger; 
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace ralnoDex.Core.Configuration
 
             if(parentConfigElement == null || configXmlReader == null)
             {
-                be.Error("ConfigurationElementTypeSection :: ProcessDataItems : Failed to process data Items, argument is null", Log.LogType.Application);                
+                _Log.Error("ConfigurationElementTypeSection :: ProcessDataItems : Failed to process data Items, argument is null", Log.LogType.Application);                
                 return;
             }
 
@@ -40,7 +40,7 @@ namespace ralnoDex.Core.Configuration
                     if (!"type".Equals(typeOf))
                     {
                         Debug.Assert(false, "Invalid type for property");                        
-                        be.Error(string.Format("ConfigurationElementTypeSection :: ProcessDataItems : Failed to process the data item for the type {0} ", typeOf), Log.LogType.Application);
+                        _Log.Error(string.Format("ConfigurationElementTypeSection :: ProcessDataItems : Failed to process the data item for the type {0} ", typeOf), Log.LogType.Application);
                     }
                     else
                     {
@@ -84,7 +84,7 @@ namespace ralnoDex.Core.Configuration
                         }
                         else
                         {
-                            be.Error(string.Format("ConfigurationElementTypeSection::ProcessDataItems: Failed to set target type for the data item {0}. Configuration or Typeloader are null",configElement.Name), Log.LogType.Application);                         
+                            _Log.Error(string.Format("ConfigurationElementTypeSection::ProcessDataItems: Failed to set target type for the data item {0}. Configuration or Typeloader are null",configElement.Name), Log.LogType.Application);                         
                         }
                         
                         configElement.Depth = configXmlReader.Depth;
@@ -121,12 +121,12 @@ namespace ralnoDex.Core.Configuration
             Section element = null;
             if (configXmlReader == null)
             {                
-                be.Error("ConfigurationElementTypeSection :: Process : Failed to process, argument is null",Log.LogType.Application);
+                _Log.Error("ConfigurationElementTypeSection :: Process : Failed to process, argument is null",Log.LogType.Application);
                 return;
             }
             if (_Configuration == null)
             {
-                be.Error("ConfigurationElementTypeSection :: Process : Failed to process the file, Configuration is null", Log.LogType.Application);                
+                _Log.Error("ConfigurationElementTypeSection :: Process : Failed to process the file, Configuration is null", Log.LogType.Application);                
                 return;
             }
             // An existing section with this name is left registered. Otherwise this instance is
@@ -142,7 +142,7 @@ namespace ralnoDex.Core.Configuration
                 bool bSectionAdded = _Configuration.AddSection(element);
                 if (!bSectionAdded)
                 {
-                    be.Error(string.Format("ConfigurationElementTypeSection :: Process : Failed to add section {0} to configuration", element.Name), Log.LogType.Application);
+                    _Log.Error(string.Format("ConfigurationElementTypeSection :: Process : Failed to add section {0} to configuration", element.Name), Log.LogType.Application);
                 }
             }
                         

@@ -10,7 +10,7 @@ namespace ralnoDex.Core.Configuration
     {
         public ConfigurationSection(string name,IConfiguration configuration,Log.ILogger logger):base(name,configuration,logger)
         {
-            be = logger; 
+            _Log = logger; 
         }
 
         public override void Process(ConfigXmlReader configXmlReader)
@@ -18,7 +18,7 @@ namespace ralnoDex.Core.Configuration
             Guard.ArgumentNotNull(configXmlReader, "configXmlReader");
             if (configXmlReader == null)
             {
-                be.Error("ConfigurationSection :: Process : Failed to process, argument is null",Log.LogType.Application);
+                _Log.Error("ConfigurationSection :: Process : Failed to process, argument is null",Log.LogType.Application);
                 return;
             }
             // Consumes the reader to its end.
@@ -31,7 +31,7 @@ namespace ralnoDex.Core.Configuration
                     Section configurationSection=null;
                     if(_Configuration == null)
                     {
-                        be.Error("ConfigurationSection :: Process : Load Configuration is null", Log.LogType.Application);                        
+                        _Log.Error("ConfigurationSection :: Process : Load Configuration is null", Log.LogType.Application);                        
                         return;
                     }
                     // This handler registers itself under its own Name the first time a "section"
@@ -47,7 +47,7 @@ namespace ralnoDex.Core.Configuration
                         bool bSectionAdded = _Configuration.AddSection(configurationSection);
                         if (!bSectionAdded)
                         {
-                            be.Error(string.Format("ConfigurationSection :: Process : Failed to add section {0} to configuration",configurationSection.Name), Log.LogType.Application);
+                            _Log.Error(string.Format("ConfigurationSection :: Process : Failed to add section {0} to configuration",configurationSection.Name), Log.LogType.Application);
                         }
                     }
 
@@ -59,7 +59,7 @@ namespace ralnoDex.Core.Configuration
                             Type sectionType = _Configuration.TypeLoader.LoadType(type);
                             if (sectionType == null)
                             {
-                                be.Error(string.Format("ConfigurationSection :: Process : Failed to load Class Type for the Type {0}", type), Log.LogType.Application);
+                                _Log.Error(string.Format("ConfigurationSection :: Process : Failed to load Class Type for the Type {0}", type), Log.LogType.Application);
                                 // A type that cannot be loaded stops processing, so later
                                 // "section" entries in this reader are not read.
                                 return;
@@ -69,24 +69,24 @@ namespace ralnoDex.Core.Configuration
                                 // The section type must have a constructor taking (string,
                                 // IConfiguration, ILogger). Otherwise the failure is logged and
                                 // the next entry is processed.
-                                Section section = Activator.CreateInstance(sectionType, name, _Configuration,be) as Section;
+                                Section section = Activator.CreateInstance(sectionType, name, _Configuration,_Log) as Section;
                                 if (section != null)
                                 {
                                     bool bSectionAdded = _Configuration.AddSection(section);
                                     if(!bSectionAdded)
                                     {
-                                        be.Error(string.Format("ConfigurationSection :: Process : Failed to add section {0} to configuration",section.Name), Log.LogType.Application);
+                                        _Log.Error(string.Format("ConfigurationSection :: Process : Failed to add section {0} to configuration",section.Name), Log.LogType.Application);
                                     }
                                 }
                             }
                             catch (Exception e)
                             {
-                                be.Exception("Failed to create instance for section ", e, Log.LogType.Application);
+                                _Log.Exception("Failed to create instance for section ", e, Log.LogType.Application);
                             }
                         }
                         else
                         {
-                            be.Error(string.Format("ConfigurationSection :: Process : Failed to load type, Type loader is null for the Configuration {0}",_Configuration),  Log.LogType.Application);
+                            _Log.Error(string.Format("ConfigurationSection :: Process : Failed to load type, Type loader is null for the Configuration {0}",_Configuration),  Log.LogType.Application);
                         }
                     }
                 }

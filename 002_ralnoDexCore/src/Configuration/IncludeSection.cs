@@ -18,7 +18,7 @@ namespace ralnoDex.Core.Configuration
 
             if (configXmlReader == null)
             {
-                be.Error("IncludeSection :: Process : Failed to process, Argument is null",Log.LogType.Application);
+                _Log.Error("IncludeSection :: Process : Failed to process, Argument is null",Log.LogType.Application);
                 return;
             }
             if (_Configuration != null)
@@ -36,7 +36,7 @@ namespace ralnoDex.Core.Configuration
             }
             else
             {
-                be.Error("IncludeSection :: Process : _Configuration is null, Failed to load the Section.",Log.LogType.Application);
+                _Log.Error("IncludeSection :: Process : _Configuration is null, Failed to load the Section.",Log.LogType.Application);
             }
         }
     }

@@ -17,11 +17,11 @@ namespace ralnoDex.Core.Configuration
         public abstract void Process(ConfigXmlReader reader);
 
         [NonSerialized]
-        protected Log.ILogger be = null;
+        protected Log.ILogger _Log = null;
 
         public Section(string name,IConfiguration configuration,Log.ILogger logger):base(name)
         {
-            be = logger;
+            _Log = logger;
             _Configuration = configuration;
         }
     }
