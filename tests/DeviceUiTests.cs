@@ -14,9 +14,9 @@ using ZenveTor_HART_ImportExportUIP;
 namespace ralnoDex.Tests
 {
     /// <summary>
-    /// The device UI's logic that names no WPF type (jobs 14 and 18 up to the widget): a widget's controller and its
-    /// data items over the model the start opens on the stand-in host. Its HART reads wait on pool threads, so it
-    /// runs in the non-parallel collection.
+    /// The device UI's logic that names no WPF type (device UI initialisation and the Ethernet screen, up to the
+    /// widget): a widget's controller and its data items over the model the start opens on the stand-in host. Its HART
+    /// reads wait on pool threads, so it runs in the non-parallel collection.
     /// </summary>
     [Collection("Upload")]
     public class DeviceUiTests : IDisposable

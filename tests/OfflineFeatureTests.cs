@@ -26,8 +26,8 @@ namespace ralnoDex.Tests
     public class UploadCollection { }
 
     /// <summary>
-    /// Jobs 7-12 from the plug-in's start over the stand-in host: upload/download, features, formatters, validators,
-    /// texts and frame services.
+    /// Upload/download, features, formatters, validators, texts and frame services, from the plug-in's start over the
+    /// stand-in host.
     /// </summary>
     [Collection("Upload")]
     public class OfflineFeatureTests : IDisposable
@@ -67,7 +67,6 @@ namespace ralnoDex.Tests
             return values;
         }
 
-        // Job 7
         [Fact]
         public void Upload_CopiesTheDeviceIntoTheOfflineDataSet_AndDownloadWritesItBack()
         {
@@ -131,7 +130,6 @@ namespace ralnoDex.Tests
             Assert.Equal(5f, ReadOffline(model, "LRV")["LRV"]);
         }
 
-        // Job 8
         [Theory]
         [InlineData(1, "LowTransmitter And Not HighTransmitter", true)]
         [InlineData(2, "LowTransmitter Or HighTransmitter", true)]
@@ -150,7 +148,6 @@ namespace ralnoDex.Tests
             Assert.Equal(match, model.IsFeatureSetMatch(expression));
         }
 
-        // Job 9
         [Fact]
         public void DynamicPrecision_FormatsWithTheDevicesPrecision()
         {
@@ -181,7 +178,6 @@ namespace ralnoDex.Tests
             Assert.Equal(1, completes);
         }
 
-        // Job 10
         [Theory]
         [InlineData("URVRange", "999.5", true)]
         [InlineData("URVRange", "1000.5", false)]
@@ -238,7 +234,6 @@ namespace ralnoDex.Tests
             Assert.Equal("bar", enumeration.GetItemMatchingValue(7).Name);
         }
 
-        // Job 11
         [Fact]
         public void Texts_FollowTheLoadedCulture_AndAMissingKeyGivesTheKey()
         {
@@ -251,7 +246,6 @@ namespace ralnoDex.Tests
             Assert.Equal(new[] { "de-DE" }, changes);
         }
 
-        // Job 12
         [Fact]
         public void Progress_AuditTrail_AndLaunches_ReachTheHost()
         {

@@ -17,7 +17,8 @@ using ZenveTor_HART_ImportExportUIP;
 namespace ralnoDex.Tests
 {
     /// <summary>
-    /// Jobs 1-6 from the import/export plug-in's start, over the stand-in FDI host and HART device.
+    /// Opening, going online, reading, writing, device status and subscriptions, from the import/export plug-in's start,
+    /// over the stand-in FDI host and HART device.
     /// </summary>
     public class StartTests : IDisposable
     {
