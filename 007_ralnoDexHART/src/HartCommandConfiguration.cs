@@ -163,6 +163,7 @@ namespace ralnoDex.HART
             catch(Exception ex)
             {
                 _Log.Exception(string.Format("HartCommandConfiguration::GetCommand:Failed to create instance for Command {0}", commandName), ex);
+                return null;
             }
 
             return cmdObject;
@@ -234,6 +235,7 @@ namespace ralnoDex.HART
             catch (Exception ex)
             {
                 _Log.Exception(string.Format("HartCommandConfiguration::GetCommand:Failed to create instance for Command {0}", commandNumber), ex);
+                return null;
             }
 
             return cmdObject;
