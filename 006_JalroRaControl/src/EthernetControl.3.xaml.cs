@@ -194,16 +194,16 @@ namespace JalroRa.Control
                         }
                         break;
                     case "port1AutoNegotiate":
-                        if (val == 0)
+                        if (val == (int)EnumAutoNegotiate.Failure)
                         {
                             this.P1autonegotiationCollection.Clear();
                             // The autonegotiation lists only have keys 0 to 2. A device value
                             // above 2 makes First throw, and the error is logged.
                             this.P1autonegotiationCollection = new ObservableCollection<KeyValuePair<int, string>>
                             {
-                                new KeyValuePair<int, string>(0, "Failure"),
-                                new KeyValuePair<int, string>(1, "Disabled"),
-                                new KeyValuePair<int, string>(2, "Enabled")
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Failure, "Failure"),
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Disabled, "Disabled"),
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Enabled, "Enabled")
 
 
                             };
@@ -211,13 +211,13 @@ namespace JalroRa.Control
                             cmbP1autonegotiation.SelectedIndex = cmbP1autonegotiation.Items.IndexOf(P1autonegotiationCollection.Where(x => x.Key == val).First());
 
                         }
-                        else if (val != 0)
+                        else if (val != (int)EnumAutoNegotiate.Failure)
                         {
                             this.P1autonegotiationCollection.Clear();
                             this.P1autonegotiationCollection = new ObservableCollection<KeyValuePair<int, string>>
                             {
-                                new KeyValuePair<int, string>(1, "Disabled"),
-                                new KeyValuePair<int, string>(2, "Enabled")
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Disabled, "Disabled"),
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Enabled, "Enabled")
 
 
                             };
@@ -227,14 +227,14 @@ namespace JalroRa.Control
                         }
                         break;
                     case "port2AutoNegotiate":
-                        if (val == 0)
+                        if (val == (int)EnumAutoNegotiate.Failure)
                         {
                             this.P2autonegotiationCollection.Clear();
                             this.P2autonegotiationCollection = new ObservableCollection<KeyValuePair<int, string>>
                             {
-                                new KeyValuePair<int, string>(0, "Failure"),
-                                new KeyValuePair<int, string>(1, "Disabled"),
-                                new KeyValuePair<int, string>(2, "Enabled")
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Failure, "Failure"),
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Disabled, "Disabled"),
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Enabled, "Enabled")
 
 
                             };
@@ -242,13 +242,13 @@ namespace JalroRa.Control
                             cmbP2autonegotiation.SelectedIndex = cmbP2autonegotiation.Items.IndexOf(P2autonegotiationCollection.Where(x => x.Key == val).First());
 
                         }
-                        else if (val != 0)
+                        else if (val != (int)EnumAutoNegotiate.Failure)
                         {
                             this.P2autonegotiationCollection.Clear();
                             this.P2autonegotiationCollection = new ObservableCollection<KeyValuePair<int, string>>
                             {
-                                new KeyValuePair<int, string>(1, "Disabled"),
-                                new KeyValuePair<int, string>(2, "Enabled")
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Disabled, "Disabled"),
+                                new KeyValuePair<int, string>((int)EnumAutoNegotiate.Enabled, "Enabled")
 
 
                             };

@@ -233,20 +233,20 @@ namespace JalroRa.Control
 
         private void cmbP1autonegotiation_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // SelectedIndex -1 means no selection, and SelectedValue is not read then. Value 1
-            // shows the speed and duplex setting panels. Value 2 shows the read-only status panels
+            // SelectedIndex -1 means no selection, and SelectedValue is not read then. Disabled
+            // shows the speed and duplex setting panels. Enabled shows the read-only status panels
             // instead. Both are compared as boxed ints, so a value of another type matches neither
             // branch.
             if (cmbP1autonegotiation.SelectedIndex != -1)
             {
-                if (cmbP1autonegotiation.SelectedValue.Equals(1))
+                if (cmbP1autonegotiation.SelectedValue.Equals((int)EnumAutoNegotiate.Disabled))
                 {
                     P1speedstatusPanel.Visibility = Visibility.Collapsed;
                     P1duplexststusPanel.Visibility = Visibility.Collapsed;
                     P1speedsetPanel.Visibility = Visibility.Visible;
                     P1duplexsetPanel.Visibility = Visibility.Visible;
                 }
-                else if (cmbP1autonegotiation.SelectedValue.Equals(2))
+                else if (cmbP1autonegotiation.SelectedValue.Equals((int)EnumAutoNegotiate.Enabled))
                 {
                     P1speedstatusPanel.Visibility = Visibility.Visible;
                     P1duplexststusPanel.Visibility = Visibility.Visible;
@@ -265,7 +265,7 @@ namespace JalroRa.Control
         {
             if (cmbP2autonegotiation.SelectedIndex != -1)
             {
-                if (cmbP2autonegotiation.SelectedValue.Equals(1))
+                if (cmbP2autonegotiation.SelectedValue.Equals((int)EnumAutoNegotiate.Disabled))
                 {
                     P2speedstatusPanel.Visibility = Visibility.Collapsed;
                     P2duplexststusPanel.Visibility = Visibility.Collapsed;
@@ -273,7 +273,7 @@ namespace JalroRa.Control
                     P2duplexsetPanel.Visibility = Visibility.Visible;
                 }
 
-                else if (cmbP2autonegotiation.SelectedValue.Equals(2))
+                else if (cmbP2autonegotiation.SelectedValue.Equals((int)EnumAutoNegotiate.Enabled))
                 {
                     P2speedstatusPanel.Visibility = Visibility.Visible;
                     P2duplexststusPanel.Visibility = Visibility.Visible;

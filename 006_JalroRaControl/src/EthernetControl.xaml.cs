@@ -132,9 +132,9 @@ namespace JalroRa.Control
                 P1autonegotiationCollection = new ObservableCollection<KeyValuePair<int, string>>()
                 {
 
-                    new KeyValuePair<int, string>(0,"Failure"),
-                    new KeyValuePair<int, string>(1,"Disabled"),
-                    new KeyValuePair<int, string>(2,"Enabled"),
+                    new KeyValuePair<int, string>((int)EnumAutoNegotiate.Failure, "Failure"),
+                    new KeyValuePair<int, string>((int)EnumAutoNegotiate.Disabled, "Disabled"),
+                    new KeyValuePair<int, string>((int)EnumAutoNegotiate.Enabled, "Enabled"),
 
                 };
                 cmbP1autonegotiation.ItemsSource = P1autonegotiationCollection;
@@ -143,9 +143,9 @@ namespace JalroRa.Control
                 P2autonegotiationCollection = new ObservableCollection<KeyValuePair<int, string>>()
                 {
 
-                    new KeyValuePair<int, string>(0,"Failure"),
-                    new KeyValuePair<int, string>(1,"Disabled"),
-                    new KeyValuePair<int, string>(2,"Enabled"),
+                    new KeyValuePair<int, string>((int)EnumAutoNegotiate.Failure, "Failure"),
+                    new KeyValuePair<int, string>((int)EnumAutoNegotiate.Disabled, "Disabled"),
+                    new KeyValuePair<int, string>((int)EnumAutoNegotiate.Enabled, "Enabled"),
                 };
                 cmbP2autonegotiation.ItemsSource = P2autonegotiationCollection;
                 cmbP2autonegotiation.SelectedIndex = 1;
