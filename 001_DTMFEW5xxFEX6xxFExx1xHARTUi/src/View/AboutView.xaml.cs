@@ -521,9 +521,8 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.View
 
             if (File.Exists(pdfFilePath))
             {
-                Process p;
                 // Passing a document path opens it in the application registered for .pdf files.
-                p = Process.Start(pdfFilePath);
+                Process.Start(pdfFilePath);
             }
          
         }
@@ -538,8 +537,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.View
 
             if (File.Exists(pdfFilePath))
             {
-                Process p;
-                p = Process.Start(pdfFilePath);
+                Process.Start(pdfFilePath);
             }
         }
 

@@ -34,25 +34,25 @@ namespace ralnoDex.Core.Common
         /// </summary>
         public VariableDefinition GetVariableDefinition(string name)
         {
-            VariableDefinition equationItem = null;
+            VariableDefinition variableDefinition = null;
             if (string.IsNullOrEmpty(name))
             {
                 _Log.Error("FDADeviceConfiguration :: GetVariableDefinition : Failed to get DataItem Tag: Argument is null", LogType.Application);
-                return equationItem;
+                return variableDefinition;
             }
             Section section = GetSection(_VariableSection);
             if (section != null)
             {
                 // When the name is not found, or the element has another type, this returns null
                 // without logging.
-                equationItem = section.GetElement(name) as VariableDefinition;
+                variableDefinition = section.GetElement(name) as VariableDefinition;
             }
             else
             {
                 _Log.Error(string.Format("FDADeviceConfiguration :: GetVariableDefinition : Failed to get DataItem Tag for {0}, DataItemSection is null", name), LogType.Application);
             }
 
-            return equationItem;
+            return variableDefinition;
         }
 
         /// <summary>
@@ -137,22 +137,22 @@ namespace ralnoDex.Core.Common
         /// </summary>
         public PrintDefinition GetPrintDefinition(string groupName)
         {
-            PrintDefinition sections = null;
+            PrintDefinition printDefinition = null;
             Section printSection = GetSection(_PrintSection);
             if (printSection == null || printSection.Children == null)
             {
                 _Log.Error(string.Format("{0}{1}{2}", "FDADeviceConfiguration::GetPrintMenuDefinition: Failed to get Get PrintMenuDefinition for the Name ", groupName, ", unable to get print section"), LogType.Application);
-                return sections;
+                return printDefinition;
             }
             
-            sections = printSection.Children.FirstOrDefault(g => g is PrintDefinition && (g as PrintDefinition).ID == groupName)
+            printDefinition = printSection.Children.FirstOrDefault(g => g is PrintDefinition && (g as PrintDefinition).ID == groupName)
                 as PrintDefinition;
 
-            if (sections == null)
+            if (printDefinition == null)
             {
 				_Log.Error(string.Format("{0}{1}{2}", "FDADeviceConfiguration::GetPrintMenuDefinition: Unable to get Print Group Definition for the Name ", groupName, ", returning null"), LogType.Application);
             }
-            return sections;
+            return printDefinition;
         }
 
     }

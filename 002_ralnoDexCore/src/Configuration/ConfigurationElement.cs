@@ -303,7 +303,7 @@ namespace ralnoDex.Core.Configuration
             ConfigurationElement element = obj as ConfigurationElement;
             if (element == null) return false;
 
-            return Name.Equals((obj as ConfigurationElement).Name);
+            return Name.Equals(element.Name);
         }
 
         public virtual void Initialize()

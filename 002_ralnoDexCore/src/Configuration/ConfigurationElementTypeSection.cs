@@ -138,7 +138,7 @@ namespace ralnoDex.Core.Configuration
             else
             {
 
-                element = this as Section;
+                element = this;
                 bool bSectionAdded = _Configuration.AddSection(element);
                 if (!bSectionAdded)
                 {

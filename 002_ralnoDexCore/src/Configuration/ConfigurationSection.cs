@@ -43,7 +43,7 @@ namespace ralnoDex.Core.Configuration
                     else
                     {
 
-                        configurationSection = this as Section;
+                        configurationSection = this;
                         bool bSectionAdded = _Configuration.AddSection(configurationSection);
                         if (!bSectionAdded)
                         {

@@ -87,11 +87,11 @@ namespace ralnoDex.Core.DataAccess
                 _Logger.Error("OfflineDataSource::Read:Invalid Arguments received, failed to write the parameter", LogType.Application);
                 return;
             }
-            DpiList<WriteResult> readResult;
+            DpiList<WriteResult> writeResult;
             // AsyncResult must be a DpiAsyncOperation<DpiList<WriteResult>>, for the same cast
             // reason as in Read.
-            Write(writeRequest.Context, writeRequest.WriteSpecifiers, out readResult);
-            (writeRequest.AsyncResult as DpiAsyncOperation<DpiList<WriteResult>>).Complete(readResult);
+            Write(writeRequest.Context, writeRequest.WriteSpecifiers, out writeResult);
+            (writeRequest.AsyncResult as DpiAsyncOperation<DpiList<WriteResult>>).Complete(writeResult);
         }
         /// <summary>
         /// Read the values of the params using offline channel.

@@ -1606,14 +1606,14 @@ namespace ralnoDex.Core.Device
         /// <summary>
         /// Filters out the dd items and normal items
         /// </summary>
-        /// <param name="itemsToRead">Input list of write specifiers</param>
+        /// <param name="itemsToWrite">Input list of write specifiers</param>
         /// <param name="ddItems">contains ddictionary items</param>
         /// <param name="deviceItems">contains normal items</param>
-        private void FilterWriteItems(DpiList<WriteSpecifier> itemsToRead, out DpiList<WriteSpecifier> ddItems, out DpiList<WriteSpecifier> deviceItems)
+        private void FilterWriteItems(DpiList<WriteSpecifier> itemsToWrite, out DpiList<WriteSpecifier> ddItems, out DpiList<WriteSpecifier> deviceItems)
         {
             ddItems = null;
             deviceItems = null;
-            foreach (WriteSpecifier writeSpecifier in itemsToRead)
+            foreach (WriteSpecifier writeSpecifier in itemsToWrite)
             {
                 if (writeSpecifier == null)
                 {
@@ -2033,7 +2033,6 @@ namespace ralnoDex.Core.Device
                         return;
                     }
 
-                    uploadResult = uploadResult;
                     DpiList<WriteSpecifier> itemsToWrite = new DpiList<WriteSpecifier>();
                     foreach (ReadResult readResult in response)
                     {
@@ -2353,7 +2352,6 @@ namespace ralnoDex.Core.Device
                                 return;
                             }
 
-                            downloadResult = downloadResult;
                             DpiList<WriteSpecifier> itemsToWrite = new DpiList<WriteSpecifier>();
                             foreach (ReadResult readResult in response)
                             {

@@ -183,9 +183,9 @@ namespace ralnoDex.Core.Feature
             if (expressionString == null)
                 return false;
 
-            FeatureExpression feature = new FeatureExpression(this);
+            FeatureExpression expression = new FeatureExpression(this);
 
-            return feature.Evaluate(expressionString);
+            return expression.Evaluate(expressionString);
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace ralnoDex.Core.Feature
                 return string.Empty;
             }
 
-            DeviceDataIntervalSubscription subscription = new DeviceDataIntervalSubscription(Guid.NewGuid().ToString(), _Device, (float)5);
+            DeviceDataIntervalSubscription subscription = new DeviceDataIntervalSubscription(Guid.NewGuid().ToString(), _Device, 5f);
 
             foreach (String featureName in features)
             {
@@ -681,8 +681,7 @@ namespace ralnoDex.Core.Feature
             var lambda = System.Linq.Expressions.Expression.Lambda<Func<bool>>(finalExpression);
             // The expression tree is compiled again on every call.
             var @delegate = lambda.Compile();
-            var done = @delegate.Invoke();
-            return done;
+            return @delegate.Invoke();
         }
 
         public bool Evaluate(string expression)

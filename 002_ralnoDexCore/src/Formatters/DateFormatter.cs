@@ -3,7 +3,6 @@ using ralnoDex.Core.Device;
 using ralnoDex.Core.Log;
 using ralnoDex.DataTypes;
 using System;
-using System.Globalization;
 
 namespace ralnoDex.Core.Formatters
 {
@@ -74,7 +73,6 @@ namespace ralnoDex.Core.Formatters
             var flag = DateTime.TryParse(formattedvalue, out value_DateTime);
             if (flag)
             {
-                var Date = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
                 // The pattern is applied with the current culture too. An invalid pattern makes
                 // DateTime.ToString throw FormatException.
                 formattedvalue = value_DateTime.ToString(formatString);

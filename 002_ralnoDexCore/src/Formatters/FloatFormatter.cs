@@ -90,7 +90,7 @@ namespace ralnoDex.Core.Formatters
             // included. 1234.5 gives 4 and -1234.5 gives 5. For exponent text such as 1.25E-07 it
             // counts only the mantissa's leading part.
             var v1 = decValue.ToString().Split('.');
-            precision = int.Parse(v1[0].Count().ToString());           
+            precision = v1[0].Length;           
 
             //Value with exponent
             if (decValue.ToString().ToLower().Contains("e"))
@@ -100,7 +100,7 @@ namespace ralnoDex.Core.Formatters
                 // 1.25E-07 becomes 1.25000e-007.
                 if (decValue >= 0.000009999999747378752 && decValue <= 0.00009000000136438757)
                 {
-                    formattedValue = string.Format("{0:" + formatString.ToString() + "}", Math.Round(Convert.ToDouble(decValue), 5));
+                    formattedValue = string.Format("{0:" + formatString + "}", Math.Round(decValue, 5));
                 }
                 else
                 {
@@ -120,7 +120,7 @@ namespace ralnoDex.Core.Formatters
             else
             {
                 //Value without exponent
-                formattedValue = string.Format("{0:" + formatString.ToString() + "}", Math.Round(Convert.ToDouble(decValue), 5));
+                formattedValue = string.Format("{0:" + formatString + "}", Math.Round(decValue, 5));
             }
             return formattedValue;
         }

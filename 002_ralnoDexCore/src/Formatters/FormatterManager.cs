@@ -647,9 +647,9 @@ namespace ralnoDex.Core.Formatters
                 {
                     // Formatters are emptied first. An event that arrives before the subscriptions
                     // below stop finds _FormatterDictionary null and returns at the handler guard.
-                    foreach (var subscriptions in _FormatterDictionary)
+                    foreach (var entry in _FormatterDictionary)
                     {
-                        IFormatter formatter = subscriptions.Value;
+                        IFormatter formatter = entry.Value;
                         if (formatter == null)
                         {
                             continue;

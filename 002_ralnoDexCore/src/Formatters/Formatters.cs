@@ -99,7 +99,7 @@ namespace ralnoDex.Core.Formatters
 
             // formatString becomes the format part of a composite item. For example, "D4" turns 7
             // into "0007".
-            formattedString = string.Format("{0:" + formatString.ToString() + "}", intValue);
+            formattedString = string.Format("{0:" + formatString + "}", intValue);
 
 
             return formattedString;

@@ -298,7 +298,7 @@ namespace ralnoDex.Core.Subscription
                         // Blocks until the device finishes unsubscribing.
                         unsubscribeRestult.AsyncWaitHandle.WaitOne();
 
-                        bool isSuccessfull = _Device.FdiDeviceModel.EndUnsubcribe(unsubscribeRestult);
+                        _Device.FdiDeviceModel.EndUnsubcribe(unsubscribeRestult);
                     }
                     catch (Exception)
                     {

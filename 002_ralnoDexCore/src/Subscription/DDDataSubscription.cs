@@ -258,7 +258,7 @@ namespace ralnoDex.Core.Subscription
                 {
                     IAsyncResult result = _Device.FdiDeviceModel.BeginUnsubscribe(_SubscriptionId, null, null);
                     result.AsyncWaitHandle.WaitOne();
-                    bool unsubcribeResult = _Device.FdiDeviceModel.EndUnsubcribe(result);
+                    _Device.FdiDeviceModel.EndUnsubcribe(result);
 
                 }
                 catch (Exception)

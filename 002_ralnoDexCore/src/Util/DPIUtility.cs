@@ -33,7 +33,6 @@ namespace ralnoDex.Core.Util
             // The logger is kept in a static field shared by all callers, so the last logger
             // passed is the one used in the catch block.
             _Log = logger;
-            string returnValue;
             try
             {
                 // With a format string the value is formatted as a double; formatString must not
@@ -55,13 +54,13 @@ namespace ralnoDex.Core.Util
                             // "0.00000".
                             if (currentValue >= 0.00001f && currentValue <= 0.00009f)
                             {
-                                return string.Format("{0:" + formatString.ToString() +"}", Math.Round(Convert.ToDouble(currentValue), 5));
+                                return string.Format("{0:" + formatString +"}", Math.Round(currentValue, 5));
                             }
                             result = currentValue.ToString("e9");
                         }
                         else
                         {
-                            result = string.Format("{0:" + formatString.ToString() + "}", Math.Round(Convert.ToDouble(currentValue), 5));
+                            result = string.Format("{0:" + formatString + "}", Math.Round(currentValue, 5));
                         }
 
                         return result;                    
@@ -97,8 +96,7 @@ namespace ralnoDex.Core.Util
                 _Log.Exception("Error while formatting text", ex, LogType.Application);
             }
             // Any failure returns the value's plain text, or null for a null value.
-            returnValue = value != null ? value.ToString() : null;
-            return returnValue;
+            return value != null ? value.ToString() : null;
         }
 
         /// <summary>

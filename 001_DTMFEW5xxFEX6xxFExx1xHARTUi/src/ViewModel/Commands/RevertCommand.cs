@@ -11,12 +11,12 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
 {
     /// <summary>
     /// Discards pending edits of the active edit context. It is enabled only while that context has
-    /// changes. The EditContextManager is held in deviceUiHostViewModel and must not be null.
+    /// changes. The EditContextManager is held in editContextManager and must not be null.
     /// </summary>
     class RevertCommand : ICommand,IDisposable
     {
         #region Fields
-        private EditContextManager deviceUiHostViewModel;
+        private EditContextManager editContextManager;
         private Dispatcher dispatcher;
         private EditContext _activeEditContext;
         ILogger _Log;
@@ -28,12 +28,12 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
         /// Revert Command Constructor
         /// </summary>
         /// <param name="dispatcher">Dispatcher</param>
-        /// <param name="deviceUiHostViewModel">EditContextManager</param>
+        /// <param name="editContextManager">EditContextManager</param>
         /// <param name="_Log">Log</param>
-        public RevertCommand(Dispatcher dispatcher, EditContextManager deviceUiHostViewModel, ILogger _Log)
+        public RevertCommand(Dispatcher dispatcher, EditContextManager editContextManager, ILogger _Log)
         {
-            this.deviceUiHostViewModel = deviceUiHostViewModel;
-            this.deviceUiHostViewModel.ActiveEditContextChanged += ActiveEditContextChanged;
+            this.editContextManager = editContextManager;
+            this.editContextManager.ActiveEditContextChanged += ActiveEditContextChanged;
             this.dispatcher = dispatcher;
             this._Log = _Log;
         }
@@ -149,10 +149,10 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
         {
             if (isDisposable)
             {
-                if (deviceUiHostViewModel != null)
+                if (editContextManager != null)
                 {
-                    this.deviceUiHostViewModel.ActiveEditContextChanged -= ActiveEditContextChanged;
-                    deviceUiHostViewModel = null;
+                    this.editContextManager.ActiveEditContextChanged -= ActiveEditContextChanged;
+                    editContextManager = null;
                 }
                 if (_activeEditContext != null)
                 {

@@ -111,7 +111,7 @@ namespace ralnoDex.Core.UI.Validators
             // A leading sign does not count toward the width, so "-123" is measured as "123".
             string strValueString = value.ToString().TrimStart('+', '-');
 
-            int strValueLength = strValueString.ToString().Length;
+            int strValueLength = strValueString.Length;
 
             if (!string.IsNullOrEmpty(_FormatValidatorDefn.Format))
             {
