@@ -232,7 +232,7 @@ namespace ralnoDex.HART
 
             // Declared outside the loops so the inner break can tell the outer loop that a state
             // matched.
-            bool result1 = false;
+            bool stateMatched = false;
             // States are checked in priority order and the first one with any true condition item
             // wins; later states are not checked.
             foreach (var item in stateItems.OrderBy(p => p.Priority))
@@ -249,20 +249,20 @@ namespace ralnoDex.HART
                         continue;
                     }
 
-                    var x = _Responses.Where(R => R.Name.Equals(itemDef.Name)).FirstOrDefault();
-                    if (x == null || x.Value == null)
+                    var itemParameter = _Responses.Where(R => R.Name.Equals(itemDef.Name)).FirstOrDefault();
+                    if (itemParameter == null || itemParameter.Value == null)
                     {
                         continue;
                     }
                     // Only values whose text is "True" or "False" (any case) parse; a numeric 1
                     // stays false.
-                    bool.TryParse(x.Value.ToString(), out result1);
-                    if (result1)
+                    bool.TryParse(itemParameter.Value.ToString(), out stateMatched);
+                    if (stateMatched)
                         break;
                 }
 
                 // If no state matches, the status item keeps the 0 it was given before decoding.
-                if (result1)
+                if (stateMatched)
                 {
                     result.Find(R => R.Name.Equals(_StatusItemName)).Value = item.Value;
                     break;

@@ -106,9 +106,7 @@ namespace ralnoDex.HART
 
             _Requests = parameters;
 
-            byte[] data = PackData();
-
-            return data;
+            return PackData();
         }
 
         /// <summary>
@@ -158,9 +156,7 @@ namespace ralnoDex.HART
 
             _Responses = _Configuration.GetReplyParameters(transaction);
 
-            byte[] data = PackData();
-
-            return data;
+            return PackData();
         }
 
         /// <summary>

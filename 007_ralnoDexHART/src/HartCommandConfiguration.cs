@@ -672,7 +672,7 @@ namespace ralnoDex.HART
                         if (obj == null)
                             continue;
 
-                        ((IDisposable)obj).Dispose();
+                        obj.Dispose();
                         obj = null;
                     }
 

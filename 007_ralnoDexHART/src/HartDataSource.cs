@@ -310,24 +310,24 @@ namespace ralnoDex.HART
                 return;
             }
 
-            var lstReadItems = writeRequest.WriteSpecifiers;
+            var lstWriteItems = writeRequest.WriteSpecifiers;
             // Default write results are created from the same specifier list that Pack later uses.
-            var writeResults = this.GetDefaultWriteResults(ref lstReadItems);
+            var writeResults = this.GetDefaultWriteResults(ref lstWriteItems);
 
             try
             {
                 // Building the command map turns each specifier's shown value back into the device
                 // value in place, so Pack sends the device value and UpdateCacheValues stores it.
-                Dictionary<string, List<string>> readCmdMap = this.GetWriteCommandMap(writeRequest.WriteSpecifiers);
+                Dictionary<string, List<string>> writeCmdMap = this.GetWriteCommandMap(writeRequest.WriteSpecifiers);
 
-                if (readCmdMap == null)
+                if (writeCmdMap == null)
                 {
                     this._Logger.Error("HartDataSource::Write:Failed to get command information for request items, unable to process the request", LogType.FileOnly);
                     return;
                 }
                 DpiList<WriteResult> transactionResults = new DpiList<WriteResult>();
 
-                foreach (string cmdName in readCmdMap.Keys)
+                foreach (string cmdName in writeCmdMap.Keys)
                 {
 
                     // Check command name is null or empty
@@ -337,7 +337,7 @@ namespace ralnoDex.HART
                     }
 
                     // Get map item details from the dictionary
-                    var itemList = readCmdMap[cmdName];
+                    var itemList = writeCmdMap[cmdName];
                     var command = this._Configuration?.GetCommand(cmdName);
                     if (command == null || !(command is HartCommand))
                     {
@@ -600,8 +600,8 @@ namespace ralnoDex.HART
                     }
 
                     // Comparing with change counter cache value
-                    int prvVal = -1;
-                    int curCurVal = -1;
+                    int previousCounter = -1;
+                    int currentCounter = -1;
                     // The lookup uses the name of the first configured counter parameter, not
                     // result.Name. Initialize only ever adds one entry to _ConfigChangeParam, so
                     // the two names are the same here.
@@ -617,7 +617,7 @@ namespace ralnoDex.HART
                     {
                         // Both the stored value and the new value must parse as integers. If
                         // either one fails, the counter is skipped and the cache is kept.
-                        if (!int.TryParse(cacheParam.Value.ToString(), out prvVal))
+                        if (!int.TryParse(cacheParam.Value.ToString(), out previousCounter))
                         {
                             continue;
                         }
@@ -625,13 +625,13 @@ namespace ralnoDex.HART
                         // therefore compares against this reading, even when the cache is not
                         // cleared.
                         cacheParam.Value = result.Value;
-                        if (!int.TryParse(cacheParam.Value.ToString(), out curCurVal))
+                        if (!int.TryParse(cacheParam.Value.ToString(), out currentCounter))
                         {
                             continue;
                         }
                     }
 
-                    if (prvVal == curCurVal)
+                    if (previousCounter == currentCounter)
                     {
                         continue;
                     }
@@ -1116,16 +1116,16 @@ namespace ralnoDex.HART
             // under double rules, not an exception.
             switch (variableDefn.Operation)
             {
-                case "Addition":
+                case Constants.Addition:
                     calculatedFactor = inverse ? parameterValue - scalingFactor : scalingFactor + parameterValue;
                     break;
-                case "Subtraction":
+                case Constants.Subtraction:
                     calculatedFactor = inverse ? parameterValue + scalingFactor : parameterValue - scalingFactor;
                     break;
-                case "Multiplication":
+                case Constants.Multiplication:
                     calculatedFactor = inverse ? parameterValue / scalingFactor : scalingFactor * parameterValue;
                     break;
-                case "Division":
+                case Constants.Division:
                     calculatedFactor = inverse ? parameterValue * scalingFactor : parameterValue / scalingFactor;
                     break;
             }

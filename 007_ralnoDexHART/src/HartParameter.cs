@@ -63,7 +63,7 @@ namespace ralnoDex.HART
                                 break;
                             }
 
-                            int bitPositionMask = ((int) 1) << _BitPosition;
+                            int bitPositionMask = 1 << _BitPosition;
 
                             if (bitVal == 1)
                             {
@@ -301,47 +301,47 @@ namespace ralnoDex.HART
                             byte[] tempBuffer = new byte[val.Length];
                             char[] charBuffer = val.ToCharArray();
 
-                            int Index = 0;
-                            int index = 0;
+                            int retvalIndex = 0;
+                            int bufferIndex = 0;
 
-                            while (index < val.Length)
+                            while (bufferIndex < val.Length)
                             {
-                                tempBuffer[index] = index < charBuffer.Length ? (byte)charBuffer[index] : (byte)32;
-                                index++;
+                                tempBuffer[bufferIndex] = bufferIndex < charBuffer.Length ? (byte)charBuffer[bufferIndex] : (byte)32;
+                                bufferIndex++;
                             }
 
-                            int temp3 = 0;
+                            int charIndex = 0;
                             // Packs four 6-bit characters into 24 bits and emits them as three
                             // bytes. For example, _Length 6 gives samplingLength 8, which is two
                             // groups of four characters and six bytes.
                             while (samplingLength > 0)
                             {
-                                UInt32 temp2 = 0;
+                                UInt32 sixBitGroup = 0;
                                 for (int j = 0; j < 4; j++)
                                 {
-                                    temp2 <<= 6;
-                                    if (temp3 < val.Length)
+                                    sixBitGroup <<= 6;
+                                    if (charIndex < val.Length)
                                     {
                                         // Only the low 6 bits of each character are kept, which is
                                         // why the text is upper-cased first. 'A' (0x41) becomes
                                         // 0x01.
-                                        temp2 |= (UInt32)((tempBuffer[temp3] & 0x3F));
+                                        sixBitGroup |= (UInt32)((tempBuffer[charIndex] & 0x3F));
                                     }
                                     else
                                     {
                                         // Positions past the end of the text are padded with 0x20,
                                         // the 6-bit code for a space.
-                                        temp2 |= (UInt32)(0x20);
+                                        sixBitGroup |= 0x20;
                                     }
-                                    temp3++;
+                                    charIndex++;
                                 }
-                                byte[] buffer = BitConverter.GetBytes(temp2);
+                                byte[] buffer = BitConverter.GetBytes(sixBitGroup);
                                 // BitConverter gives little-endian bytes, so taking indexes 2, 1
                                 // and 0 writes the low 24 bits in big-endian order.
                                 for (int i = 2; i >= 0; i--)
                                 {
-                                    retval[Index] = buffer[i];
-                                    Index++;
+                                    retval[retvalIndex] = buffer[i];
+                                    retvalIndex++;
                                 }
                                 samplingLength -= 4;
                             }
@@ -779,13 +779,12 @@ namespace ralnoDex.HART
                                 val = (val << 8) | dataBuffer[index];
                             }
 
-                            // Converts the count of 1/32000 second units back to whole seconds and
-                            // drops the remainder.
-                            int secs1 = (int)(val / 32000);
                             long ssecs = val / (1920000);
                             long msec1 = val / (115200000);
 
-                            var totalSeconds = secs1;
+                            // Converts the count of 1/32000 second units back to whole seconds and
+                            // drops the remainder.
+                            var totalSeconds = (int)(val / 32000);
 
                             var hours = totalSeconds / 3600;
                             totalSeconds = totalSeconds % 3600;

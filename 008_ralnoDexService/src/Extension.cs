@@ -207,11 +207,11 @@ namespace ralnoDex.Service
         }
 
         /// <summary>
-        /// ToFdiNotificationData
+        /// ToDpiNotificationData
         /// </summary>
         /// <param name="fdiNotificationData"></param>
         /// <returns></returns>
-        internal static DpiList<NotificationData> ToFdiNotificationData(this FdiList<ChangeNotificationData> fdiNotificationData)
+        internal static DpiList<NotificationData> ToDpiNotificationData(this FdiList<ChangeNotificationData> fdiNotificationData)
         {
             DpiList<NotificationData> dpiNotificationData = null;
 
@@ -368,7 +368,7 @@ namespace ralnoDex.Service
 
                 case Fdi.DataTypes.DataType.Range:
                     // The range value itself carries the typed RangeValue<T> tested below.
-                    value = dataValue.GetFdiRangeValueFromDmsRange();
+                    value = dataValue.ToDpiRangeValue();
                     break;
 
                 // Any data type without a case here, including types that can be sent the other
@@ -382,11 +382,11 @@ namespace ralnoDex.Service
         }
 
         /// <summary>
-        /// GetFdiRangeValueFromDmsRange
+        /// ToDpiRangeValue
         /// </summary>
         /// <param name="dataValue"></param>
         /// <returns></returns>
-        internal static DataValue GetFdiRangeValueFromDmsRange(this Fdi.DataTypes.DataValue dataValue)
+        internal static DataValue ToDpiRangeValue(this Fdi.DataTypes.DataValue dataValue)
         {
             // Each branch tests one closed generic RangeValue type, so only the element types
             // listed here are converted; any other element type, including a null input, reaches
@@ -661,14 +661,14 @@ namespace ralnoDex.Service
 
                 case DataType.EUInfo:
                     // The EUInfo payload is the plug-in EUInfo held in Value.
-                    EUInfo fdiEuInfo = (dataValue.Value as EUInfo);
+                    EUInfo euInfo = (dataValue.Value as EUInfo);
                     Fdi.DataTypes.LocalizedText fdiLocalText = null;
-                    if (fdiEuInfo != null && fdiEuInfo.DisplayName != null)
+                    if (euInfo != null && euInfo.DisplayName != null)
                     {
-                        fdiLocalText = new Fdi.DataTypes.LocalizedText(fdiEuInfo.DisplayName.Text, fdiEuInfo.DisplayName.Locale);
+                        fdiLocalText = new Fdi.DataTypes.LocalizedText(euInfo.DisplayName.Text, euInfo.DisplayName.Locale);
                     }
 
-                    value = new Fdi.DataTypes.EUInfoValue(new Fdi.DataTypes.EUInfo(fdiEuInfo.UnitId, fdiLocalText));
+                    value = new Fdi.DataTypes.EUInfoValue(new Fdi.DataTypes.EUInfo(euInfo.UnitId, fdiLocalText));
                     break;
                 case DataType.LocalizedText:
                     LocalizedText text = dataValue.Value as LocalizedText;
@@ -685,10 +685,10 @@ namespace ralnoDex.Service
                 case DataType.Enum:
                     // The plug-in EnumValue wrapper carries the entry. Without an entry an empty
                     // FDI EnumValue is produced.
-                    DataValues.EnumValue fdiEnumValue = dataValue as DataValues.EnumValue;
-                    if (fdiEnumValue != null && fdiEnumValue.Value != null)
+                    DataValues.EnumValue enumValue = dataValue as DataValues.EnumValue;
+                    if (enumValue != null && enumValue.Value != null)
                     {
-                        value = new Fdi.DataTypes.EnumValue(new Fdi.DataTypes.EnumEntry(fdiEnumValue.Value.Index, new Fdi.DataTypes.LocalizedText(fdiEnumValue.Value.Label.Text, fdiEnumValue.Value.Label.Locale)));
+                        value = new Fdi.DataTypes.EnumValue(new Fdi.DataTypes.EnumEntry(enumValue.Value.Index, new Fdi.DataTypes.LocalizedText(enumValue.Value.Label.Text, enumValue.Value.Label.Locale)));
                     }
                     else
                     {

@@ -345,10 +345,9 @@ namespace ralnoDex.Service
 
         private TransactionResponse GetProfibusResponse(string result)
         {
-            ProfibusDpv1TransactionResponse commResponse = null;
             // The response object is created before deserializing, so a parse failure returns an
             // empty response, not null.
-            commResponse = commResponse = new ProfibusDpv1TransactionResponse();
+            ProfibusDpv1TransactionResponse commResponse = new ProfibusDpv1TransactionResponse();
             try
             {
                 ProfibusTransferResultData response = Serializer<ProfibusTransferResultData>.Deserialize(result);

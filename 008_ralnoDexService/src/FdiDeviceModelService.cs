@@ -311,11 +311,11 @@ namespace ralnoDex.Service
                 {
                     // Converted inside the task, so a conversion error is reported through
                     // HandleException and not thrown from BeginRead.
-                    Fdi.FdiList<Fdi.DeviceAccess.ReadSpecifier> updatedReadId = itemsToRead.ToFdiReadSpecifier(context);
+                    Fdi.FdiList<Fdi.DeviceAccess.ReadSpecifier> fdiReadSpecifiers = itemsToRead.ToFdiReadSpecifier(context);
                     
                     // The host's own IAsyncResult is not kept. CancelRead passes whatever handle
                     // it is given to the host, and here the caller only has the wrapper.
-                    IAsyncResult tmpAsyncResult = _DeviceAccess?.DeviceModel?.BeginRead(updatedReadId, returnInnerErrorInfo, maxAge, (asynchResult) =>
+                    IAsyncResult tmpAsyncResult = _DeviceAccess?.DeviceModel?.BeginRead(fdiReadSpecifiers, returnInnerErrorInfo, maxAge, (asynchResult) =>
                     {
                         try
                         {
@@ -522,9 +522,9 @@ namespace ralnoDex.Service
                                 {
                                     // The release runs on its own and its result is not awaited. A
                                     // failure in EndExitLock is not reported to the write caller.
-                                    _DeviceAccess?.AccessControl?.BeginExitLock(lockNodeSpecifier, endInitLock =>
+                                    _DeviceAccess?.AccessControl?.BeginExitLock(lockNodeSpecifier, exitLockResult =>
                                         {
-                                            _DeviceAccess?.AccessControl?.EndExitLock(endInitLock);
+                                            _DeviceAccess?.AccessControl?.EndExitLock(exitLockResult);
                                         }, null);
                                 }
                             }, null);

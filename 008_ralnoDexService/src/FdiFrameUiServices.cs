@@ -50,9 +50,7 @@ namespace ralnoDex.Service
         /// </summary>
         public IAsyncResult BeginOpenDtmUi(bool isModelUi, Guid functionId, AsyncCallback asyncCallback, object asyncState)
         {
-            IAsyncResult async_result = null;
-            async_result = _Frame?.FrameUi?.BeginOpenDtmUi(functionId, asyncCallback, asyncState);
-            return async_result;
+            return _Frame?.FrameUi?.BeginOpenDtmUi(functionId, asyncCallback, asyncState);
 
         }
 
@@ -80,10 +78,8 @@ namespace ralnoDex.Service
         /// </summary>
         public IAsyncResult BeginCloseDtmUi(Guid invokeId, AsyncCallback asyncCallback, object asyncState)
         {
-            IAsyncResult async_result = null;
             var value = TryGetInvokeId(invokeId);
-            async_result = _Frame?.FrameUi?.BeginCloseDtmUi(value, asyncCallback, asyncState);
-            return async_result;
+            return _Frame?.FrameUi?.BeginCloseDtmUi(value, asyncCallback, asyncState);
         }
 
         /// <summary>
@@ -175,9 +171,9 @@ namespace ralnoDex.Service
         /// </summary>
         public Guid ShowProgress(string message, CancelEventHandler cancelCallback)
         {
-            ProgressHelper progressId = new ProgressHelper(_Frame, _Log, cancelCallback);
-            Guid result = progressId.ShowProgress(message);
-            AddProgressId(result, progressId);
+            ProgressHelper progressHelper = new ProgressHelper(_Frame, _Log, cancelCallback);
+            Guid result = progressHelper.ShowProgress(message);
+            AddProgressId(result, progressHelper);
             return result;
         }
 

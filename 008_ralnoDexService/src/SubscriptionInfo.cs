@@ -302,8 +302,8 @@ namespace ralnoDex.Service
                 {
                     // Needs SubscribeResult from a finished subscribe. If it is null here, the
                     // exception lands in the generic catch below and fails the operation.
-                    FdiList<MonitoredItemId> unSubscribeResult = SubscribeResult.ToFdiMonitoredItemId();
-                    IAsyncResult asyncResult = _DeviceAccess.DeviceModel.BeginUnsubscribe(FdiSubscriptionId, unSubscribeResult,
+                    FdiList<MonitoredItemId> monitoredItemIds = SubscribeResult.ToFdiMonitoredItemId();
+                    IAsyncResult asyncResult = _DeviceAccess.DeviceModel.BeginUnsubscribe(FdiSubscriptionId, monitoredItemIds,
                         new AsyncCallback(unsubScribeCallback =>
                         {
                             //unsubscribe call back handling
@@ -479,7 +479,7 @@ namespace ralnoDex.Service
             try
             {
                 DpiSubscriptionId dpiSubscriptionId = subscriptionId.ToDpiSubscriptionId();
-                DpiList<NotificationData> notificationData = values.ToFdiNotificationData();
+                DpiList<NotificationData> notificationData = values.ToDpiNotificationData();
                 // A null callback or a conversion error throws here and is handled by the catch
                 // below.
                 _DataChangeCallback(dpiSubscriptionId, notificationData);
