@@ -3,6 +3,7 @@
 using System;
 using Fdi.Dtm.Ui;
 using FdiHost;
+using ralnoDex.Core.Common;
 using ralnoDex.Core.Device;
 using ZenveTor_HART_ImportExportUIP;
 
@@ -13,7 +14,7 @@ class Program
         HartDevice device = new HartDevice();
         using (ImportExportUip uip = new ImportExportUip())
         {
-            DeviceModel model = uip.Open(Context.Online, new DeviceAccess(device), new Frame(), 1033);
+            DeviceModel model = uip.Open(Context.Online, new DeviceAccess(device), new Frame(), Constants.ENGLISH);
             if (model == null)
             {
                 Console.WriteLine("No device model; see the log beside the plug-in.");

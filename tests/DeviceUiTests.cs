@@ -30,7 +30,7 @@ namespace ralnoDex.Tests
 
         private WidgetController Open()
         {
-            var model = _Uip.Open(Context.Online, new DeviceAccess(_Device), new Frame(), 1033);
+            var model = _Uip.Open(Context.Online, new DeviceAccess(_Device), new Frame(), Constants.ENGLISH);
             Assert.NotNull(model);
             return new WidgetController(new ControlDefinition { Name = "EthernetWidget" }, model, OperationMode.Online);
         }

@@ -26,7 +26,7 @@ namespace ralnoDex.Tests
         [Fact]
         public void Read_GivesTheDevicesEthernetValues_OnlineAndFromTheOfflineDataSet()
         {
-            DeviceModel model = _Uip.Open(Context.Online, new DeviceAccess(_Device), new Frame(), 1033);
+            DeviceModel model = _Uip.Open(Context.Online, new DeviceAccess(_Device), new Frame(), Constants.ENGLISH);
             string[] names = { "useDhcp", "hostAddress1", "hostAddress4", "hostName", "vendorId" };
             foreach (OperationMode mode in new[] { OperationMode.Online, OperationMode.Offline })
             {

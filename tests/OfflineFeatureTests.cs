@@ -41,7 +41,7 @@ namespace ralnoDex.Tests
 
         public void Dispose() => _Uip.Dispose();
 
-        private DeviceModel Open(Context context = Context.Online, uint culture = 1033)
+        private DeviceModel Open(Context context = Context.Online, uint culture = Constants.ENGLISH)
         {
             _Access = new DeviceAccess(_Device);
             DeviceModel model = _Uip.Open(context, _Access, _Frame, culture);

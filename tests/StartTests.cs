@@ -28,7 +28,7 @@ namespace ralnoDex.Tests
         private readonly HartDevice _Device = new HartDevice();
         private readonly ImportExportUip _Uip = new ImportExportUip();
 
-        private DeviceModel Open(Context context = Context.Online, uint culture = 1033)
+        private DeviceModel Open(Context context = Context.Online, uint culture = Constants.ENGLISH)
         {
             DeviceModel model = _Uip.Open(context, new DeviceAccess(_Device), new Frame(), culture);
             Assert.NotNull(model);
@@ -79,7 +79,7 @@ namespace ralnoDex.Tests
         public void CreateDeviceModel_GivesNullForAWrongTokenOrAnUnknownDeviceType(string token, string deviceType)
         {
             AssemblyPackageInformation package = ImportExportUip.PackageInformation;
-            Assert.Null(DeviceFactory.CreateDeviceModel(1033, deviceType,
+            Assert.Null(DeviceFactory.CreateDeviceModel(Constants.ENGLISH, deviceType,
                 new AssemblyPackageInformation(package.Name, package.Version, token, package.Path), null, null, null));
         }
 

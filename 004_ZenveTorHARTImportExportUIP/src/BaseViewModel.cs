@@ -376,8 +376,7 @@ namespace ZenveTor_HART_ImportExportUIP
                 // The progress reporter is attached to the data source before Read so the read can
                 // report into it; HartDataSource must already be assigned.
                 HartDataSource.progressModel = progress;
-                List<ReadResult> values =  this.HartDataSource.Read(m_readSpecifierList);
-                return values;
+                return this.HartDataSource.Read(m_readSpecifierList);
             }
             catch (Exception)
             {
