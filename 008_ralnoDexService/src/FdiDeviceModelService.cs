@@ -455,8 +455,8 @@ namespace ralnoDex.Service
         public IAsyncResult BeginWrite(OperationContext context, DpiList<WriteSpecifier> variablesToWrite, bool returnInnerErrorInfo, AsyncCallback asyncCallback, object asyncState)
         {
             _Log?.Info("FdiDeviceModelService::(+) BeginWrite");
-            // Same pattern as BeginRead, with a device lock around the write. The steps are init
-            // lock, then convert, then write, then exit lock.
+            // Same pattern as BeginRead, with a device lock around the write. The steps are
+            // convert, then init lock, then write, then exit lock.
             DpiAsyncOperation<DpiList<WriteResult>> dpiAsyncResult = new DpiAsyncOperation<DpiList<WriteResult>>(asyncCallback, asyncState);
 
             Task task = Task.Run(() =>

@@ -133,7 +133,6 @@ namespace ralnoDex.Service
                                {
                                    _Log?.Error(nameof(SubscriptionInfo) + "::" + nameof(BeginSubscribe) + ":" + nameof(SubscribeResult) + "" + " is " + "null", LogType.FileOnly);
                                    dpiAsyncResult.HandleException(new Exception(nameof(SubscribeResult) + "" + " is " + "null"));
-                                   DeleteCreatedSubscription();
                                    return;
                                }
                                // This is the only success path. It completes the operation with
@@ -171,9 +170,14 @@ namespace ralnoDex.Service
                                _Log?.Error("Exception occured during Subscribe" + ex?.Message, LogType.FileOnly);
                                dpiAsyncResult?.HandleException(ex);
                            }
-                           if (!subscribed)
+                           finally
                            {
-                               DeleteCreatedSubscription();
+                               // Every path but success, the null result's return included,
+                               // deletes the subscription that was created.
+                               if (!subscribed)
+                               {
+                                   DeleteCreatedSubscription();
+                               }
                            }
 
                        }), null);
