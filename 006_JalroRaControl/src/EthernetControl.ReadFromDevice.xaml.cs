@@ -89,30 +89,29 @@ namespace JalroRa.Control
                                 || result.Name == "domainName" || result.Name == "DNS1IPaddress1" || result.Name == "DNS1IPaddress2" || result.Name == "DNS1IPaddress3"
                                 || result.Name == "DNS1IPaddress4" || result.Name == "DNS2IPaddress1" || result.Name == "DNS2IPaddress2" || result.Name == "DNS2IPaddress3"
                                 || result.Name == "DNS2IPaddress4";
+                            // Any failed addressing or naming parameter blanks every address, host
+                            // name and domain name field below, whether or not a failure came
+                            // before it.
+                            if (isInternetLayerParam)
+                            {
+                                isInternetLayerResponseRecieved = true;
+                                isHostIPResponseRecieved = true;
+                            }
                             // Once a failure has been recorded, later failures are appended after
                             // ";" so the dialog lists them all. An internet-layer failure that
-                            // comes after a real failure is appended like any other and also
-                            // sets the internet-layer flag.
+                            // comes after a real failure is appended like any other.
                             if (isFail)
                             {
                                 error = error + ";" + Device.ResourceProvider.GetString("res_param") + result.Name + ", " + Device.ResourceProvider.GetString("res_Error") + result.DiagnosticInfo.ErrorText.Text;
                                 isFail = true;
-                                if (isInternetLayerParam)
-                                {
-                                    isInternetLayerResponseRecieved = true;
-                                    isHostIPResponseRecieved = true;
-                                }
                             }
                             else
                             {
                                 // When one of these addressing or naming parameters fails and no
                                 // failure came before it, the failure is not counted in isFail.
-                                // Instead every address, host name and domain name field is
-                                // blanked below, and a "parameter not available" message is shown.
+                                // Instead a "parameter not available" message is shown.
                                 if (isInternetLayerParam)
                                 {
-                                    isInternetLayerResponseRecieved = true;
-                                    isHostIPResponseRecieved = true;
                                     // This overwrites error, so any earlier internet-layer text is
                                     // replaced rather than accumulated.
                                     error = Device.ResourceProvider.GetString("res_Error") + " " + Device.ResourceProvider.GetString("res_parameterNotavailable1") + "\n" + Device.ResourceProvider.GetString("res_parameterNotavailable2");
@@ -721,7 +720,7 @@ namespace JalroRa.Control
                                 cmbP2autonegotiation.ItemsSource = P2autonegotiationCollection;
                                 cmbP2autonegotiation.SelectedIndex = cmbP2autonegotiation.Items.IndexOf(P2autonegotiationCollection.Where(x => x.Key == port2AutoNego).First());
                             }
-                            else if (port2AutoNego != (int)EnumAutoNegotiate.Failure)
+                            else
                             {
                                 // In this branch neither port holds Failure, so both lists hold
                                 // only Disabled and Enabled.
