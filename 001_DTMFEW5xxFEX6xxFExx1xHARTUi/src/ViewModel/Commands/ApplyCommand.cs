@@ -127,7 +127,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
             catch (Exception e)
             {
                 _Log.Error(string.Format("ApplyCommand::Execute:EditContext's BeginCommit is failed \n {0}", e.ToString()));
-                _activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+                commitContext.DeviceUiHostViewModel.IsShowProgressView = false;
             }
             // Logged once the commit has started, not when it has finished.
             _Log.Info("ApplyCommand (-)  Execute");

@@ -105,16 +105,16 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
             // Shown before the revert starts. Hidden in the completion callback, or in the catch
             // below if BeginRevert throws.
             this._activeEditContext.DeviceUiHostViewModel.IsShowProgressView = true;
-            EditContext editContext = _activeEditContext;
+            EditContext revertContext = _activeEditContext;
             try
             {
-                _activeEditContext.BeginRevert(delegate (System.IAsyncResult asyncResult)
+                revertContext.BeginRevert(delegate (System.IAsyncResult asyncResult)
                 {
                     try
                     {
                         // Runs when the revert completes, possibly after Execute has returned. It
                         // uses the context on which the revert was started.
-                        editContext.EndRevert(asyncResult);
+                        revertContext.EndRevert(asyncResult);
                     }
                     catch(Exception ex)
                     {
@@ -122,14 +122,14 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel.Commands
                     }
                     finally
                     {
-                        editContext.DeviceUiHostViewModel.IsShowProgressView = false;                        
+                        revertContext.DeviceUiHostViewModel.IsShowProgressView = false;                        
                     }
                 }, null);
             }
             catch(Exception e)
             {
                 _Log.Error(string.Format("RevertCommand::Execute:EditContext's BeginRevert is failed \n {0}", e.ToString()));
-                _activeEditContext.DeviceUiHostViewModel.IsShowProgressView = false;
+                revertContext.DeviceUiHostViewModel.IsShowProgressView = false;
             }
             // Logged once the revert has started, not when it has finished.
             _Log.Info("RevertCommand (-) Execute");
