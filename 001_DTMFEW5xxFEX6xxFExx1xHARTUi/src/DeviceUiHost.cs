@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Threading.Tasks;
 using DTMFEW5xxFEX6xxFExx1xHART.Ui.View;
 using DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel;
@@ -50,7 +49,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui
         {
             host.Log.Info("DeviceUiHost (+) BeginLoadDeviceUI");
             _AboutView = new AboutView(host.Log, host.DtmInfo, host.UIConnector);
-            _StatusBar = new FdtStatusBarViewModel(host.DtmInfo, AboutView.GetResourceManger(CultureInfo.GetCultureInfo((int)host.DtmInfo.LanguageID)), host.Dispatcher, host.EditContextManager);
+            _StatusBar = new FdtStatusBarViewModel(host.DtmInfo, _AboutView.StringResources, host.Dispatcher, host.EditContextManager);
             _ApplyCommand = new ApplyCommand(host.Dispatcher, host.EditContextManager, host.Log);
             _RevertCommand = new RevertCommand(host.Dispatcher, host.EditContextManager, host.Log);
 

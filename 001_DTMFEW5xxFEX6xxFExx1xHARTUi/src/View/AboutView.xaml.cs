@@ -56,6 +56,14 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.View
         ResourceManager _Resources;
 
         /// <summary>
+        /// The language resources chosen for the DTM's language, which the status bar shares.
+        /// </summary>
+        internal ResourceManager StringResources
+        {
+            get { return _Resources; }
+        }
+
+        /// <summary>
         /// Holds the name of the device used in device identification.
         /// </summary>
         string _IdentificationDeviceName;
@@ -252,7 +260,7 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.View
         /// The culture name must match exactly. Any other culture, such as "en-GB" or "de-AT",
         /// falls back to the English resources.
         /// </summary>
-        internal static ResourceManager GetResourceManger(CultureInfo culture)
+        private ResourceManager GetResourceManger(CultureInfo culture)
         {
             if (culture.Name == "en-US")
             {
