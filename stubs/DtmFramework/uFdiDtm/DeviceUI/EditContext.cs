@@ -1,7 +1,7 @@
-// Stands in for the DTM framework's edit contexts (uFdiDtm.DeviceUI.Model.EditContext, EditContextManager): pending
-// parameter edits of a device UI, committed to the DTM's data set or reverted, and the manager that names the active one.
+// Stands in for the DTM framework's edit contexts (uFdiDtm.DeviceUI.Model.EditContext, EditContextManager): a device
+// UI's commit and revert, and the manager that names the active one. This project makes no edits through a context, so
+// the stand-in holds none.
 using System;
-using System.Collections.Generic;
 using System.Threading.Tasks;
 using uFdiDtm.DeviceUI.ViewModel;
 
@@ -29,66 +29,56 @@ namespace uFdiDtm.DeviceUI.Model
 
     public class EditContext
     {
-        readonly IDictionary<string, object> _DataSet;
-        readonly Dictionary<string, object> _Pending = new Dictionary<string, object>();
-
-        /// <param name="dataSet">The DTM's data set that a commit writes to.</param>
-        public EditContext(DeviceUiHostViewModel deviceUiHostViewModel, IDictionary<string, object> dataSet)
+        public EditContext(DeviceUiHostViewModel deviceUiHostViewModel)
         {
             DeviceUiHostViewModel = deviceUiHostViewModel;
-            _DataSet = dataSet;
         }
 
         public DeviceUiHostViewModel DeviceUiHostViewModel { get; }
 
-        /// <summary>Raised when an edit is made, committed or reverted.</summary>
+        /// <summary>Raised when a commit or revert has run.</summary>
         public event Action Changed;
 
+        /// <summary>False: no edit is made through this stand-in.</summary>
         public bool HasChanges
         {
-            get { lock (_Pending) return _Pending.Count > 0; }
+            get { return false; }
         }
 
         public IAsyncResult BeginCommit(AsyncCallback callback, object state)
         {
-            return Run(() =>
-            {
-                foreach (var edit in _Pending)
-                {
-                    _DataSet[edit.Key] = edit.Value;
-                }
-                _Pending.Clear();
-            }, callback, state);
+            return Run(callback, state);
         }
 
         public void EndCommit(IAsyncResult asyncResult)
         {
-            ((Task)asyncResult).GetAwaiter().GetResult();
+            End(asyncResult);
         }
 
         public IAsyncResult BeginRevert(AsyncCallback callback, object state)
         {
-            return Run(() => _Pending.Clear(), callback, state);
+            return Run(callback, state);
         }
 
         public void EndRevert(IAsyncResult asyncResult)
         {
-            ((Task)asyncResult).GetAwaiter().GetResult();
+            End(asyncResult);
         }
 
-        /// <summary>Runs the work on a worker thread, then calls back with the finished task as result.</summary>
-        IAsyncResult Run(Action work, AsyncCallback callback, object state)
+        /// <summary>Raises Changed on a worker thread, then calls back with the finished task as result.</summary>
+        IAsyncResult Run(AsyncCallback callback, object state)
         {
-            Task task = Task.Factory.StartNew(s =>
-            {
-                lock (_Pending) work();
-                Changed?.Invoke();
-            }, state);
+            Task task = Task.Factory.StartNew(s => Changed?.Invoke(), state);
             if (callback != null)
             {
                 task.ContinueWith(t => callback(t));
             }
             return task;
+        }
+
+        static void End(IAsyncResult asyncResult)
+        {
+            ((Task)asyncResult).GetAwaiter().GetResult();
         }
     }
 }
