@@ -28,11 +28,6 @@ namespace ralnoDex.Core.Device
             // "file:\" prefix left on it.
             string currentExePath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
-            if (currentExePath.Contains(@"file:\"))
-            {
-                currentExePath = currentExePath.Replace(@"file:\", "");
-            }
-
             ILogger logger = new Logger("DPI", currentExePath);
 
             IDPIContainer container = new DPIContainer(logger);

@@ -411,16 +411,14 @@ namespace ralnoDex.Core.Device
                 return false;
             }
 
-            string resourcePath = string.Empty;
             if (_DeviceDefinition.PacakgeInfo.ResourceDictionary == null)
             {
                 _Log.Error("DeviceModel::Initialize: Device Initialization Failed. Resource Dictionary not found in device registry.", LogType.Application);
                 return false;
             }
 
-            resourcePath = _DeviceDefinition.PacakgeInfo.ResourceDictionary;
-            // Failures of features, formatters and validators are only logged. Initialization goes
-            // on, and the result returned is that of the control factory.
+            // Failures of features, formatters and validators are only logged, and initialization
+            // goes on.
             success = InitializeFeatures();
             if (!success)
             {
