@@ -242,7 +242,9 @@ namespace ralnoDex.Core.Configuration
             if (typeSection != null && typeSection.ContainsElement(elementName))
             {
                 ConfigurationElement element = typeSection.GetElement(elementName) as ConfigurationElement;
-                configElementType = TypeLoader.LoadType(element.Type);
+                // The type section loaded each entry's type when it was read; only an entry
+                // without that type is loaded again.
+                configElementType = (element as ElementTypeDefinition)?.TargetType ?? TypeLoader.LoadType(element.Type);
             }
             return configElementType;
         }
