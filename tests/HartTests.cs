@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using ralnoDex.Core;
 using ralnoDex.Core.Common;
 using ralnoDex.Core.Communication;
@@ -35,7 +36,7 @@ namespace ralnoDex.Tests
                     Id = request.Id,
                     CommandNumber = request.CommandNumber,
                     Status = new HartStatus { CommandStatus = reply[0], DeviceStatus = reply[1] },
-                    CommunicationData = reply.Length > 2 ? Hex(BitConverter.ToString(reply, 2).Replace("-", "")) : null
+                    CommunicationData = reply.Length > 2 ? reply.Skip(2).ToArray() : null
                 };
                 return null;
             }
@@ -159,7 +160,7 @@ namespace ralnoDex.Tests
         [Fact]
         public void Write_PacksDeviceValueAndReportsResponseCode()
         {
-            var channel = new FakeChannel { Device = r => Hex("0000" + BitConverter.ToString(r.CommunicationData).Replace("-", "")) };
+            var channel = new FakeChannel { Device = r => new byte[2].Concat(r.CommunicationData).ToArray() };
             HartDataSource source = Source(channel);
 
             WriteResult written = source.Write(new DpiList<WriteSpecifier> { new WriteSpecifier("Range", new DoubleValue(250)) })[0];

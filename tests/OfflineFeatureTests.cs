@@ -57,14 +57,8 @@ namespace ralnoDex.Tests
 
         private static Dictionary<string, object> ReadOffline(DeviceModel model, params string[] names)
         {
-            var items = new DpiList<ReadSpecifier>();
-            Array.ForEach(names, n => items.Add(new ReadSpecifier(n)));
-            var values = new Dictionary<string, object>();
-            var done = new ManualResetEvent(false);
-            model.Read(new OperationContext { OperationMode = OperationMode.Offline }, items,
-                r => { r.ForEach(i => values[i.Name] = i.IsStatusBad() ? null : i.GetValue()); done.Set(); }, null, null);
-            Assert.True(done.WaitOne(10000));
-            return values;
+            return StartTests.Read(model, OperationMode.Offline, names)
+                .ToDictionary(r => r.Key, r => r.Value.IsStatusBad() ? null : r.Value.GetValue());
         }
 
         [Fact]
