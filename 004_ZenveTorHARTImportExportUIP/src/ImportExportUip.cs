@@ -41,6 +41,12 @@ namespace ZenveTor_HART_ImportExportUIP
 
         public DeviceModel DeviceModel { get; private set; }
 
+        /// <summary>The operation mode of the host's context.</summary>
+        private OperationMode Mode
+        {
+            get { return _Context == Context.Online ? OperationMode.Online : OperationMode.Offline; }
+        }
+
         /// <summary>
         /// The package is this assembly, in the folder it was installed in (its code base, also when shadow-copied).
         /// </summary>
@@ -62,12 +68,13 @@ namespace ZenveTor_HART_ImportExportUIP
         {
             _Context = context;
             _DeviceAccess = deviceAccess;
-            Log = new Logger("ImportExportUip", PackageInformation.Path);
+            AssemblyPackageInformation package = PackageInformation;
+            Log = new Logger("ImportExportUip", package.Path);
             _FdiDeviceModel = new FdiDeviceModelService(deviceAccess, Log);
             _CommunicationChannel = new FdiCommunicationChannel(deviceAccess, Log);
             _FrameUi = new FdiFrameUiServices(frame, Log);
 
-            DeviceModel = DeviceFactory.CreateDeviceModel(cultureCode, DeviceTypeName, PackageInformation,
+            DeviceModel = DeviceFactory.CreateDeviceModel(cultureCode, DeviceTypeName, package,
                 new FdiOfflineCommunicationChannel(deviceAccess, Log), _FrameUi, _FdiDeviceModel);
             if (DeviceModel == null)
             {
@@ -128,7 +135,7 @@ namespace ZenveTor_HART_ImportExportUIP
             }
 
             ControlDefinition root = DeviceModel.UIConfiguration?.GetSection("layoutSection")?.Children.OfType<ControlDefinition>().FirstOrDefault();
-            IWidget widget = DeviceModel.ControlFactory.CreateWidget(DeviceModel, root, _Context == Context.Online ? OperationMode.Online : OperationMode.Offline);
+            IWidget widget = DeviceModel.ControlFactory.CreateWidget(DeviceModel, root, Mode);
             widget?.ActivateWidget();
             return widget;
         }
@@ -153,7 +160,7 @@ namespace ZenveTor_HART_ImportExportUIP
                 return;
             }
 
-            IWidget widget = DeviceModel.ControlFactory.CreateWidget(DeviceModel, definition, _Context == Context.Online ? OperationMode.Online : OperationMode.Offline);
+            IWidget widget = DeviceModel.ControlFactory.CreateWidget(DeviceModel, definition, Mode);
             if (widget == null)
             {
                 Log.Error(string.Format("ImportExportUip::ShowLayout: Failed to create the widget {0}", name), LogType.Application);
