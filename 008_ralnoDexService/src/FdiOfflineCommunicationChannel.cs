@@ -36,34 +36,33 @@ namespace ralnoDex.Service
         {
             DpiList<ReadSpecifier> items = new DpiList<ReadSpecifier>() { readRequest };
             DpiAsyncOperation<ReadResult> operation = new DpiAsyncOperation<ReadResult>(asyncCallback, asyncState);
+            void Fail(Exception ex)
+            {
+                _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginRead: Offline data set access failed for {0}", readRequest?.Name), ex, LogType.General);
+                operation.Complete(GetBadReadResult(readRequest, GetDiagnosticInformation(ex)));
+            }
             // The operation completes with the converted result, or with a Bad result when the
             // host fails.
             try
             {
                 _DeviceAccess.DeviceModel.BeginRead(items.ToFdiReadSpecifier(OfflineContext), true, 0, (hostResult) =>
                 {
-                    ReadResult result = null;
+                    ReadResult result;
                     try
                     {
                         result = _DeviceAccess.DeviceModel.EndRead(hostResult).ToDpiReadResult(items).FirstOrDefault();
                     }
                     catch (Exception ex)
                     {
-                        _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginRead: Offline data set access failed for {0}", readRequest?.Name), ex, LogType.General);
-                        operation.Complete(GetBadReadResult(readRequest, GetDiagnosticInformation(ex)));
+                        Fail(ex);
                         return;
                     }
-                    if (result == null)
-                    {
-                        result = GetBadReadResult(readRequest, new DiagnosticInformation());
-                    }
-                    operation.Complete(result);
+                    operation.Complete(result ?? GetBadReadResult(readRequest, new DiagnosticInformation()));
                 }, null);
             }
             catch (Exception ex)
             {
-                _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginRead: Offline data set access failed for {0}", readRequest?.Name), ex, LogType.General);
-                operation.Complete(GetBadReadResult(readRequest, GetDiagnosticInformation(ex)));
+                Fail(ex);
             }
             return operation;
         }
@@ -77,34 +76,33 @@ namespace ralnoDex.Service
         {
             DpiList<WriteSpecifier> items = new DpiList<WriteSpecifier>() { writeRequest };
             DpiAsyncOperation<WriteResult> operation = new DpiAsyncOperation<WriteResult>(asyncCallback, asyncState);
+            void Fail(Exception ex)
+            {
+                _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginWrite: Offline data set access failed for {0}", writeRequest?.Name), ex, LogType.General);
+                operation.Complete(GetBadWriteResult(writeRequest, GetDiagnosticInformation(ex)));
+            }
             // The operation completes with the converted result, or with a Bad result when the
             // host fails.
             try
             {
                 _DeviceAccess.DeviceModel.BeginWrite(items.ToFdiWriteSpecifier(OfflineContext), true, (hostResult) =>
                 {
-                    WriteResult result = null;
+                    WriteResult result;
                     try
                     {
                         result = _DeviceAccess.DeviceModel.EndWrite(hostResult).ToDpiWriteResult(items).FirstOrDefault();
                     }
                     catch (Exception ex)
                     {
-                        _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginWrite: Offline data set access failed for {0}", writeRequest?.Name), ex, LogType.General);
-                        operation.Complete(new WriteResult(writeRequest?.Name, StatusCode.Bad, GetDiagnosticInformation(ex)));
+                        Fail(ex);
                         return;
                     }
-                    if (result == null)
-                    {
-                        result = new WriteResult(writeRequest?.Name, StatusCode.Bad, new DiagnosticInformation());
-                    }
-                    operation.Complete(result);
+                    operation.Complete(result ?? GetBadWriteResult(writeRequest, new DiagnosticInformation()));
                 }, null);
             }
             catch (Exception ex)
             {
-                _Log?.Exception(string.Format("FdiOfflineCommunicationChannel::BeginWrite: Offline data set access failed for {0}", writeRequest?.Name), ex, LogType.General);
-                operation.Complete(new WriteResult(writeRequest?.Name, StatusCode.Bad, GetDiagnosticInformation(ex)));
+                Fail(ex);
             }
             return operation;
         }
@@ -117,6 +115,11 @@ namespace ralnoDex.Service
         private static ReadResult GetBadReadResult(ReadSpecifier readRequest, DiagnosticInformation error)
         {
             return new ReadResult(new NullValue(), StatusCode.Bad, DateTime.Now, DateTime.Now, error) { Name = readRequest?.Name };
+        }
+
+        private static WriteResult GetBadWriteResult(WriteSpecifier writeRequest, DiagnosticInformation error)
+        {
+            return new WriteResult(writeRequest?.Name, StatusCode.Bad, error);
         }
 
         private static DiagnosticInformation GetDiagnosticInformation(Exception ex)
