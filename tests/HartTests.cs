@@ -203,5 +203,20 @@ namespace ralnoDex.Tests
                 : Convert.ToString(parameter.Value, CultureInfo.CurrentCulture);
             Assert.Equal(value, shown);
         }
+
+        [Fact]
+        public void Parameters_WithNoBitmaskPackTheWholeByteIntoTheProcessItem_AndABitReadsFromTheFirstByte()
+        {
+            var log = new Logger("HartTests", Path.GetTempPath());
+            Parameter core = new Parameter("P", "Byte", 1, log) { Value = "200", ProcessItemName = "Status", ProcessItemValue = 5 };
+            Parameter hart = new HartParameter("P", "Byte", 1, log) { Value = "200", ProcessItemName = "Status", ProcessItemValue = 5 };
+            core.Pack();
+            hart.Pack();
+            Assert.Equal((200, 200), (Convert.ToInt32(core.ProcessItemValue), Convert.ToInt32(hart.ProcessItemValue)));
+
+            var bit = new HartParameter("B", "Bit", 3, log) { BitPosition = 17 };
+            bit.Unpack(Hex("020000"));
+            Assert.Equal(true, bit.Value);
+        }
     }
 }

@@ -309,7 +309,9 @@ namespace ralnoDex.Core
                             }
                             //This logic is used to write the particular bits in a byte            
 
-                            int m_ByteValue = 0;
+                            // With no bitmask the byte replaces the process item value, as Unpack
+                            // reads the whole byte then.
+                            int m_ByteValue = mByteValue;
 
                             if (_Bitmask != 0)
                             {

@@ -113,7 +113,9 @@ namespace ralnoDex.HART
                                     break;
                                 }
 
-                                int value = 0;
+                                // With no bitmask the byte replaces the process item value, as
+                                // Unpack reads the whole byte then.
+                                int value = byteVal;
                                 if (_Bitmask != 0)
                                 {
                                     // The & operator binds tighter than |, and << binds tighter
@@ -527,9 +529,9 @@ namespace ralnoDex.HART
                                 if (dataBuffer.Length >= 3)
                                 {
                                     UInt32 tempval = 0;
-                                    // Reads bytes 1 through _Length - 1 of the buffer into the
+                                    // Reads bytes 0 through _Length - 1 of the buffer into the
                                     // word.
-                                    for (int loopIndex = 1; loopIndex < _Length; loopIndex++)
+                                    for (int loopIndex = 0; loopIndex < _Length; loopIndex++)
                                     {
                                         tempval <<= 8;
                                         tempval |= dataBuffer[loopIndex];
@@ -542,7 +544,7 @@ namespace ralnoDex.HART
                                 if (dataBuffer.Length >= 4)
                                 {
                                     UInt32 tempval = 0;
-                                    for (int loopIndex = 1; loopIndex < _Length; loopIndex++)
+                                    for (int loopIndex = 0; loopIndex < _Length; loopIndex++)
                                     {
                                         tempval <<= 8;
                                         tempval |= dataBuffer[loopIndex];
