@@ -177,6 +177,7 @@ namespace ralnoDex.Tests
         [InlineData("URVRange", "1000.5", false)]
         [InlineData("URVFormat", "5", true)]
         [InlineData("URVFormat", "12.345", false)]
+        [InlineData("URVFormat", "-1234.5", true)]
         [InlineData("UnitFormat", "1234", false)]
         [InlineData("LongTagFormat", "FT202", true)]
         [InlineData("LongTagFormat", "FT-202", false)]

@@ -149,8 +149,8 @@ namespace ralnoDex.Core.UI.Validators
                 return isValid;
             }
 
-            //Check whether test string before decimal is in range by comparing with parsed integer
-            isValid = (beforeDecimal.Count() <= beforeDecimalint) ? true : false;
+            //Check whether test string before decimal is in range by comparing with parsed integer; a sign is no digit
+            isValid = (beforeDecimal.TrimStart('-', '+').Count() <= beforeDecimalint) ? true : false;
             //Not nessciary to check the righr hand side of decimal. Escape
             if (!isValid)
             {
