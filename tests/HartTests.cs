@@ -100,11 +100,11 @@ namespace ralnoDex.Tests
             return bytes;
         }
 
-        private static (TypeLoader, FDADeviceConfiguration, ILogger) Package()
+        private static (TypeLoader, FDADeviceConfiguration, ILogger) Package(string hart = Hart)
         {
             var package = new StringPackage();
             package.Files["fda.xml"] = Fda;
-            package.Files["hart.xml"] = Hart;
+            package.Files["hart.xml"] = hart;
             ILogger log = new Logger("HartTests", Path.GetTempPath());
             var typeLoader = new TypeLoader(package, log);
             var fda = new FDADeviceConfiguration(typeLoader, log);
@@ -112,9 +112,9 @@ namespace ralnoDex.Tests
             return (typeLoader, fda, log);
         }
 
-        private static HartDataSource Source(FakeChannel channel)
+        private static HartDataSource Source(FakeChannel channel, string hart = Hart)
         {
-            var (typeLoader, fda, log) = Package();
+            var (typeLoader, fda, log) = Package(hart);
             var container = new DPIContainer(log);
             container.RegisterInstance<FDADeviceConfiguration>(fda);
             container.RegisterInstance<ITypeLoader>(typeLoader);
@@ -136,6 +136,13 @@ namespace ralnoDex.Tests
             Assert.Equal("ReadPV", configuration.GetCommandNameByItem("PV", Operations.Read));
             Assert.Equal("WriteRange", configuration.GetCommandNameByItem("Range", Operations.Write));
             Assert.Equal((ushort)79, ((HartCommand)configuration.GetCommand("WriteRange")).CommandNumber);
+
+            // Priorities compare as numbers, so 9 comes before 10.
+            (typeLoader, fda, log) = Package(Hart.Replace("priority='1'", "priority='10'").Replace("position='4'/>", "position='4' priority='9'/>"));
+            configuration = new HartCommandConfiguration(null, fda, typeLoader, log);
+            Assert.True(configuration.Load("hart.xml"));
+            configuration.Initialize();
+            Assert.Equal("ReadPV", configuration.GetCommandNameByItem("Unit", Operations.Read));
         }
 
         [Fact]
@@ -171,7 +178,19 @@ namespace ralnoDex.Tests
             WriteResult refused = source.Write(new DpiList<WriteSpecifier> { new WriteSpecifier("Range", new DoubleValue(250)) })[0];
             Assert.Equal(StatusCode.Bad, refused.StatusCode);
             Assert.Equal("WriteProtected", refused.DiagnosticInfo.ErrorText.Text);
+
+            // Of a write that spans two commands, only the accepted command's value is cached.
+            channel.Device = r => r.CommandNumber == 44 ? Hex("0700") : new byte[2].Concat(r.CommunicationData).ToArray();
+            source = Source(channel, Hart.Replace("</commandSection>", WriteUnit + "</commandSection>"));
+            source.Write(new DpiList<WriteSpecifier> { new WriteSpecifier("Range", new DoubleValue(250)), new WriteSpecifier("Unit", new ByteValue(7)) });
+            Assert.NotNull(source.GetCacheParameter("Range"));
+            Assert.Null(source.GetCacheParameter("Unit"));
         }
+
+        private const string WriteUnit = @"<Command name='WriteUnit' number='44' operation='ReadWrite' type='HartCommand'>
+      <T><Request><Param name='Unit' position='0'/></Request><Reply><Param name='Unit' position='0'/></Reply></T>
+      <Status><Error name='E7' code='7' messageID='WriteProtected'/></Status>
+    </Command>";
 
         [Theory]
         [InlineData("Bool", 1, "True", "01")]

@@ -611,16 +611,16 @@ namespace ralnoDex.HART
         }
 
         /// <summary>
-        /// Picks the command whose matched parameter sorts lowest by Priority, ordered as a string,
-        /// not a number. So "10" sorts before "9", and "2" before "10". When two commands share the
-        /// lowest priority, the first pair in dictionary order wins.
+        /// Picks the command whose matched parameter has the lowest Priority, ordered as a number,
+        /// so "9" comes before "10"; a Priority that is not an integer comes last. When two commands
+        /// share the lowest priority, the first pair in dictionary order wins.
         /// </summary>
         private string GetCommandNameBasedOnPriority()
         {
             if (_PriorityMap == null || _PriorityMap.Count == 0)
                 return string.Empty;
 
-            var orderElements = _PriorityMap.Values.OrderBy(P => (P as HartParamDefinition).Priority);
+            var orderElements = _PriorityMap.Values.OrderBy(P => int.TryParse((P as HartParamDefinition).Priority, out int priority) ? priority : int.MaxValue);
 
             if (orderElements == null || orderElements.ToList().Count() == 0)
                 return string.Empty;

@@ -430,9 +430,9 @@ namespace ralnoDex.HART
                             continue;
                         }
 
-                        // The cache is updated from the request values only after the device has
+                        // The cache takes this command's request values only after the device has
                         // accepted the transaction. A failed write leaves the cache unchanged.
-                        this.UpdateCacheValues(writeRequest.WriteSpecifiers);
+                        this.UpdateCacheValues(new DpiList<WriteSpecifier>(writeRequest.WriteSpecifiers.FindAll(w => w != null && itemList.Contains(w.Name))));
                         this.UpdateWriteResults(StatusCodes.Good, hartresponse, ref writeResults, transaction);
                     }
                 }
