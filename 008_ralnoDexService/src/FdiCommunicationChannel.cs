@@ -163,6 +163,7 @@ namespace ralnoDex.Service
                                     {
                                         _Log?.Exception("FdiCommunicationChannel.BeginInitDirectAccess:: Exception is ", ex, LogType.General);
                                         dpiAsyncResult?.HandleException(ex);
+                                        ReleaseLock(false);
                                     }
 
                                 }, null);
@@ -305,8 +306,9 @@ namespace ralnoDex.Service
         }
 
         /// <summary>
-        /// Sets the response Id to the request Id so the caller can match replies; a reply that
-        /// fails to parse returns null.
+        /// Sets the response Id to the request Id so the caller can match replies; an empty reply
+        /// returns null, and one that fails to parse returns a response whose ErrorInformation holds
+        /// the error.
         /// </summary>
         private TransactionResponse ParseResponseData(string result, TransactionRequest transactionRequest)
         {
@@ -345,8 +347,8 @@ namespace ralnoDex.Service
 
         private TransactionResponse GetProfibusResponse(string result)
         {
-            // The response object is created before deserializing, so a parse failure returns an
-            // empty response, not null.
+            // The response object is created before deserializing, so a parse failure returns a
+            // response that carries the error, not null.
             ProfibusDpv1TransactionResponse commResponse = new ProfibusDpv1TransactionResponse();
             try
             {
@@ -368,6 +370,7 @@ namespace ralnoDex.Service
             catch (Exception ex)
             {
                 _Log?.Error("FdiCommunicationChannel::GetProfibusResponse:Exception occured " + ex.ToString(), LogType.General);
+                commResponse.ErrorInformation = new CommunicationError { Error = CommunicationErrors.unknownError, ErrorDescriptor = ex.Message };
             }
             return commResponse;
         }
@@ -405,11 +408,16 @@ namespace ralnoDex.Service
                   
 
                 }
+                else
+                {
+                    throw new Exception("The reply could not be read.");
+                }
 
             }
             catch (Exception ex)
             {
                 _Log?.Error("FdiCommunicationChannel::GetFFResponse:Exception occured " + ex.ToString(), LogType.General);
+                commResponse.ErrorInformation = new CommunicationError { Error = CommunicationErrors.unknownError, ErrorDescriptor = ex.Message };
             }
             return commResponse;           
         }
@@ -429,7 +437,7 @@ namespace ralnoDex.Service
                 if (response != null)
                 {
                     // A null Command throws on the cast; the exception is caught and the response
-                    // comes back with only an empty status.
+                    // comes back with the error.
                     commResponse.CommandNumber = (Int32)response?.Command;
                     if (response?.Reply != null)
                     {
@@ -454,11 +462,16 @@ namespace ralnoDex.Service
                         }
                     }
                 }
+                else
+                {
+                    throw new Exception("The reply could not be read.");
+                }
 
             }
             catch (Exception ex)
             {
                 _Log?.Error("FdiCommunicationChannel::GetHARTResponse:Exception occured " + ex.ToString(), LogType.General);
+                commResponse.ErrorInformation = new CommunicationError { Error = CommunicationErrors.unknownError, ErrorDescriptor = ex.Message };
             }
             return commResponse;
         }
