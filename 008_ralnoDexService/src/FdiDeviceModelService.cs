@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Fdi;
 using Fdi.DeviceAccess;
 using ralnoDex.Core.Device;
@@ -36,6 +37,11 @@ namespace ralnoDex.Service
         /// BeginUnsubscribe can find the SubscriptionInfo from the id the caller holds.
         /// </summary>
         private Dictionary<DpiSubscriptionId, Guid> _SubscriptionIdMap;
+        /// <summary>
+        /// The host's own handle behind each wrapper that BeginRead or BeginWrite hands out, so
+        /// that a cancel reaches the host's operation. An entry goes with its wrapper.
+        /// </summary>
+        private ConditionalWeakTable<IAsyncResult, IAsyncResult> _HostAsyncResultMap;
 
         public FdiDeviceModelService(IDeviceAccess deviceAccess, ILogger log)
         {
@@ -46,6 +52,7 @@ namespace ralnoDex.Service
             _AsyncStateMap = new Dictionary<IAsyncResult, Guid>();
             _SubscriptionInfoMap = new Dictionary<Guid, SubscriptionInfo>();
             _SubscriptionIdMap = new Dictionary<DpiSubscriptionId, Guid>();
+            _HostAsyncResultMap = new ConditionalWeakTable<IAsyncResult, IAsyncResult>();
         }
 
         /// <summary>
@@ -174,13 +181,17 @@ namespace ralnoDex.Service
             // Each subscribe call gets its own SubscriptionInfo with a fresh Id. The three maps
             // are tied together through that Id.
             var subInfo = new SubscriptionInfo(_DeviceAccess, _Log, updateRate, dataChangeCallback, itemsToSubscribe);
-            retVal = subInfo?.BeginSubscribe(asyncCallback, asyncState);
-            // The info is registered before the async handle is mapped to it, so an End call that
-            // arrives as soon as the handle exists can already resolve the Id to the info.
-            AddSubscriptionInfo(subInfo.Id, subInfo);
-            // When the Begin call returns null, AddAsyncResultId stores nothing. EndSubscribe then
-            // finds Guid.Empty and no SubscriptionInfo.
-            AddAsyncResultId(retVal, subInfo.Id);
+            // The subscribe completes on another thread, and its callback may call EndSubscribe at
+            // once. The handle map stays locked until the handle is mapped, so that End call waits
+            // for it.
+            lock (_AsyncStateMap)
+            {
+                retVal = subInfo?.BeginSubscribe(asyncCallback, asyncState);
+                AddSubscriptionInfo(subInfo.Id, subInfo);
+                // When the Begin call returns null, AddAsyncResultId stores nothing. EndSubscribe
+                // then finds Guid.Empty and no SubscriptionInfo.
+                AddAsyncResultId(retVal, subInfo.Id);
+            }
             _Log.Info("FdiDeviceModelService::(-) BeginSubscribe");
             return retVal;
         }
@@ -240,10 +251,15 @@ namespace ralnoDex.Service
             // below then gives null.
             var subId = TryGetSubscriptionId(subscriptionId);
             var subInfo = TryGetSubscriptionInfo(subId);
-            retVal = subInfo?.BeginUnsubscribe(asyncCallback, asyncState);
-            // Maps the unsubscribe handle to the same Guid that the subscribe handle used. The
-            // subscribe entry has already been removed by EndSubscribe, so no key collides.
-            AddAsyncResultId(retVal, subInfo.Id);
+            // Locked as in BeginSubscribe, so an EndUnsubcribe from the callback waits for the
+            // handle to be mapped.
+            lock (_AsyncStateMap)
+            {
+                retVal = subInfo?.BeginUnsubscribe(asyncCallback, asyncState);
+                // Maps the unsubscribe handle to the same Guid that the subscribe handle used. The
+                // subscribe entry has already been removed by EndSubscribe, so no key collides.
+                AddAsyncResultId(retVal, subInfo.Id);
+            }
             _Log?.Info("FdiDeviceModelService::(-) BeginUnsubscribe");
             return retVal;
         }
@@ -313,8 +329,8 @@ namespace ralnoDex.Service
                     // HandleException and not thrown from BeginRead.
                     Fdi.FdiList<Fdi.DeviceAccess.ReadSpecifier> fdiReadSpecifiers = itemsToRead.ToFdiReadSpecifier(context);
                     
-                    // The host's own IAsyncResult is not kept. CancelRead passes whatever handle
-                    // it is given to the host, and here the caller only has the wrapper.
+                    // The host's own IAsyncResult is kept against the wrapper the caller holds, so
+                    // CancelRead can pass it to the host.
                     IAsyncResult tmpAsyncResult = _DeviceAccess?.DeviceModel?.BeginRead(fdiReadSpecifiers, returnInnerErrorInfo, maxAge, (asynchResult) =>
                     {
                         try
@@ -358,6 +374,7 @@ namespace ralnoDex.Service
                             dpiAsyncResult?.HandleException(ex);
                         }
                     }, null);
+                    _HostAsyncResultMap.Add(dpiAsyncResult, tmpAsyncResult);
                 }
                 catch (FdiMaxAgeInvalidException ex)
                 {
@@ -428,7 +445,7 @@ namespace ralnoDex.Service
             _Log?.Info("FdiDeviceModelService::(+) CancelRead");
             try
             {
-                _DeviceAccess?.DeviceModel?.CancelRead(asyncResult);
+                _DeviceAccess?.DeviceModel?.CancelRead(GetHostAsyncResult(asyncResult));
             }
             catch (FdiUnexpectedErrorException ex)
             {
@@ -528,6 +545,7 @@ namespace ralnoDex.Service
                                         }, null);
                                 }
                             }, null);
+                            _HostAsyncResultMap.Add(dpiAsyncResult, tmpAsyncResult);
                         }
                         catch (FdiLockRequiredException ex)
                         {
@@ -601,7 +619,7 @@ namespace ralnoDex.Service
             _Log?.Info("FdiDeviceModelService::(+) CancelWrite");
             try
             {
-                _DeviceAccess?.DeviceModel?.CancelWrite(asyncResult);
+                _DeviceAccess?.DeviceModel?.CancelWrite(GetHostAsyncResult(asyncResult));
             }
             catch (FdiTimeoutException ex)
             {
@@ -619,6 +637,16 @@ namespace ralnoDex.Service
                 throw new Exception(ex?.Message, ex?.InnerException);
             }
             _Log?.Info("FdiDeviceModelService::(-) CancelWrite");
+        }
+
+        /// <summary>
+        /// The host's handle behind a BeginRead or BeginWrite wrapper; any other handle is given
+        /// back as it is.
+        /// </summary>
+        private IAsyncResult GetHostAsyncResult(IAsyncResult asyncResult)
+        {
+            IAsyncResult hostAsyncResult = null;
+            return asyncResult != null && _HostAsyncResultMap.TryGetValue(asyncResult, out hostAsyncResult) && hostAsyncResult != null ? hostAsyncResult : asyncResult;
         }
 
         /// <summary>
