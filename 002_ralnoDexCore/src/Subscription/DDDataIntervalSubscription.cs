@@ -228,6 +228,9 @@ namespace ralnoDex.Core.Subscription
         {
             if (_Device != null && _Device.FdiDeviceModel != null)
             {
+                // A subscription that is still active is removed first, so the device does not
+                // keep one that no id can remove.
+                Unsubscribe();
                 // Set before the request so notifications that arrive during subscription are
                 // forwarded.
                 _IsActive = true;

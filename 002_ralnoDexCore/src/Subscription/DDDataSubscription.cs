@@ -205,6 +205,12 @@ namespace ralnoDex.Core.Subscription
         {
             if (_Device != null && _Device.FdiDeviceModel != null)
             {
+                // A server-side subscription from an earlier call is removed first, so it does not
+                // stay behind with no id to remove it by.
+                if (_SubscriptionId != null)
+                {
+                    Unsubscribe();
+                }
                 _IsActive = true;
                 // Starts a server-side subscription for every item in the group. The completion
                 // callback passed here does nothing, because the outcome is collected
@@ -259,6 +265,7 @@ namespace ralnoDex.Core.Subscription
                     IAsyncResult result = _Device.FdiDeviceModel.BeginUnsubscribe(_SubscriptionId, null, null);
                     result.AsyncWaitHandle.WaitOne();
                     _Device.FdiDeviceModel.EndUnsubcribe(result);
+                    _SubscriptionId = null;
 
                 }
                 catch (Exception)
