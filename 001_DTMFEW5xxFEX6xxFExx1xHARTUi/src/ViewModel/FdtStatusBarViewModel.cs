@@ -413,7 +413,8 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel
                 // Updates queued at the same priority run in the order posted.
                 _Dispatcher.BeginInvoke((InvokeDelegate)(() =>
                 {
-                    UpdateCommunicationStatus(status);
+                    if (_Dispatcher != null)
+                        UpdateCommunicationStatus(status);
                 }));
             }
         }
@@ -433,7 +434,8 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel
             {
                 _Dispatcher.BeginInvoke((InvokeDelegate)(() =>
                 {
-                    UpdateDtmDatasetState(state);
+                    if (_Dispatcher != null)
+                        UpdateDtmDatasetState(state);
                 }));
             }
         }
@@ -491,7 +493,8 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel
             {
                 _Dispatcher.BeginInvoke((InvokeDelegate)(() =>
                 {
-                    UpdateDataSourceState(datasourceState);
+                    if (_Dispatcher != null)
+                        UpdateDataSourceState(datasourceState);
                 }));
             }
         }
@@ -540,7 +543,8 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel
             {
                 _Dispatcher.BeginInvoke((InvokeDelegate)(() =>
                 {
-                    UpdateDeviceStatus(status);
+                    if (_Dispatcher != null)
+                        UpdateDeviceStatus(status);
                 }));
             }
         }
@@ -633,6 +637,8 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel
                     _EditContextManager.ActiveEditContextChanged -= ActiveEditContextChanged;
                     _EditContextManager = null;
                 }
+                // Leaves the active context's Changed event as well.
+                ActiveEditContextChanged(_ActiveEditContext, null);
                 // Setting null raises change notifications, so bound images are cleared in the
                 // view.
                 CommStatusIcon = null;
@@ -643,7 +649,8 @@ namespace DTMFEW5xxFEX6xxFExx1xHART.Ui.ViewModel
                 DatasourceState = null;
                 _DtmInfo = null;
                 // Update methods must not be called after this, since every one of them uses the
-                // dispatcher cleared here.
+                // dispatcher cleared here. An update queued before this finds it null and does
+                // nothing.
                 _Dispatcher = null;
             }
         }
