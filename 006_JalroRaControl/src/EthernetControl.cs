@@ -189,14 +189,17 @@ namespace JalroRa.Control
                 // The callback may run after the controller or device has been released. In that
                 // case it touches none of the UI.
                 if (Controller == null || Controller.Device == null) return;
+                // An empty response list leaves writeFailed false, so it is reported as success.
+                bool writeFailed = false;
+                // No response is shown as a device error; the controls are restored below.
                 if (writeResponse == null)
                 {
                     _Log.Error("ReadFromDevice : ReadAsync or ReadAsync.ResultCollection is Null.", LogType.FileOnly);
-                    return;
+                    lblStatus.Content = Device.ResourceProvider.GetString("res_ErrfromDevice");
+                    lblStatus.Visibility = Visibility.Visible;
+                    writeFailed = true;
                 }
-                // An empty response list leaves writeFailed false, so it is reported as success.
-                bool writeFailed = false;
-                if (writeResponse.Count > 0)
+                else if (writeResponse.Count > 0)
                 {
                     // A Bad status is treated as a device error. When
                     // diagnostic info is present, the message adds its symbolic id and error text.

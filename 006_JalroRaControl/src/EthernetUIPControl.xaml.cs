@@ -494,9 +494,19 @@ namespace JalroRa.Control
                 // case the callback does nothing and leaves the UI as it is.
                 if (Controller == null || Controller.Device == null) return;
 
+                // No response is a failed write: the controls are unlocked and the status read
+                // restarts, as on a failure below.
                 if (writeResponse == null)
                 {
                     _Log.Error("WriteDevice : writeAsync or WriteAsync.ResultCollection is Null.");
+                    lblStatus.Content = Device.ResourceProvider.GetString("res_parawritenotSuccess");
+                    lblStatus.Visibility = Visibility.Visible;
+                    pbIndicator.Visibility = Visibility.Collapsed;
+                    btnSendToDevice.IsEnabled = true;
+                    btnResetcredentials.IsEnabled = true;
+                    grpEthernet.IsEnabled = true;
+                    _deviceStatusRead = true;
+                    _DeviceStatusCyclicTimer.Start();
                     return;
                 }
 
@@ -558,8 +568,9 @@ namespace JalroRa.Control
                             grpEthernet.IsEnabled = true;
 
                             // The status timer stopped before the write is restarted here only on
-                            // failure. On success it stays stopped while the parameters are read
-                            // again below.
+                            // failure, with its read gate open again. On success it stays stopped
+                            // while the parameters are read again below.
+                            _deviceStatusRead = true;
                             _DeviceStatusCyclicTimer.Start();
                         }
                         else
