@@ -772,27 +772,9 @@ namespace JalroRa.Control
                     var res = Writetable(_Parameters, "HostAddress,SubnetMask,GateWayAddress,DhcpStatus");
                     if (res[0].Item2)
                     {
-                        for (int i = 0; i <= WriteTableRow; i++)
+                        if (res[0].Item3)
                         {
-                            if (res[0].Item3)
-                            {
-                                new Thread(() => { CreateAndShowNotification("Host Configuration Written Successfully"); }).Start();
-                            }
-                        }
-                    }
-                    else
-                    {
-                        new Thread(() => { CreateAndShowNotification("Failed to Write Host Configuration"); }).Start();
-                    }
-                    var resp = Writetable(_Parameters, "HostAddress,SubnetMask,GateWayAddress,DhcpStatus");
-                    if (resp[0].Item2)
-                    {
-                        for (int i = 0; i <= WriteTableRow; i++)
-                        {
-                            if (resp[0].Item3)
-                            {
-                                new Thread(() => { CreateAndShowNotification("Host Configuration Written Successfully"); }).Start();
-                            }
+                            new Thread(() => { CreateAndShowNotification("Host Configuration Written Successfully"); }).Start();
                         }
                     }
                     else
@@ -883,27 +865,9 @@ namespace JalroRa.Control
                 var res = Writetable(_Parameters, "NTPServer1IPaddr,NTPServer2IPaddr");
                 if (res[0].Item2)
                 {
-                    for (int i = 0; i <= WriteTableRow; i++)
+                    if (res[0].Item3)
                     {
-                        if (res[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("NTP Server Configuration Written Successfully"); }).Start();
-                        }
-                    }
-                }
-                else
-                {
-                    new Thread(() => { CreateAndShowNotification("Failed to Write NTP Server Configuration"); }).Start();
-                }
-                var resp = Writetable(_Parameters, "NTPServer1IPaddr,NTPServer2IPaddr");
-                if (resp[0].Item2)
-                {
-                    for (int i = 0; i <= WriteTableRow; i++)
-                    {
-                        if (resp[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("NTP Server Configuration Written Successfully"); }).Start();
-                        }
+                        new Thread(() => { CreateAndShowNotification("NTP Server Configuration Written Successfully"); }).Start();
                     }
                 }
                 else
@@ -993,27 +957,9 @@ namespace JalroRa.Control
                 var res = Writetable(_Parameters, "DNS1IPaddr,DNS2IPaddr");
                 if (res[0].Item2)
                 {
-                    for (int i = 0; i <= WriteTableRow; i++)
+                    if (res[0].Item3)
                     {
-                        if (res[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("DNS Configuration Updated Successfully"); }).Start();
-                        }
-                    }
-                }
-                else
-                {
-                    new Thread(() => { CreateAndShowNotification("Failed to Write DNS Configuration"); }).Start();
-                }
-                var resp = Writetable(_Parameters, "DNS1IPaddr,DNS2IPaddr");
-                if (resp[0].Item2)
-                {
-                    for (int i = 0; i <= WriteTableRow; i++)
-                    {
-                        if (resp[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("DNS Configuration Updated Successfully"); }).Start();
-                        }
+                        new Thread(() => { CreateAndShowNotification("DNS Configuration Updated Successfully"); }).Start();
                     }
                 }
                 else
@@ -1042,27 +988,9 @@ namespace JalroRa.Control
                     var res = Writetable(_Parameters, "WebserverStatus");
                     if (res[0].Item2)
                     {
-                        for (int i = 0; i <= WriteTableRow; i++)
+                        if (res[0].Item3)
                         {
-                            if (res[0].Item3)
-                            {
-                                new Thread(() => { CreateAndShowNotification("Web Server settings Written Successfully"); }).Start();
-                            }
-                        }
-                    }
-                    else
-                    {
-                        new Thread(() => { CreateAndShowNotification("Failed to Write Web Server Configuration"); }).Start();
-                    }
-                    var resp = Writetable(_Parameters, "WebserverStatus");
-                    if (resp[0].Item2)
-                    {
-                        for (int i = 0; i <= WriteTableRow; i++)
-                        {
-                            if (resp[0].Item3)
-                            {
-                                new Thread(() => { CreateAndShowNotification("Web Server settings Written Successfully"); }).Start();
-                            }
+                            new Thread(() => { CreateAndShowNotification("Web Server settings Written Successfully"); }).Start();
                         }
                     }
                     else
@@ -1078,19 +1006,19 @@ namespace JalroRa.Control
         }
 
         /// <summary>
-        /// Only dots and commas are screened. Empty or non-numeric text throws from Convert.ToInt32
-        /// before any write. The upper bound is inclusive, so 86400 is accepted, and negative
-        /// values such as "-1" pass. The text is written as typed, not as the parsed number, so
+        /// Dots, commas, and empty or non-numeric text get the "correct value" notice, and no write.
+        /// The upper bound is inclusive, so 86400 is accepted, and negative values such as "-1"
+        /// pass. The text is written as typed, not as the parsed number, so
         /// "0100" is written with its leading zero.
         /// </summary>
         private void btn_Web_Session_Timeout_Click(object sender, RoutedEventArgs e)
         {
-            if (tbWebSessionTimeout.Text.Contains(".") || tbWebSessionTimeout.Text.Contains(","))
+            if (tbWebSessionTimeout.Text.Contains(".") || tbWebSessionTimeout.Text.Contains(",") || !int.TryParse(tbWebSessionTimeout.Text, out int timeout))
             {
                 new Thread(() => { CreateAndShowNotification("Please enter correct value"); }).Start();
                 return;
             }
-            if (Convert.ToInt32(tbWebSessionTimeout.Text) > 86400)
+            if (timeout > 86400)
             {
                 new Thread(() => { CreateAndShowNotification("Please enter correct value always less than or equal to 86400"); }).Start();
                 return;
@@ -1103,27 +1031,9 @@ namespace JalroRa.Control
                 var res = Writetable(_Parameters, "WebSessionTimeout");
                 if (res[0].Item2)
                 {
-                    for (int i = 0; i <= WriteTableRow; i++)
+                    if (res[0].Item3)
                     {
-                        if (res[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("Web Session Timeout Updated Successfully"); }).Start();
-                        }
-                    }
-                }
-                else
-                {
-                    new Thread(() => { CreateAndShowNotification("Failed to Write Web Session Timeout"); }).Start();
-                }
-                var resp = Writetable(_Parameters, "WebSessionTimeout");
-                if (resp[0].Item2)
-                {
-                    for (int i = 0; i <= WriteTableRow; i++)
-                    {
-                        if (resp[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("Web Session Timeout Updated Successfully"); }).Start();
-                        }
+                        new Thread(() => { CreateAndShowNotification("Web Session Timeout Updated Successfully"); }).Start();
                     }
                 }
                 else
@@ -1149,27 +1059,9 @@ namespace JalroRa.Control
                 var res = Writetable(_Parameters, "DomainName");
                 if (res[0].Item2)
                 {
-                    for (int i = 0; i <= WriteTableRow; i++)
+                    if (res[0].Item3)
                     {
-                        if (res[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("Domain Name Written Successfully"); }).Start();
-                        }
-                    }
-                }
-                else
-                {
-                    new Thread(() => { CreateAndShowNotification("Failed to Write Domain Name"); }).Start();
-                }
-                var resp = Writetable(_Parameters, "DomainName");
-                if (resp[0].Item2)
-                {
-                    for (int i = 0; i <= WriteTableRow; i++)
-                    {
-                        if (resp[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("Domain Name Written Successfully"); }).Start();
-                        }
+                        new Thread(() => { CreateAndShowNotification("Domain Name Written Successfully"); }).Start();
                     }
                 }
                 else
@@ -1191,27 +1083,9 @@ namespace JalroRa.Control
                 var res = Writetable(_Parameters, "HostName");
                 if (res[0].Item2)
                 {
-                    for (int i = 0; i <= WriteTableRow; i++)
+                    if (res[0].Item3)
                     {
-                        if (res[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("Host Name Updated Successfully"); }).Start();
-                        }
-                    }
-                }
-                else
-                {
-                    new Thread(() => { CreateAndShowNotification("Failed to Write Host Name"); }).Start();
-                }
-                var resp = Writetable(_Parameters, "HostName");
-                if (resp[0].Item2)
-                {
-                    for (int i = 0; i <= WriteTableRow; i++)
-                    {
-                        if (resp[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("Host Name Updated Successfully"); }).Start();
-                        }
+                        new Thread(() => { CreateAndShowNotification("Host Name Updated Successfully"); }).Start();
                     }
                 }
                 else
@@ -1274,10 +1148,15 @@ namespace JalroRa.Control
         private void btn_EtherNetIP_Submit_Click(object sender, RoutedEventArgs e)
         {
 
+            // All three combos need a selection; without one the user is asked for it and
+            // nothing is written.
+            if (cmbEther_Net_IP_Mod_En.SelectedItem == null || cmbModbus_TCP_Ena.SelectedItem == null || cmbModbus_Ieee_Format.SelectedItem == null)
+            {
+                new Thread(() => { CreateAndShowNotification("Please enter correct value"); }).Start();
+                return;
+            }
             ListofWriteParameters _Parameters = new ListofWriteParameters();
-            // All three combos need a selection; a null SelectedItem throws from ToString, and
-            // this handler has no catch. Each key is found by substring match, as in the web
-            // server handler.
+            // Each key is found by substring match, as in the web server handler.
             _Parameters.EnableEthernetIP = Convert.ToInt32(IDStatus.Where(x => x.Value.Contains(cmbEther_Net_IP_Mod_En.SelectedItem.ToString())).FirstOrDefault().Key);
             _Parameters.EnableModbus = Convert.ToInt32(IDStatus.Where(x => x.Value.Contains(cmbModbus_TCP_Ena.SelectedItem.ToString())).FirstOrDefault().Key);
             _Parameters.ModbusIEEE = Convert.ToInt32(IDStatus.Where(x => x.Value.Contains(cmbModbus_Ieee_Format.SelectedItem.ToString())).FirstOrDefault().Key);
@@ -1287,27 +1166,9 @@ namespace JalroRa.Control
                 var res = Writetable(_Parameters, "EnableEthernetIP,EnableModbusTCP,EnabelModbusIEEE");
                 if (res[0].Item2)
                 {
-                    for (int i = 0; i <= WriteTableRow; i++)
+                    if (res[0].Item3)
                     {
-                        if (res[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("Modbus TCP Options Updated Successfully"); }).Start();
-                        }
-                    }
-                }
-                else
-                {
-                    new Thread(() => { CreateAndShowNotification("Failed to Write Modbus TCP Options"); }).Start();
-                }
-                var resp = Writetable(_Parameters, "EnableEthernetIP,EnableModbusTCP,EnabelModbusIEEE");
-                if (resp[0].Item2)
-                {
-                    for (int i = 0; i <= WriteTableRow; i++)
-                    {
-                        if (resp[0].Item3)
-                        {
-                            new Thread(() => { CreateAndShowNotification("Modbus TCP Options Updated Successfully"); }).Start();
-                        }
+                        new Thread(() => { CreateAndShowNotification("Modbus TCP Options Updated Successfully"); }).Start();
                     }
                 }
                 else
